@@ -5,13 +5,11 @@ using System.Text;
 using HtmlAgilityPack;
 using System.Web;
 using System.Diagnostics;
-using TrmCap;
 using System.Text.RegularExpressions;
 using System.ServiceModel;
 using System.Net.Mail;
 using System.ServiceModel.Channels;
 using ExcelDataReader;
-using ActiveUp.Net.Mail;
 using TBLibrary;
 using TransferLibrary.ServicePolice;
 

@@ -1,4 +1,3 @@
-using ActiveUp.Net.Mail;
 using ExcelDataReader;
 using HtmlAgilityPack;
 using System;
@@ -8,7 +7,6 @@ using System.Net;
 using System.Text;
 using System.Web;
 using TBLibrary;
-using TrmCap;
 
 namespace TransferLibrary
 {

@@ -8,14 +8,9 @@ using System.Security.Cryptography.X509Certificates;
 using System.Net.Security;
 using ExcelDataReader;
 using System.Data;
-using ActiveUp.Net.Mail;
 using TBLibrary;
 using System.Text;
-using Aspose.Cells;
-using tbar = TBLibrary.Barkod;
 using System.IO.Compression;
-using tcli = TransferLibrary.Cli_Transfer;
-using proje = TransferLibrary.ServiceProjePolice;
 
 namespace TransferLibrary
 {

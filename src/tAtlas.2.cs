@@ -10,7 +10,6 @@ using TBLibrary;
 using ExcelDataReader;
 using System.Data;
 using HtmlAgilityPack;
-using Aspose.Cells;
 using static TransferLibrary.Providers;
 
 namespace TransferLibrary

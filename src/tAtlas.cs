@@ -8,6 +8,7 @@ using System.Net;
 using System.Text;
 using System.Web;
 using TBLibrary;
+using static TransferLibrary.Providers;
 
 namespace TransferLibrary
 {

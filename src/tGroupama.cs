@@ -5,7 +5,6 @@ using System.IO;
 using System.Threading;
 using System.Data.SqlClient;
 using System.Data;
-using BeltaVik;
 
 
 

@@ -1,4 +1,3 @@
-using FlightControl;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Design;

@@ -11,7 +11,6 @@ using HtmlAgilityPack;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using static System.Net.WebRequestMethods;
-using Aspose.Cells;
 
 namespace TransferLibrary
 {
