@@ -2,6 +2,7 @@
 # Builds if needed, starts the policy-service stand-in, runs the example on the sample report,
 # then stops the stand-in.
 set -e
+export LC_ALL=C.UTF-8
 cd "$(dirname "$0")/.."
 adres="${POLICE_ADRES:-http://127.0.0.1:8733/PoliceService}"
 dotnet build TransferLibrary.sln -v q -nologo >/dev/null
