@@ -68,11 +68,11 @@ namespace TransferLibrary.ServicePolice
         int TahsilatHavuzuKaydet(string kullanici, string sifre, List<TahsilatHavuzuSurregate> tahsilatlar, bool esitle);
     }
 
-    public class HasarEkleCompletedEventArgs : AsyncCompletedEventArgs
+    public class SonucCompletedEventArgs : AsyncCompletedEventArgs
     {
         private object[] results;
 
-        public HasarEkleCompletedEventArgs(object[] results, Exception exception, bool cancelled, object userState)
+        public SonucCompletedEventArgs(object[] results, Exception exception, bool cancelled, object userState)
             : base(exception, cancelled, userState)
         {
             this.results = results;
@@ -88,24 +88,16 @@ namespace TransferLibrary.ServicePolice
         }
     }
 
-    public class TahsilatHavuzuKaydetCompletedEventArgs : AsyncCompletedEventArgs
+    public class HasarEkleCompletedEventArgs : SonucCompletedEventArgs
     {
-        private object[] results;
+        public HasarEkleCompletedEventArgs(object[] results, Exception exception, bool cancelled, object userState)
+            : base(results, exception, cancelled, userState) { }
+    }
 
+    public class TahsilatHavuzuKaydetCompletedEventArgs : SonucCompletedEventArgs
+    {
         public TahsilatHavuzuKaydetCompletedEventArgs(object[] results, Exception exception, bool cancelled, object userState)
-            : base(exception, cancelled, userState)
-        {
-            this.results = results;
-        }
-
-        public int Result
-        {
-            get
-            {
-                base.RaiseExceptionIfNecessary();
-                return ((int)(this.results[0]));
-            }
-        }
+            : base(results, exception, cancelled, userState) { }
     }
 
     public class PoliceServiceClient : ClientBase<IPoliceService>, IPoliceService
@@ -130,36 +122,26 @@ namespace TransferLibrary.ServicePolice
 
         public void HasarEkleAsync(string kullanici, string sifre, List<HasarSurregate> hasarlar)
         {
-            base.InvokeAsync(
-                (inValues, callback, state) => Baslat(() => HasarEkle(kullanici, sifre, hasarlar), callback, state),
-                null, Bitir, durum =>
-                {
-                    var e = (InvokeAsyncCompletedEventArgs)durum;
-                    HasarEkleCompleted?.Invoke(this, new HasarEkleCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
-                }, null);
+            Cagir(() => HasarEkle(kullanici, sifre, hasarlar),
+                e => HasarEkleCompleted?.Invoke(this, new HasarEkleCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState)));
         }
 
         public void TahsilatHavuzuKaydetAsync(string kullanici, string sifre, List<TahsilatHavuzuSurregate> tahsilatlar, bool esitle)
         {
-            base.InvokeAsync(
-                (inValues, callback, state) => Baslat(() => TahsilatHavuzuKaydet(kullanici, sifre, tahsilatlar, esitle), callback, state),
-                null, Bitir, durum =>
+            Cagir(() => TahsilatHavuzuKaydet(kullanici, sifre, tahsilatlar, esitle),
+                e => TahsilatHavuzuKaydetCompleted?.Invoke(this, new TahsilatHavuzuKaydetCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState)));
+        }
+
+        private void Cagir(Func<int> islem, Action<InvokeAsyncCompletedEventArgs> bitince)
+        {
+            base.InvokeAsync((inValues, callback, state) =>
                 {
-                    var e = (InvokeAsyncCompletedEventArgs)durum;
-                    TahsilatHavuzuKaydetCompleted?.Invoke(this, new TahsilatHavuzuKaydetCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
-                }, null);
-        }
-
-        private static IAsyncResult Baslat(Func<int> islem, AsyncCallback callback, object state)
-        {
-            var gorev = Task.Factory.StartNew(s => islem(), state);
-            gorev.ContinueWith(g => callback(g));
-            return gorev;
-        }
-
-        private static object[] Bitir(IAsyncResult result)
-        {
-            return new object[] { ((Task<int>)result).GetAwaiter().GetResult() };
+                    var gorev = Task.Factory.StartNew(s => islem(), state);
+                    gorev.ContinueWith(g => callback(g));
+                    return gorev;
+                }, null,
+                result => new object[] { ((Task<int>)result).GetAwaiter().GetResult() },
+                durum => bitince((InvokeAsyncCompletedEventArgs)durum), null);
         }
     }
 }
