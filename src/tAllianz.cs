@@ -60,7 +60,7 @@ namespace TransferLibrary
 
             string cookieheader = headers.ToString() + Environment.NewLine + Environment.NewLine;
 
-            Regex regex = new Regex("Cookie: [^\r\n]+", RegexOptions.IgnoreCase);
+            Regex regex = new Regex("Set-Cookie: [^\r\n]+", RegexOptions.IgnoreCase);
             Match match = regex.Match(cookieheader);
 
             if (match.Success)
@@ -73,6 +73,7 @@ namespace TransferLibrary
             doc.LoadHtml(strHTML);
             hxu = doc.DocumentNode.SelectSingleNode(bl.bdi(1585312155)).GetAttributeValue(bl.bdi(1585197483), string.Empty);
 
+            response.Close();
             return string.Empty;
         }
 
@@ -123,7 +124,7 @@ namespace TransferLibrary
 
             string cookieheader = headers.ToString() + Environment.NewLine + Environment.NewLine;
 
-            Regex regex = new Regex("Cookie: [^\r\n]+", RegexOptions.IgnoreCase);
+            Regex regex = new Regex("Set-Cookie: [^\r\n]+", RegexOptions.IgnoreCase);
             Match match = regex.Match(cookieheader);
 
             if (match.Success)
@@ -132,6 +133,7 @@ namespace TransferLibrary
                 hxq = hze(hxq, cookie);
             }
 
+            response.Close();
             return string.Empty;
         }
 
@@ -182,7 +184,7 @@ namespace TransferLibrary
 
             string cookieheader = headers.ToString() + Environment.NewLine + Environment.NewLine;
 
-            Regex regex = new Regex("Cookie: [^\r\n]+", RegexOptions.IgnoreCase);
+            Regex regex = new Regex("Set-Cookie: [^\r\n]+", RegexOptions.IgnoreCase);
             Match match = regex.Match(cookieheader);
 
             if (match.Success)
@@ -191,6 +193,7 @@ namespace TransferLibrary
                 hxq = hze(hxq, cookie);
             }
 
+            response.Close();
             return string.Empty;
         }
 
@@ -236,7 +239,7 @@ namespace TransferLibrary
 
             string cookieheader = headers.ToString() + Environment.NewLine + Environment.NewLine;
 
-            Regex regex = new Regex("Cookie: [^\r\n]+", RegexOptions.IgnoreCase);
+            Regex regex = new Regex("Set-Cookie: [^\r\n]+", RegexOptions.IgnoreCase);
             Match match = regex.Match(cookieheader);
 
             if (match.Success)
@@ -249,6 +252,7 @@ namespace TransferLibrary
             doc.LoadHtml(strHTML);
             hxu = doc.DocumentNode.SelectSingleNode(bl.bdi(1585312155)).GetAttributeValue(bl.bdi(1585197483), string.Empty);
 
+            response.Close();
             return string.Empty;
         }
 
@@ -296,7 +300,7 @@ namespace TransferLibrary
 
             string cookieheader = headers.ToString() + Environment.NewLine + Environment.NewLine;
 
-            Regex regex = new Regex("Cookie: [^\r\n]+", RegexOptions.IgnoreCase);
+            Regex regex = new Regex("Set-Cookie: [^\r\n]+", RegexOptions.IgnoreCase);
             Match match = regex.Match(cookieheader);
 
             if (match.Success)
@@ -312,6 +316,7 @@ namespace TransferLibrary
             int end = strHTML.IndexOf(bl.bdi(1585332656), start);
             hym = strHTML.Substring(start, end - start);
 
+            response.Close();
             return string.Empty;
         }
 
@@ -352,7 +357,7 @@ namespace TransferLibrary
 
             string cookieheader = response.Headers.ToString() + Environment.NewLine + Environment.NewLine;
 
-            Regex regex = new Regex("Cookie: [^\r\n]+", RegexOptions.IgnoreCase);
+            Regex regex = new Regex("Set-Cookie: [^\r\n]+", RegexOptions.IgnoreCase);
             Match match = regex.Match(cookieheader);
 
             if (match.Success)
@@ -372,6 +377,7 @@ namespace TransferLibrary
             end = url.IndexOf(bl.bdi(1585285207), start);
             hyc = url.Substring(start, end - start);
 
+            response.Close();
             return string.Empty;
         }
 
@@ -412,7 +418,7 @@ namespace TransferLibrary
 
             string cookieheader = response.Headers.ToString() + Environment.NewLine + Environment.NewLine;
 
-            Regex regex = new Regex("Cookie: [^\r\n]+", RegexOptions.IgnoreCase);
+            Regex regex = new Regex("Set-Cookie: [^\r\n]+", RegexOptions.IgnoreCase);
             Match match = regex.Match(cookieheader);
 
             if (match.Success)
@@ -426,6 +432,7 @@ namespace TransferLibrary
 
             hym = url;
 
+            response.Close();
             return string.Empty;
         }
 
@@ -465,7 +472,7 @@ namespace TransferLibrary
 
             string cookieheader = response.Headers.ToString() + Environment.NewLine + Environment.NewLine;
 
-            Regex regex = new Regex("Cookie: [^\r\n]+", RegexOptions.IgnoreCase);
+            Regex regex = new Regex("Set-Cookie: [^\r\n]+", RegexOptions.IgnoreCase);
             Match match = regex.Match(cookieheader);
 
             if (match.Success)
@@ -506,6 +513,7 @@ namespace TransferLibrary
 
             Process.Start(belgeAdresi.AbsoluteUri);
 
+            response.Close();
             return string.Empty;
         }
 
@@ -549,6 +557,7 @@ namespace TransferLibrary
             WebResponse response = request.GetResponse();
             var headers = response.Headers;
             var strHTML = HttpUtility.HtmlDecode(new StreamReader(response.GetResponseStream()).ReadToEnd());
+            response.Close();
 
             int index = strHTML.IndexOf(bl.bdi(1585312077));
             int start = strHTML.IndexOf(bl.bdi(1585197151), index) + 2;
@@ -635,6 +644,7 @@ namespace TransferLibrary
             int end = strHTML.IndexOf(bl.bdi(1585312047), start);
             hye = strHTML.Substring(start, end - start);
 
+            response.Close();
             return string.Empty;
         }
 

@@ -294,8 +294,12 @@ namespace TransferLibrary
 
             // The file goes to the same temp path on every call, so each run replaces the previous
             // file. The response stream is copied directly, so the reader created above does not
-            // consume it first.
-            CopyStreamFile(reponseStream, Path.Combine(Path.GetTempPath() + bl.bdi(1585398753)));
+            // consume it first. The response, and with it the stream, is closed even if the copy
+            // fails.
+            using (xxx)
+            {
+                CopyStreamFile(reponseStream, Path.Combine(Path.GetTempPath() + bl.bdi(1585398753)));
+            }
 
             // excelOku reads the same path that was just written. Both lines must build the name
             // the same way or the reader opens a different file.

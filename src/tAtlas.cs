@@ -53,11 +53,10 @@ namespace TransferLibrary
         istek.Host = Ek.çs(Komurculuk_Hurda_2);
         istek.Headers.Add(Ek.çs(Kuruyemis_Ekstra_3));
 
-        // Neither the response nor its reader is disposed, so the connection is released only when
-        // they are finalized.
         var response = istek.GetResponse();
         var headers = response.Headers;
         string sonucSt = (new StreamReader(response.GetResponseStream(), Encoding.GetEncoding(Ek.çs(DemirCelik_Urunler_12)))).ReadToEnd();
+        response.Close();
 
         int ind = sonucSt.IndexOf(Ek.çs(Elektrik_11));
         // The end search starts at ind, so son is never before ind when both markers are found.
@@ -117,6 +116,7 @@ namespace TransferLibrary
                 // The response is decoded as UTF-8 and one fixed sequence is stripped before the
                 // string is returned.
                 string responseString = new StreamReader(response.GetResponseStream(), Encoding.UTF8).ReadToEnd().Replace(Ek.çs(Bilgi.Mermer_Maliyet_3), string.Empty);
+                response.Close();
                 
                 return responseString;
     }
@@ -156,6 +156,7 @@ namespace TransferLibrary
         var response = istek.GetResponse();
         var headers = response.Headers;
         string sonucSt = (new StreamReader(response.GetResponseStream(), Encoding.GetEncoding(Ek.çs(DemirCelik_Urunler_12)))).ReadToEnd();
+        response.Close();
 
         int ind = sonucSt.IndexOf(Ek.çs(Elektrik_11));
         int son = sonucSt.IndexOf(Ek.çs(Komurculuk_Maliyet_5), ind);
@@ -205,6 +206,7 @@ namespace TransferLibrary
                 var response = request2.GetResponse();
                 var headers = response.Headers;
                 string responseString = new StreamReader(response.GetResponseStream(), Encoding.UTF8).ReadToEnd().Replace(Ek.çs(Bilgi.Mermer_Maliyet_3), string.Empty);
+                response.Close();
 
                 return responseString;
     }
@@ -243,6 +245,7 @@ namespace TransferLibrary
         var response = istek.GetResponse();
         var headers = response.Headers;
         string sonucSt = (new StreamReader(response.GetResponseStream(), Encoding.GetEncoding(Ek.çs(DemirCelik_Urunler_12)))).ReadToEnd();
+        response.Close();
 
         int ind = sonucSt.IndexOf(Ek.çs(Elektrik_11));
         int son = sonucSt.IndexOf(Ek.çs(Komurculuk_Maliyet_5), ind);
@@ -296,6 +299,7 @@ namespace TransferLibrary
                 // appear in the page in this order. Reordering these steps changes which
                 // occurrence each search finds.
                 string responseString = new StreamReader(response.GetResponseStream(), Encoding.UTF8).ReadToEnd().Replace(Ek.çs(Bilgi.Mermer_Maliyet_3), string.Empty);
+                response.Close();
 
         int ind = responseString.IndexOf(Ek.çs(Bilgi.Komurculuk_Personel_10));
         // The search starts at ind, so this match is the first one after the marker found above.
@@ -348,10 +352,7 @@ namespace TransferLibrary
         }
         else if (responseString.IndexOf(Ek.çs(Bilgi.Komurculuk_Personel_7)) > -1)
         {
-            // The test checks one marker but the position is taken from a different one. If that
-            // second marker is absent, IndexOf returns -1, oi becomes -51, and the next IndexOf
-            // throws.
-            oi = responseString.IndexOf(Ek.çs(Bilgi.Komurculuk_Personel_5)) - 50;
+            oi = responseString.IndexOf(Ek.çs(Bilgi.Komurculuk_Personel_7)) - 50;
             ind = responseString.IndexOf(Ek.çs(Bilgi.Komurculuk_Personel_11), oi);
             oregs = responseString.IndexOf(Ek.çs(Bilgi.Metaller_Altin_19), ind) + 1;
             oreg = responseString.IndexOf(Ek.çs(Komurculuk_Maliyet_12), oregs);
@@ -380,19 +381,19 @@ namespace TransferLibrary
 
     public string report1()
     {
-        // The field order and separators must match the form the portal expects. kec and the
-        // viewstate values are URL-encoded here, but the other fields are inserted exactly as
-        // scraped.
+        // The field order and separators must match the form the portal expects. kec, the region
+        // and agency names and the viewstate values are URL-encoded here; the other fields are
+        // inserted exactly as scraped.
         string gonSt = Ek.çs(Bilgi.Komurculuk_Personel_12) + keb
                         + Ek.çs(Bilgi.Demircelik_RaporlarExtra_4) + HttpUtility.UrlEncode(kec)
                         + Ek.çs(Bilgi.Demircelik_RaporlarExtra_2) + HttpUtility.UrlEncode(kec)
                         + Ek.çs(Bilgi.Kuruyemis_Cesitleri_19) + keb
                         + Ek.çs(HUB_45) + bolgeNo
-                        + Ek.çs(Kuruyemis_Receteler_26) + bolgeAdi
+                        + Ek.çs(Kuruyemis_Receteler_26) + HttpUtility.UrlEncode(bolgeAdi)
                         + Ek.çs(Kuruyemis_Receteler_19) + kea
                         + Ek.çs(Bilgi.TahilVeBaklagiller_63) + kdz
                         + Ek.çs(Mermer_Maliyet_17) + acenteNo
-                        + Ek.çs(Kuruyemis_Receteler_29) + acenteAdi1
+                        + Ek.çs(Kuruyemis_Receteler_29) + HttpUtility.UrlEncode(acenteAdi1)
                         + Ek.çs(Mermer_Maliyet_20) + baslangicTarihi
                         + Ek.çs(HUB_55) + bitisTarihi
                         + Ek.çs(Kuruyemis_Receteler_11) + HttpUtility.UrlEncode(__VIEWSTATE)
@@ -453,6 +454,7 @@ namespace TransferLibrary
         // No encoding is given here, so StreamReader uses its default detection. This differs from
         // the explicit encodings used by the GET methods above.
         string rs = new System.IO.StreamReader(response.GetResponseStream()).ReadToEnd();
+        response.Close();
 
         return rs;
     }

@@ -74,9 +74,10 @@ namespace TransferLibrary
             wrq.UserAgent = "Mozilla/5.0 (Windows NT 10.0; WOW64; Trident/7.0; .NET4.0C; .NET4.0E; .NET CLR 2.0.50727; .NET CLR 3.0.30729; .NET CLR 3.5.30729; rv:11.0) like Gecko";
             wrq.ContentType = "application/x-www-form-urlencoded";
             wrq.Host = ltx;
-            // The request sets no AutomaticDecompression, so if the server answers with gzip or
-            // deflate the body read at 75 is the compressed bytes.
+            // A gzip or deflate reply is decompressed as it is read, so the markers searched in the
+            // body match.
             wrq.Headers.Add("Accept-Encoding: gzip, deflate");
+            wrq.AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate;
             wrq.Headers.Add("Accept-Language: tr-TR,tr;q=0.9,en-US;q=0.8,en;q=0.7");
             wrq.PreAuthenticate = true;
 
@@ -88,9 +89,8 @@ namespace TransferLibrary
             DataStream.Write(o, 0, o.Length);
             DataStream.Close();
 
-            // The response and reader are not disposed here; the connection is returned only when
-            // they are collected.
-            return new System.IO.StreamReader(wrq.GetResponse().GetResponseStream()).ReadToEnd();
+            using (var yanit = wrq.GetResponse())
+                return new System.IO.StreamReader(yanit.GetResponseStream()).ReadToEnd();
         }
         private string lut()
         {
@@ -140,6 +140,7 @@ namespace TransferLibrary
             wrq.ContentType = "application/x-www-form-urlencoded";
             wrq.Host = ltx;
             wrq.Headers.Add("Accept-Encoding: gzip, deflate");
+            wrq.AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate;
             wrq.Headers.Add("Accept-Language: tr-TR,tr;q=0.9,en-US;q=0.8,en;q=0.7");
             wrq.PreAuthenticate = true;
 
@@ -149,7 +150,8 @@ namespace TransferLibrary
             DataStream.Write(o, 0, o.Length);
             DataStream.Close();
 
-            return new System.IO.StreamReader(wrq.GetResponse().GetResponseStream()).ReadToEnd();
+            using (var yanit = wrq.GetResponse())
+                return new System.IO.StreamReader(yanit.GetResponseStream()).ReadToEnd();
         }
         private string luu()
         {
@@ -197,6 +199,7 @@ namespace TransferLibrary
             wrq.ContentType = "application/x-www-form-urlencoded";
             wrq.Host = ltx;
             wrq.Headers.Add("Accept-Encoding: gzip, deflate");
+            wrq.AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate;
             wrq.Headers.Add("Accept-Language: tr-TR,tr;q=0.9,en-US;q=0.8,en;q=0.7");
             wrq.PreAuthenticate = true;
 
@@ -206,7 +209,8 @@ namespace TransferLibrary
             DataStream.Write(o, 0, o.Length);
             DataStream.Close();
 
-            return new System.IO.StreamReader(wrq.GetResponse().GetResponseStream()).ReadToEnd();
+            using (var yanit = wrq.GetResponse())
+                return new System.IO.StreamReader(yanit.GetResponseStream()).ReadToEnd();
         }
         /// <summary>
         /// Replays the fourth viewer click with the two detail selections t1 and t2, and sets devam
@@ -260,6 +264,7 @@ namespace TransferLibrary
             wrq.ContentType = "application/x-www-form-urlencoded";
             wrq.Host = ltx;
             wrq.Headers.Add("Accept-Encoding: gzip, deflate");
+            wrq.AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate;
             wrq.Headers.Add("Accept-Language: tr-TR,tr;q=0.9,en-US;q=0.8,en;q=0.7");
             wrq.PreAuthenticate = true;
 
@@ -269,7 +274,9 @@ namespace TransferLibrary
             DataStream.Write(o, 0, o.Length);
             DataStream.Close();
 
-            string d2 = new System.IO.StreamReader(wrq.GetResponse().GetResponseStream()).ReadToEnd();
+            string d2;
+            using (var yanit = wrq.GetResponse())
+                d2 = new System.IO.StreamReader(yanit.GetResponseStream()).ReadToEnd();
 
             // The first phrase marks an intermediate page; only then is the extra click in luw
             // replayed, and its result decides devam. Otherwise success means the business
@@ -331,6 +338,7 @@ namespace TransferLibrary
             wrq.ContentType = "application/x-www-form-urlencoded";
             wrq.Host = ltx;
             wrq.Headers.Add("Accept-Encoding: gzip, deflate");
+            wrq.AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate;
             wrq.Headers.Add("Accept-Language: tr-TR,tr;q=0.9,en-US;q=0.8,en;q=0.7");
             wrq.PreAuthenticate = true;
 
@@ -340,7 +348,9 @@ namespace TransferLibrary
             DataStream.Write(o, 0, o.Length);
             DataStream.Close();
 
-            string d2 = new System.IO.StreamReader(wrq.GetResponse().GetResponseStream()).ReadToEnd();
+            string d2;
+            using (var yanit = wrq.GetResponse())
+                d2 = new System.IO.StreamReader(yanit.GetResponseStream()).ReadToEnd();
             devam = d2.IndexOf("Dialogues métier") > -1;
 
             return devam;
@@ -378,9 +388,14 @@ namespace TransferLibrary
             wrq.Host = service;
             wrq.Referer = "https://" + service + "/_AutovizITS/index.aspx?srv=ITSFolderAction";
             wrq.Headers.Add("Accept-Encoding: gzip, deflate");
+            wrq.AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate;
 
-            string DataStream = new System.IO.StreamReader(wrq.GetResponse().GetResponseStream()).ReadToEnd();
-            int start = DataStream.IndexOf("window.location.replace(") + 9;
+            string DataStream;
+            using (var yanit = wrq.GetResponse())
+                DataStream = new System.IO.StreamReader(yanit.GetResponseStream()).ReadToEnd();
+            // The address starts after the marker, its opening quote and "https://", which ltv
+            // puts back: 24 + 1 + 8 characters.
+            int start = DataStream.IndexOf("window.location.replace(") + 33;
             // finish is -1 when the closing quote is not found after start, and Substring then
             // throws ArgumentOutOfRangeException; the page must hold both markers.
             int finish = DataStream.IndexOf("\");", start);
@@ -425,6 +440,7 @@ namespace TransferLibrary
             wrq.Host = "app.portal.example";
             wrq.Referer = "https://" + service + "/_AutovizITS/index.aspx?srv=ITSFolderAction&options=NewFolder";
             wrq.Headers.Add("Accept-Encoding: gzip, deflate");
+            wrq.AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate;
             wrq.PreAuthenticate = true;
 
             ServicePointManager.ServerCertificateValidationCallback += (sender, certificate, chain, errors) => errors == System.Net.Security.SslPolicyErrors.None;
@@ -432,6 +448,7 @@ namespace TransferLibrary
             var obj = webResponse.Headers;
             // The body is decoded as UTF-8 explicitly so the accented marker at 391 can match.
             string uydurma = new System.IO.StreamReader(webResponse.GetResponseStream(), System.Text.Encoding.GetEncoding("utf-8")).ReadToEnd();
+            webResponse.Close();
 
 
 
