@@ -76,9 +76,9 @@ namespace TransferLibrary
             if (cevapm.IndexOf("book-status: IN_PROGRESS") > 0)
             {
                 int si, ss;
-                // The follow-up path saved in mdh is everything from this offset up to the next
-                // double quote. UcuslariCek appends it to the host.
-                si = cevapm.IndexOf(@"ssoTargetPage: """) + 13;
+                // The follow-up path saved in mdh is everything after the 16-character marker up
+                // to the next double quote. UcuslariCek appends it to the host.
+                si = cevapm.IndexOf(@"ssoTargetPage: """) + 16;
                 ss = cevapm.IndexOf(@"""", si);
                 mdh = cevapm.Substring(si, ss - si);
             }
@@ -127,6 +127,7 @@ namespace TransferLibrary
                 // The file name is fixed and FileMode.Create truncates it, so each download
                 // overwrites the previous one.
                 CopyStreamFile(result, Path.Combine(Path.GetTempPath() + "dosya.xls"));
+                response.Close();
                 tempFileName = Path.Combine(Path.GetTempPath() + "dosya.xls");
             }
             catch { }

@@ -49,6 +49,7 @@ namespace TransferLibrary
                 System.IO.Stream responseStream = response.GetResponseStream();
                 // Each call overwrites the same temp file, so an earlier report is replaced.
                 CopyStreamFile(responseStream, Path.Combine(Path.GetTempPath() + "SATTEMP.xls"));
+                response.Close();
                 result = Path.Combine(Path.GetTempPath() + "SATTEMP.xls");
                 return result;
             }

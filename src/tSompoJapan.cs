@@ -184,8 +184,8 @@ namespace TransferLibrary
         {
             rdw(IsOkunan.ToString() + bl.bdi(1585263624) + IsTransfer.ToString() + bl.bdi(1585264112), string.Empty);
             // Works out the number of chunks. With 250 records, n = 2; 200 < 250, so i = 3. The
-            // loop then runs k = 0..3 inclusive, sending Skip(0), Skip(100), Skip(200) and
-            // Skip(300), each with up to 100 records.
+            // loop then runs k = 0..2, sending Skip(0), Skip(100) and Skip(200), each with up to
+            // 100 records.
             int n = hasarListesi.Count / 100;
             int i;
             if (n * 100 >= hasarListesi.Count())
@@ -195,7 +195,7 @@ namespace TransferLibrary
                 i = n + 1;
                 n = i;
             }
-            for (int x = i, k = 0; k <= x; k++)
+            for (int x = i, k = 0; k < x; k++)
             {
                 // Spaces the calls half a second apart so the batches do not all start at the same
                 // moment. Each batch gets its own client instance.
@@ -210,16 +210,20 @@ namespace TransferLibrary
 
         /// <summary>
         /// Completion handler for each batch upload. Reading e.Result throws when the call faulted
-        /// or was cancelled. The empty catch keeps one failed batch from surfacing as an exception.
+        /// or was cancelled; the error is then reported through log instead of surfacing as an
+        /// exception. The batch's client is closed, or aborted after a failure.
         /// </summary>
         private void hasarEkleTamamlandi(object sender, HasarEkleCompletedEventArgs e)
         {
             try
             {
                 var sonuc = e.Result;
+                ((PoliceServiceClient)sender).Close();
             }
-            catch
+            catch (Exception ex)
             {
+                ((PoliceServiceClient)sender).Abort();
+                rdw(Durum.Log(5), ex.Message);
             }
         }
         #endregion
@@ -270,6 +274,7 @@ namespace TransferLibrary
             HttpWebResponse yanit = (HttpWebResponse)istek.GetResponse();
             WebHeaderCollection basliklar = yanit.Headers;
             string govde = new StreamReader(yanit.GetResponseStream()).ReadToEnd();
+            yanit.Close();
             // The headers are flattened to text so a single regex can pull out the wanted header
             // line.
             string baslikMetni = basliklar.ToString() + Environment.NewLine + Environment.NewLine;
@@ -333,6 +338,7 @@ namespace TransferLibrary
             HttpWebResponse yanit = (HttpWebResponse)istek.GetResponse();
             WebHeaderCollection basliklar = yanit.Headers;
             string govde = new StreamReader(yanit.GetResponseStream()).ReadToEnd();
+            yanit.Close();
             string baslikMetni = basliklar.ToString() + Environment.NewLine + Environment.NewLine;
 
             Regex regex = new Regex(bl.bdi(1585267842), RegexOptions.IgnoreCase);
@@ -390,8 +396,8 @@ namespace TransferLibrary
             istek.Host = bl.bdi(1585014296);
             istek.Headers.Add(bl.bdi(1585267879));
 
-            // This collection holds the request's own headers, not the response's. The regex below
-            // therefore searches what was sent.
+            // The response's headers are put here once it arrives, and the regex below searches
+            // them.
             WebHeaderCollection basliklar = istek.Headers;
             // The body must be written and the stream closed before GetResponse; the headers and
             // ContentLength are fixed once the stream is opened.
@@ -400,6 +406,8 @@ namespace TransferLibrary
             akis.Close();
             HttpWebResponse yanit = (HttpWebResponse)istek.GetResponse();
             string govde = new StreamReader(yanit.GetResponseStream()).ReadToEnd();
+            basliklar = yanit.Headers;
+            yanit.Close();
             string baslikMetni = basliklar.ToString() + Environment.NewLine + Environment.NewLine;
 
             Regex regex = new Regex(bl.bdi(1585267842), RegexOptions.IgnoreCase);
@@ -457,6 +465,8 @@ namespace TransferLibrary
             akis.Close();
             HttpWebResponse yanit = (HttpWebResponse)istek.GetResponse();
             string govde = new StreamReader(yanit.GetResponseStream()).ReadToEnd();
+            basliklar = yanit.Headers;
+            yanit.Close();
             string baslikMetni = basliklar.ToString() + Environment.NewLine + Environment.NewLine;
 
             Regex regex = new Regex(bl.bdi(1585267842), RegexOptions.IgnoreCase);
@@ -513,6 +523,8 @@ namespace TransferLibrary
             akis.Close();
             HttpWebResponse yanit = (HttpWebResponse)istek.GetResponse();
             string govde = new StreamReader(yanit.GetResponseStream()).ReadToEnd();
+            basliklar = yanit.Headers;
+            yanit.Close();
             string baslikMetni = basliklar.ToString() + Environment.NewLine + Environment.NewLine;
 
             Regex regex = new Regex(bl.bdi(1585267842), RegexOptions.IgnoreCase);
@@ -568,6 +580,8 @@ namespace TransferLibrary
             akis.Close();
             HttpWebResponse yanit = (HttpWebResponse)istek.GetResponse();
             string govde = new StreamReader(yanit.GetResponseStream()).ReadToEnd();
+            basliklar = yanit.Headers;
+            yanit.Close();
             string baslikMetni = basliklar.ToString() + Environment.NewLine + Environment.NewLine;
 
             Regex regex = new Regex(bl.bdi(1585267842), RegexOptions.IgnoreCase);
@@ -623,6 +637,8 @@ namespace TransferLibrary
             akis.Close();
             HttpWebResponse yanit = (HttpWebResponse)istek.GetResponse();
             string govde = new StreamReader(yanit.GetResponseStream()).ReadToEnd();
+            basliklar = yanit.Headers;
+            yanit.Close();
             string baslikMetni = basliklar.ToString() + Environment.NewLine + Environment.NewLine;
 
             Regex regex = new Regex(bl.bdi(1585267842), RegexOptions.IgnoreCase);
@@ -678,6 +694,8 @@ namespace TransferLibrary
             akis.Close();
             HttpWebResponse yanit = (HttpWebResponse)istek.GetResponse();
             string govde = new StreamReader(yanit.GetResponseStream()).ReadToEnd();
+            basliklar = yanit.Headers;
+            yanit.Close();
             string baslikMetni = basliklar.ToString() + Environment.NewLine + Environment.NewLine;
 
             Regex regex = new Regex(bl.bdi(1585267842), RegexOptions.IgnoreCase);
@@ -733,6 +751,8 @@ namespace TransferLibrary
             akis.Close();
             HttpWebResponse yanit = (HttpWebResponse)istek.GetResponse();
             string govde = new StreamReader(yanit.GetResponseStream()).ReadToEnd();
+            basliklar = yanit.Headers;
+            yanit.Close();
             string baslikMetni = basliklar.ToString() + Environment.NewLine + Environment.NewLine;
 
             Regex regex = new Regex(bl.bdi(1585267842), RegexOptions.IgnoreCase);
@@ -788,6 +808,8 @@ namespace TransferLibrary
             akis.Close();
             HttpWebResponse yanit = (HttpWebResponse)istek.GetResponse();
             string govde = new StreamReader(yanit.GetResponseStream()).ReadToEnd();
+            basliklar = yanit.Headers;
+            yanit.Close();
             string baslikMetni = basliklar.ToString() + Environment.NewLine + Environment.NewLine;
 
             Regex regex = new Regex(bl.bdi(1585267842), RegexOptions.IgnoreCase);
@@ -843,6 +865,8 @@ namespace TransferLibrary
             akis.Close();
             HttpWebResponse yanit = (HttpWebResponse)istek.GetResponse();
             string govde = new StreamReader(yanit.GetResponseStream()).ReadToEnd();
+            basliklar = yanit.Headers;
+            yanit.Close();
             string baslikMetni = basliklar.ToString() + Environment.NewLine + Environment.NewLine;
 
             Regex regex = new Regex(bl.bdi(1585267842), RegexOptions.IgnoreCase);
@@ -899,6 +923,8 @@ namespace TransferLibrary
             akis.Close();
             HttpWebResponse yanit = (HttpWebResponse)istek.GetResponse();
             string govde = new StreamReader(yanit.GetResponseStream()).ReadToEnd();
+            basliklar = yanit.Headers;
+            yanit.Close();
             string baslikMetni = basliklar.ToString() + Environment.NewLine + Environment.NewLine;
 
             Regex regex = new Regex(bl.bdi(1585267842), RegexOptions.IgnoreCase);
