@@ -31,8 +31,8 @@ namespace Example
             }
             Console.WriteLine(anadolu.log);
 
-            // The library's completion handler is empty, so the upload batches are given a few
-            // seconds to be answered.
+            // The uploads are asynchronous and nothing waits for them, so the upload batches are
+            // given a few seconds to be answered.
             Thread.Sleep(5000);
         }
     }

@@ -23,7 +23,7 @@ namespace TransferLibrary
             var bytes =
                 Encoding.UTF8.GetBytes(
  bl.bdi(1585376518) +
-                                      ixp +
+                                      HttpUtility.UrlEncode(ixp) +
 bl.bdi(1585376872));
 
             httpWebRequest = (HttpWebRequest) WebRequest.Create(bl.bdi(1585369161));
@@ -80,6 +80,7 @@ bl.bdi(1585376872));
                     var streamReader = new StreamReader(webResponse.GetResponseStream());
                     var uri = webResponse.ResponseUri.ToString();
                     str1 = streamReader.ReadToEnd();
+                    webResponse.Close();
                     htmlDocument = new HtmlDocument();
                     htmlDocument.LoadHtml(str1);
 
@@ -136,6 +137,7 @@ bl.bdi(1585376872));
                     // are already resolved when the fields are read.
                     var str2 = HttpUtility.HtmlDecode(new StreamReader(webResponse.GetResponseStream(), Encoding.UTF8)
                         .ReadToEnd());
+                    webResponse.Close();
                     htmlDocument = new HtmlDocument();
                     htmlDocument.LoadHtml(str2);
 
@@ -167,18 +169,18 @@ bl.bdi(1585376872));
         {
             log = bl.bdi(1585377025);
             HttpWebRequest httpWebRequest;
-            // The field values are concatenated unencoded. Any value holding characters with form
-            // meaning reaches the server as written.
+            // The field values are URL-encoded, so characters with form meaning, such as "+" in a
+            // state token, reach the server as they were scraped.
             var bytes =
                 Encoding.UTF8.GetBytes(
  bl.bdi(1585373431) +
-                                      ixs +
+                                      HttpUtility.UrlEncode(ixs) +
  bl.bdi(1585373315) +
-                                      ixw +
+                                      HttpUtility.UrlEncode(ixw) +
 bl.bdi(1585373258) +
-                                      ixv +
+                                      HttpUtility.UrlEncode(ixv) +
  bl.bdi(1585373195) +
-                                      ixp +
+                                      HttpUtility.UrlEncode(ixp) +
 bl.bdi(1585365825));
 
             httpWebRequest = (HttpWebRequest) WebRequest.Create(bl.bdi(1585377250));
@@ -224,6 +226,7 @@ bl.bdi(1585365825));
                     var streamReader = new StreamReader(webResponse.GetResponseStream());
                     var uri = webResponse.ResponseUri.ToString();
                     str1 = streamReader.ReadToEnd();
+                    webResponse.Close();
                     htmlDocument = new HtmlDocument();
                     htmlDocument.LoadHtml(str1);
                     if (htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549)) != null)
@@ -246,7 +249,7 @@ bl.bdi(1585365825));
             var bytes =
                 Encoding.UTF8.GetBytes(
  bl.bdi(1585373583) +
-                                      ixp +
+                                      HttpUtility.UrlEncode(ixp) +
 bl.bdi(1585373498));
 
             httpWebRequest = (HttpWebRequest) WebRequest.Create(bl.bdi(1585377250));
@@ -291,6 +294,7 @@ bl.bdi(1585373498));
                     var streamReader = new StreamReader(webResponse.GetResponseStream());
                     var uri = webResponse.ResponseUri.ToString();
                     str1 = streamReader.ReadToEnd();
+                    webResponse.Close();
                     htmlDocument = new HtmlDocument();
                     htmlDocument.LoadHtml(str1);
                     if (htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549)) != null)
@@ -311,7 +315,7 @@ bl.bdi(1585373498));
             var bytes =
                 Encoding.UTF8.GetBytes(
  bl.bdi(1585373583) +
-                                      ixp +
+                                      HttpUtility.UrlEncode(ixp) +
 bl.bdi(1585373845));
 
             httpWebRequest = (HttpWebRequest) WebRequest.Create(bl.bdi(1585377250));
@@ -356,6 +360,7 @@ bl.bdi(1585373845));
                     var streamReader = new StreamReader(webResponse.GetResponseStream());
                     var uri = webResponse.ResponseUri.ToString();
                     str1 = streamReader.ReadToEnd();
+                    webResponse.Close();
                     htmlDocument = new HtmlDocument();
                     htmlDocument.LoadHtml(str1);
                     if (htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549)) != null)
@@ -414,6 +419,7 @@ bl.bdi(1585373845));
                     var str2 = HttpUtility.HtmlDecode(
                         new StreamReader(webResponse.GetResponseStream(), Encoding.GetEncoding(bl.bdi(1585267570)))
                             .ReadToEnd());
+                    webResponse.Close();
                     htmlDocument = new HtmlDocument();
                     htmlDocument.LoadHtml(str2);
 
@@ -445,13 +451,13 @@ bl.bdi(1585373845));
             var bytes =
                 Encoding.UTF8.GetBytes(
  bl.bdi(1585373431) +
-                                      ixs +
+                                      HttpUtility.UrlEncode(ixs) +
  bl.bdi(1585373315) +
-                                      ixw +
+                                      HttpUtility.UrlEncode(ixw) +
 bl.bdi(1585373258) +
-                                      ixv +
+                                      HttpUtility.UrlEncode(ixv) +
  bl.bdi(1585373195) +
-                                      ixp +
+                                      HttpUtility.UrlEncode(ixp) +
 bl.bdi(1585365825));
 
             httpWebRequest = (HttpWebRequest) WebRequest.Create(bl.bdi(1585373705));
@@ -498,6 +504,7 @@ bl.bdi(1585365825));
                     var streamReader = new StreamReader(webResponse.GetResponseStream());
                     var uri = webResponse.ResponseUri.ToString();
                     str1 = streamReader.ReadToEnd();
+                    webResponse.Close();
                     htmlDocument = new HtmlDocument();
                     htmlDocument.LoadHtml(str1);
 
@@ -522,13 +529,13 @@ bl.bdi(1585365825));
             var bytes =
                 Encoding.UTF8.GetBytes(
  bl.bdi(1585374381) +
-                                      ixs +
+                                      HttpUtility.UrlEncode(ixs) +
  bl.bdi(1585373315) +
-                                      ixw +
+                                      HttpUtility.UrlEncode(ixw) +
 bl.bdi(1585373258) +
-                                      ixv +
+                                      HttpUtility.UrlEncode(ixv) +
  bl.bdi(1585373195) +
-                                      ixp +
+                                      HttpUtility.UrlEncode(ixp) +
 bl.bdi(1585374265));
 
             httpWebRequest = (HttpWebRequest) WebRequest.Create(bl.bdi(1585373705));
@@ -575,6 +582,7 @@ bl.bdi(1585374265));
                     var streamReader = new StreamReader(webResponse.GetResponseStream());
                     var uri = webResponse.ResponseUri.ToString();
                     str1 = streamReader.ReadToEnd();
+                    webResponse.Close();
                     htmlDocument = new HtmlDocument();
                     htmlDocument.LoadHtml(str1);
                     if (htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549)) != null)
@@ -627,6 +635,7 @@ bl.bdi(1585374265));
                     var str2 = HttpUtility.HtmlDecode(
                         new StreamReader(webResponse.GetResponseStream(), Encoding.GetEncoding(bl.bdi(1585267570)))
                             .ReadToEnd());
+                    webResponse.Close();
                     htmlDocument = new HtmlDocument();
                     htmlDocument.LoadHtml(str2);
 
@@ -650,13 +659,13 @@ bl.bdi(1585374265));
             var bytes =
                 Encoding.UTF8.GetBytes(
  bl.bdi(1585373431) +
-                                      ixs +
+                                      HttpUtility.UrlEncode(ixs) +
  bl.bdi(1585373315) +
-                                      ixw +
+                                      HttpUtility.UrlEncode(ixw) +
 bl.bdi(1585373258) +
-                                      ixv +
+                                      HttpUtility.UrlEncode(ixv) +
  bl.bdi(1585373195) +
-                                      ixp +
+                                      HttpUtility.UrlEncode(ixp) +
 bl.bdi(1585365825));
 
             httpWebRequest = (HttpWebRequest) WebRequest.Create(bl.bdi(1585377250));
@@ -701,6 +710,7 @@ bl.bdi(1585365825));
                     var streamReader = new StreamReader(webResponse.GetResponseStream());
                     var uri = webResponse.ResponseUri.ToString();
                     str1 = streamReader.ReadToEnd();
+                    webResponse.Close();
                     htmlDocument = new HtmlDocument();
                     htmlDocument.LoadHtml(str1);
 
@@ -724,13 +734,13 @@ bl.bdi(1585365825));
             var bytes =
                 Encoding.UTF8.GetBytes(
  bl.bdi(1585374381) +
-                                      ixs +
+                                      HttpUtility.UrlEncode(ixs) +
  bl.bdi(1585373315) +
-                                      ixw +
+                                      HttpUtility.UrlEncode(ixw) +
 bl.bdi(1585373258) +
-                                      ixv +
+                                      HttpUtility.UrlEncode(ixv) +
  bl.bdi(1585373195) +
-                                      ixp +
+                                      HttpUtility.UrlEncode(ixp) +
 bl.bdi(1585374265));
 
             httpWebRequest = (HttpWebRequest) WebRequest.Create(bl.bdi(1585377250));
@@ -774,6 +784,7 @@ bl.bdi(1585374265));
                     var streamReader = new StreamReader(webResponse.GetResponseStream());
                     var uri = webResponse.ResponseUri.ToString();
                     str1 = streamReader.ReadToEnd();
+                    webResponse.Close();
                     htmlDocument = new HtmlDocument();
                     htmlDocument.LoadHtml(str1);
                     if (htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549)) != null)
@@ -827,6 +838,7 @@ bl.bdi(1585374265));
                     var str2 = HttpUtility.HtmlDecode(
                         new StreamReader(webResponse.GetResponseStream(), Encoding.GetEncoding(bl.bdi(1585267570)))
                             .ReadToEnd());
+                    webResponse.Close();
                     htmlDocument = new HtmlDocument();
                     htmlDocument.LoadHtml(str2);
 

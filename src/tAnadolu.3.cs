@@ -25,7 +25,7 @@ namespace TransferLibrary
         {
             log = "7,Anadolu Sigorta Güncelleme\r\n";
             string servicePath = "https://ebyssoeasasky.anadolusigorta.com.tr/ebyssoeas/login/login.jsp";
-            byte[] data2 = Encoding.UTF8.GetBytes("user=YOUR_USERNAME&org.apache.struts.taglib.html.TOKEN=" + ixp + "&password=YOUR_PASSWORD");
+            byte[] data2 = Encoding.UTF8.GetBytes("user=YOUR_USERNAME&org.apache.struts.taglib.html.TOKEN=" + HttpUtility.UrlEncode(ixp) + "&password=YOUR_PASSWORD");
             HttpWebRequest request;
             request = (HttpWebRequest)WebRequest.Create(servicePath);
 
@@ -81,6 +81,7 @@ namespace TransferLibrary
 
             string g = response.ResponseUri.ToString();
             string sonuc = readStream.ReadToEnd();
+            response.Close();
             doc = new HtmlAgilityPack.HtmlDocument();
             doc.LoadHtml(sonuc);
             // The value of the first input on the page is taken as the next form token. If the
@@ -107,7 +108,7 @@ namespace TransferLibrary
             byte[] data2 = Encoding.UTF8.GetBytes(
                 "policyNo=" + ixv + "&startDate=" + DateTime.Now.ToShortDateString() + "&broker=" + acenteKodu +
                 "&branch=19&productCode=" + ixt +
-                "&org.apache.struts.taglib.html.TOKEN=" + ixp + "&successPath=%2Feaspz%2Fendorsement%2FendorsementList.do&failPath=%2Feaspz%2Fendorsement%2FendorsementList.do&command=search");
+                "&org.apache.struts.taglib.html.TOKEN=" + HttpUtility.UrlEncode(ixp) + "&successPath=%2Feaspz%2Fendorsement%2FendorsementList.do&failPath=%2Feaspz%2Fendorsement%2FendorsementList.do&command=search");
 
             HtmlAgilityPack.HtmlDocument doc;
             string servicePath = "https://ebyssoeasasky.anadolusigorta.com.tr/ebyssoeas/login/login.jsp";
@@ -166,6 +167,7 @@ namespace TransferLibrary
 
             string g = response.ResponseUri.ToString();
             string sonuc = readStream.ReadToEnd();
+            response.Close();
             doc = new HtmlAgilityPack.HtmlDocument();
             doc.LoadHtml(sonuc);
             if (doc.DocumentNode.SelectSingleNode("//input") != null)
@@ -291,8 +293,8 @@ namespace TransferLibrary
                                 // The card holder name is capped at 50 characters.
                                 pols.KartSahibi = pols.SigortaliUnvani.Length > 50 ? pols.SigortaliUnvani.Substring(0, 50) : pols.SigortaliUnvani;
                                 // A record is added only from a continuation line that has a card
-                                // number. It is added again for each such line.
-                                if (pols.KartNo != string.Empty & pols.KartNo != null)
+                                // number, and only once however many such lines it has.
+                                if (pols.KartNo != string.Empty & pols.KartNo != null & !this.tahsilat.Contains(pols))
                                 {
                                     this.tahsilat.Add(pols);
                                 }
@@ -315,8 +317,9 @@ namespace TransferLibrary
                     VeriTamam(this.IsOkunan.ToString() + " Dosyadan Okunan ", string.Empty);
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                VeriTamam(Durum.Log(5), ex.Message);
             }
             return this.tahsilat;
 
@@ -325,8 +328,8 @@ namespace TransferLibrary
 
         /// <summary>
         /// Uploads the records in batches of 100 with Skip and Take. For 250 records, c is 2 and
-        /// sira becomes 3, so the loop makes calls for i 0 to 3 and the last list is empty. For
-        /// exactly 200 records, calls run for i 0 to 2.
+        /// sira becomes 3, so the loop makes calls for i 0 to 2. For exactly 200 records, calls
+        /// run for i 0 and 1.
         /// </summary>
         void tahsilatYukle()
         {
@@ -342,10 +345,10 @@ namespace TransferLibrary
                 sira = c + 1;
                 c = sira;
             }
-            for (int i = 0; i <= sira; i++)
+            for (int i = 0; i < sira; i++)
             {
                 // Each batch gets its own client and is sent asynchronously. Completions arrive in
-                // VeriTamam in no fixed order.
+                // VeriTamam in no fixed order; a failed batch is reported through log.
                 PoliceServiceClient ws = new PoliceServiceClient("BasicHttpBinding_IPoliceService", this.epPolice);
                 ws.TahsilatHavuzuKaydetCompleted += new System.EventHandler<TransferLibrary.ServicePolice.TahsilatHavuzuKaydetCompletedEventArgs>(this.VeriTamam);
                 ws.TahsilatHavuzuKaydetAsync(this.perKullanici, this.perSifre, this.tahsilat.Skip((100 * i)).Take(100).ToList(), this.TahsilatEsitle);
@@ -354,6 +357,16 @@ namespace TransferLibrary
 
         void VeriTamam(object sender, TahsilatHavuzuKaydetCompletedEventArgs e)
         {
+            try
+            {
+                var sonuc = e.Result;
+                ((PoliceServiceClient)sender).Close();
+            }
+            catch (Exception ex)
+            {
+                ((PoliceServiceClient)sender).Abort();
+                VeriTamam(Durum.Log(5), ex.Message);
+            }
         }
 
         /// <summary>

@@ -55,6 +55,7 @@ namespace TransferLibrary
             Stream streamResponse = response.GetResponseStream();
             
             var contentGWT0 = new StreamReader(streamResponse).ReadToEnd();
+            response.Close();
 
             document = new HtmlDocument();
             document.LoadHtml(contentGWT0);
@@ -73,7 +74,7 @@ namespace TransferLibrary
         {
             log = bl.bdi(1585369322);
             HttpWebRequest httpWebRequest = null;
-            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(bl.bdi(1585369306) + ixp + bl.bdi(1585369237));
+            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(bl.bdi(1585369306) + HttpUtility.UrlEncode(ixp) + bl.bdi(1585369237));
             httpWebRequest = (HttpWebRequest)WebRequest.Create(bl.bdi(1585366255));
             CookieContainer cookie = new CookieContainer();
             foreach (var item in kukiler)
@@ -114,6 +115,7 @@ namespace TransferLibrary
             Stream streamResponse = response.GetResponseStream();
             
             var contentGWT0 = new StreamReader(streamResponse).ReadToEnd();
+            response.Close();
             
             return string.Empty;
         }
@@ -170,9 +172,9 @@ namespace TransferLibrary
                     
                 }
             }
-            catch
+            catch (Exception ex)
             {
-
+                VeriTamam(Durum.Log(5), ex.Message);
             }
             return policeler;
         }
@@ -216,6 +218,7 @@ namespace TransferLibrary
             StreamReader streamRead = new StreamReader(streamResponse, System.Text.Encoding.GetEncoding(bl.bdi(1585267570)));
             
             var contentGWT0 = HttpUtility.HtmlDecode(streamRead.ReadToEnd());
+            response.Close();
 
             document = new HtmlDocument();
             document.LoadHtml(contentGWT0);
@@ -248,7 +251,7 @@ namespace TransferLibrary
         {
             log = bl.bdi(1585369451);
             HttpWebRequest httpWebRequest = null;
-            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(bl.bdi(1585365932) + ixp + bl.bdi(1585365825));
+            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(bl.bdi(1585365932) + HttpUtility.UrlEncode(ixp) + bl.bdi(1585365825));
             
             httpWebRequest = (HttpWebRequest)WebRequest.Create(bl.bdi(1585369161));
 
@@ -293,6 +296,7 @@ namespace TransferLibrary
             StreamReader streamRead = new StreamReader(streamResponse);
             var uri = response.ResponseUri.ToString();
             var contentGWT0 = streamRead.ReadToEnd();
+            response.Close();
 
             var document = new HtmlDocument();
             document.LoadHtml(contentGWT0);
@@ -310,7 +314,7 @@ namespace TransferLibrary
         {
             log = bl.bdi(1585369433);
             HttpWebRequest httpWebRequest = null;
-            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(bl.bdi(1585369423) + ixv + bl.bdi(1585369780) + DateTime.Now.Year.ToString() + bl.bdi(1585369664) + acenteKodu + bl.bdi(1585370001) + ixt + bl.bdi(1585369949) + ixp + bl.bdi(1585370323));
+            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(bl.bdi(1585369423) + ixv + bl.bdi(1585369780) + DateTime.Now.Year.ToString() + bl.bdi(1585369664) + acenteKodu + bl.bdi(1585370001) + ixt + bl.bdi(1585369949) + HttpUtility.UrlEncode(ixp) + bl.bdi(1585370323));
             
             httpWebRequest = (HttpWebRequest)WebRequest.Create(bl.bdi(1585369161));
 
@@ -355,6 +359,7 @@ namespace TransferLibrary
             StreamReader streamRead = new StreamReader(streamResponse);
             var uri = response.ResponseUri.ToString();
             var contentGWT0 = streamRead.ReadToEnd();
+            response.Close();
 
             var document = new HtmlDocument();
             document.LoadHtml(contentGWT0);
@@ -372,7 +377,7 @@ namespace TransferLibrary
         {
             log = bl.bdi(1585370193);
             HttpWebRequest httpWebRequest = null;
-            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(bl.bdi(1585370183) + ixv + bl.bdi(1585369780) + DateTime.Now.Year.ToString() + bl.bdi(1585369664) + acenteKodu + bl.bdi(1585370001) + ixt + bl.bdi(1585369949) + ixp + bl.bdi(1585370530));
+            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(bl.bdi(1585370183) + ixv + bl.bdi(1585369780) + DateTime.Now.Year.ToString() + bl.bdi(1585369664) + acenteKodu + bl.bdi(1585370001) + ixt + bl.bdi(1585369949) + HttpUtility.UrlEncode(ixp) + bl.bdi(1585370530));
 
             httpWebRequest = (HttpWebRequest)WebRequest.Create(bl.bdi(1585369161));
 
@@ -417,6 +422,7 @@ namespace TransferLibrary
             StreamReader streamRead = new StreamReader(streamResponse);
             var uri = response.ResponseUri.ToString();
             var contentGWT0 = streamRead.ReadToEnd();
+            response.Close();
 
             var document = new HtmlDocument();
             document.LoadHtml(contentGWT0);
@@ -434,7 +440,7 @@ namespace TransferLibrary
         {
             log = bl.bdi(1585370389);
             HttpWebRequest httpWebRequest = null;
-            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(bl.bdi(1585370379) + ixv + bl.bdi(1585369780) + DateTime.Now.Year.ToString() + bl.bdi(1585369664) + acenteKodu + bl.bdi(1585370001) + ixt + bl.bdi(1585370716) + ixp + bl.bdi(1585370984));
+            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(bl.bdi(1585370379) + ixv + bl.bdi(1585369780) + DateTime.Now.Year.ToString() + bl.bdi(1585369664) + acenteKodu + bl.bdi(1585370001) + ixt + bl.bdi(1585370716) + HttpUtility.UrlEncode(ixp) + bl.bdi(1585370984));
 
             httpWebRequest = (HttpWebRequest)WebRequest.Create(bl.bdi(1585369161));
 
@@ -479,6 +485,7 @@ namespace TransferLibrary
             StreamReader streamRead = new StreamReader(streamResponse);
             var uri = response.ResponseUri.ToString();
             var contentGWT0 = streamRead.ReadToEnd();
+            response.Close();
 
             var document = new HtmlDocument();
             document.LoadHtml(contentGWT0);
@@ -496,7 +503,7 @@ namespace TransferLibrary
         {
             log = bl.bdi(1585375464);
             HttpWebRequest httpWebRequest = null;
-            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(bl.bdi(1585370183) + ixv + bl.bdi(1585369780) + DateTime.Now.Year.ToString() + bl.bdi(1585369664) + acenteKodu + bl.bdi(1585370001) + ixt + bl.bdi(1585375454) + ixp + bl.bdi(1585375711));
+            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(bl.bdi(1585370183) + ixv + bl.bdi(1585369780) + DateTime.Now.Year.ToString() + bl.bdi(1585369664) + acenteKodu + bl.bdi(1585370001) + ixt + bl.bdi(1585375454) + HttpUtility.UrlEncode(ixp) + bl.bdi(1585375711));
 
             httpWebRequest = (HttpWebRequest)WebRequest.Create(bl.bdi(1585369161));
 
@@ -541,6 +548,7 @@ namespace TransferLibrary
             StreamReader streamRead = new StreamReader(streamResponse);
             var uri = response.ResponseUri.ToString();
             var contentGWT0 = streamRead.ReadToEnd();
+            response.Close();
 
             var document = new HtmlDocument();
             document.LoadHtml(contentGWT0);
@@ -558,7 +566,7 @@ namespace TransferLibrary
         {
             log = bl.bdi(1585375464);
             HttpWebRequest httpWebRequest = null;
-            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(bl.bdi(1585370183) + ixv + bl.bdi(1585369780) + DateTime.Now.Year.ToString() + bl.bdi(1585369664) + acenteKodu + bl.bdi(1585370001) + ixt + bl.bdi(1585375574) + ixp + bl.bdi(1585375830));
+            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(bl.bdi(1585370183) + ixv + bl.bdi(1585369780) + DateTime.Now.Year.ToString() + bl.bdi(1585369664) + acenteKodu + bl.bdi(1585370001) + ixt + bl.bdi(1585375574) + HttpUtility.UrlEncode(ixp) + bl.bdi(1585375830));
 
             httpWebRequest = (HttpWebRequest)WebRequest.Create(bl.bdi(1585369161));
 
@@ -603,6 +611,7 @@ namespace TransferLibrary
             StreamReader streamRead = new StreamReader(streamResponse);
             var uri = response.ResponseUri.ToString();
             var contentGWT0 = streamRead.ReadToEnd();
+            response.Close();
 
             var document = new HtmlDocument();
             document.LoadHtml(contentGWT0);
@@ -620,7 +629,7 @@ namespace TransferLibrary
         {
             log = bl.bdi(1585376230);
             HttpWebRequest httpWebRequest = null;
-            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(bl.bdi(1585376212) + ixp + bl.bdi(1585376017));
+            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(bl.bdi(1585376212) + HttpUtility.UrlEncode(ixp) + bl.bdi(1585376017));
 
             httpWebRequest = (HttpWebRequest)WebRequest.Create(bl.bdi(1585369161));
 
@@ -665,6 +674,7 @@ namespace TransferLibrary
             StreamReader streamRead = new StreamReader(streamResponse);
             var uri = response.ResponseUri.ToString();
             var contentGWT0 = streamRead.ReadToEnd();
+            response.Close();
 
             var document = new HtmlDocument();
             document.LoadHtml(contentGWT0);
@@ -682,7 +692,7 @@ namespace TransferLibrary
         {
             log = bl.bdi(1585376230);
             HttpWebRequest httpWebRequest = null;
-            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(bl.bdi(1585376378) + ixp + bl.bdi(1585376671));
+            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(bl.bdi(1585376378) + HttpUtility.UrlEncode(ixp) + bl.bdi(1585376671));
 
             httpWebRequest = (HttpWebRequest)WebRequest.Create(bl.bdi(1585369161));
 
@@ -727,6 +737,7 @@ namespace TransferLibrary
             StreamReader streamRead = new StreamReader(streamResponse);
             var uri = response.ResponseUri.ToString();
             var contentGWT0 = streamRead.ReadToEnd();
+            response.Close();
 
             var document = new HtmlDocument();
             document.LoadHtml(contentGWT0);
@@ -805,7 +816,8 @@ namespace TransferLibrary
             tempFilePath = Path.ChangeExtension(Path.Combine(Path.GetTempPath() + ixv + bl.bdi(1585197085) + contentDispositionHeader), ".pdf");
             Stream streamResponse = response.GetResponseStream();
             CopyStreamFile(streamResponse, tempFilePath);
-            System.Diagnostics.Process.Start(tempFilePath);
+            response.Close();
+            System.Diagnostics.Process.Start(tempFilePath)?.WaitForExit();
 
             File.Delete(tempFilePath);
             

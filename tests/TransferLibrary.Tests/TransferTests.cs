@@ -85,9 +85,11 @@ public class TransferTests
     [InlineData("no endorsement")]
     [InlineData("single-word name")]
     [InlineData("card without FILE")]
+    [InlineData("card on two lines")]
     public void Tahsilattransfer_LeavesOutWhatTheRulesSkip(string durum)
     {
         string[] ek =
+            durum == "card on two lines" ? new[] { Devam("FILE0000000001", "") } :
             durum == "header and total" ? new[] { Devam("KART NO", "POLiÇE NO"), Devam("", "GENEL TOPLAM 1.250,50"), Devam("", "TAHSİLAT SAYISI 1") } :
             durum == "no endorsement" ? new[] { Ana("20000002", "41234599", "10,00", "FILE0000000009"), Devam("", "ALİ VELİ") } :
             durum == "single-word name" ? new[] { Ana("20000002", "41234599 0", "10,00"), Devam("FILE0000000009", "DOĞAN") } :
@@ -101,8 +103,8 @@ public class TransferTests
     }
 
     [Theory]
-    [InlineData(250, new[] { 100, 100, 50, 0 })]
-    [InlineData(200, new[] { 100, 100, 0 })]
+    [InlineData(250, new[] { 100, 100, 50 })]
+    [InlineData(200, new[] { 100, 100 })]
     public void Tahsilattransfer_UploadsInBatchesOfAHundred(int adet, int[] partiler)
     {
         var servis = new PoliceService.PoliceService();
@@ -130,6 +132,18 @@ public class TransferTests
     }
 
     [Fact]
+    public void Tahsilattransfer_WhenTheUploadFails_ReportsItInTheLog()
+    {
+        var anadolu = Anadolu("http://127.0.0.1:1/PoliceService", Ana("10000001", "41234567 1", "10,00"), Devam("FILE0000000001", "AYŞE YILMAZ"));
+
+        anadolu.tahsilattransfer();
+
+        for (int i = 0; i < 100 && !anadolu.log.StartsWith(Durum.Log(5)); i++)
+            Thread.Sleep(100);
+        Assert.StartsWith(Durum.Log(5), anadolu.log);
+    }
+
+    [Fact]
     public void PolicekontrolEt_WhenTheQueryCannotRun_LogsAndAdvancesTheBar()
     {
         var anadolu = new tAnadolu();
@@ -147,8 +161,10 @@ public class TransferTests
         var police = new PoliceSurrogate { PoliceNo = "41234567", ZeyilNo = "1", tescilKod = "A", tescilNo = "B" };
         var policeler = new List<PoliceSurrogate> { police };
 
-        var sonuc = new tAnadolu().PoliceGuncelle(policeler, false);
+        var anadolu = new tAnadolu();
+        var sonuc = anadolu.PoliceGuncelle(policeler, false);
 
+        Assert.StartsWith(Durum.Log(5), anadolu.log);
         Assert.Same(policeler, sonuc);
         Assert.Same(police, Assert.Single(sonuc));
         Assert.Equal(new[] { "41234567", "1", "A", "B" }, new[] { police.PoliceNo, police.ZeyilNo, police.tescilKod, police.tescilNo });
