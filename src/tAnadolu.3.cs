@@ -204,6 +204,7 @@ namespace TransferLibrary
                             if (ss != string.Empty)
                             {
                                 pols = new TahsilatHavuzuSurregate();
+                                this.IsOkunan++;
                                 pols.IslemNo = ss;
                                 pols.IslemTarihi = DateTime.Parse(text.Substring(8, 10).Trim());
 
@@ -297,6 +298,7 @@ namespace TransferLibrary
                                 if (pols.KartNo != string.Empty & pols.KartNo != null & !this.tahsilat.Contains(pols))
                                 {
                                     this.tahsilat.Add(pols);
+                                    this.IsTransfer++;
                                 }
                             }
 

@@ -58,6 +58,7 @@ public class TransferTests
 
             var kayitlar = anadolu.tahsilattransfer();
 
+            Assert.Equal("3 Dosyadan Okunan 3 Tranfer Edilen", anadolu.log);
             Assert.Equal(new[] { "10000001", "10000002", "10000003" }, kayitlar.Select(k => k.IslemNo));
             var ilk = kayitlar[0];
             Assert.Equal(new DateTime(2026, 11, 5), ilk.IslemTarihi);
