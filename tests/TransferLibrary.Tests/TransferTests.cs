@@ -70,7 +70,7 @@ public class TransferTests
             Assert.Null(kayitlar[2].SigortaliSoyadi);
             Assert.Equal(new object[] { 7, "8523", "ANADOLU SİGORTA", 19 }, new object[] { ilk.SirketID, ilk.SirketKodu, ilk.SirketAdi, ilk.BransNo });
 
-            var alinan = Bekle(servis, 2).SelectMany(p => p).OrderBy(k => k.IslemNo).ToList();
+            var alinan = Bekle(servis, 1).SelectMany(p => p).OrderBy(k => k.IslemNo).ToList();
             Assert.Equal(new[] { "10000001", "10000002", "10000003" }, alinan.Select(k => k.IslemNo));
             Assert.Equal(new[] { "AYŞE YILMAZ", "MEHMET ALİ ÖZTÜRK", "ŞÜKRÜ İHSAN ÇAĞLAR GÜNEŞ" }, alinan.Select(k => k.SigortaliUnvani));
             Assert.Equal(3400.75m, alinan[2].Tutar);
