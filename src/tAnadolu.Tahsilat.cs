@@ -18,14 +18,14 @@ namespace TransferLibrary
     public partial class tAnadolu
     {
         /// <summary>
-        /// Posts the portal login form. The Struts token in ixp must hold the value from the
-        /// previous page, and the token in the reply is stored back into ixp for the next call.
+        /// Posts the portal login form. The Struts token in formToken must hold the value from the
+        /// previous page, and the token in the reply is stored back into formToken for the next call.
         /// </summary>
         public string policeGeri6()
         {
             log = "7,Anadolu Sigorta Güncelleme\r\n";
             string servicePath = "https://ebyssoeasasky.anadolusigorta.com.tr/ebyssoeas/login/login.jsp";
-            byte[] data2 = Encoding.UTF8.GetBytes("user=YOUR_USERNAME&org.apache.struts.taglib.html.TOKEN=" + HttpUtility.UrlEncode(ixp) + "&password=YOUR_PASSWORD");
+            byte[] data2 = Encoding.UTF8.GetBytes("user=YOUR_USERNAME&org.apache.struts.taglib.html.TOKEN=" + HttpUtility.UrlEncode(formToken) + "&password=YOUR_PASSWORD");
             HttpWebRequest request;
             request = (HttpWebRequest)WebRequest.Create(servicePath);
 
@@ -85,10 +85,10 @@ namespace TransferLibrary
             doc = new HtmlAgilityPack.HtmlDocument();
             doc.LoadHtml(sonuc);
             // The value of the first input on the page is taken as the next form token. If the
-            // page has no input, ixp keeps its old value.
+            // page has no input, formToken keeps its old value.
             if (doc.DocumentNode.SelectSingleNode("//input") != null)
             {
-                this.ixp = doc.DocumentNode.SelectSingleNode("//input").GetAttributeValue("value", string.Empty);
+                this.formToken = doc.DocumentNode.SelectSingleNode("//input").GetAttributeValue("value", string.Empty);
 
             }
             return sonuc;
@@ -97,7 +97,7 @@ namespace TransferLibrary
         }
 
         /// <summary>
-        /// Runs the endorsement search for policy ixv and product ixt under agency acenteKodu in
+        /// Runs the endorsement search for policy policeNo and product urunKodu under agency acenteKodu in
         /// branch 19. It needs the token from policeGeri6 and refreshes it the same way.
         /// </summary>
         public string policeGeri7()
@@ -106,9 +106,9 @@ namespace TransferLibrary
             // startDate uses ToShortDateString, so its format follows the current culture of the
             // machine.
             byte[] data2 = Encoding.UTF8.GetBytes(
-                "policyNo=" + ixv + "&startDate=" + DateTime.Now.ToShortDateString() + "&broker=" + acenteKodu +
-                "&branch=19&productCode=" + ixt +
-                "&org.apache.struts.taglib.html.TOKEN=" + HttpUtility.UrlEncode(ixp) + "&successPath=%2Feaspz%2Fendorsement%2FendorsementList.do&failPath=%2Feaspz%2Fendorsement%2FendorsementList.do&command=search");
+                "policyNo=" + policeNo + "&startDate=" + DateTime.Now.ToShortDateString() + "&broker=" + acenteKodu +
+                "&branch=19&productCode=" + urunKodu +
+                "&org.apache.struts.taglib.html.TOKEN=" + HttpUtility.UrlEncode(formToken) + "&successPath=%2Feaspz%2Fendorsement%2FendorsementList.do&failPath=%2Feaspz%2Fendorsement%2FendorsementList.do&command=search");
 
             HtmlAgilityPack.HtmlDocument doc;
             string servicePath = "https://ebyssoeasasky.anadolusigorta.com.tr/ebyssoeas/login/login.jsp";
@@ -117,8 +117,8 @@ namespace TransferLibrary
 
 
             request = (HttpWebRequest)WebRequest.Create(servicePath);
-            // The posted path is kept in ixu so later code can use it.
-            ixu = servicePath;
+            // The posted path is kept in sonAdres so later code can use it.
+            sonAdres = servicePath;
             CookieContainer cookie = new CookieContainer();
             foreach (CookieBilgisi c in kukiler)
             {
@@ -172,7 +172,7 @@ namespace TransferLibrary
             doc.LoadHtml(sonuc);
             if (doc.DocumentNode.SelectSingleNode("//input") != null)
             {
-                this.ixp = doc.DocumentNode.SelectSingleNode("//input").GetAttributeValue("value", string.Empty);
+                this.formToken = doc.DocumentNode.SelectSingleNode("//input").GetAttributeValue("value", string.Empty);
 
             }
             return sonuc;

@@ -18,12 +18,12 @@ namespace TransferLibrary
             // names the step that failed.
             log = bl.bdi(1585376230);
             HttpWebRequest httpWebRequest;
-            // The body is the previous reply's token, ixp, spliced between two fixed pieces. Call
-            // this only after a step that has refreshed ixp, or a stale token is posted.
+            // The body is the previous reply's token, formToken, spliced between two fixed pieces. Call
+            // this only after a step that has refreshed formToken, or a stale token is posted.
             var bytes =
                 Encoding.UTF8.GetBytes(
  bl.bdi(1585376518) +
-                                      HttpUtility.UrlEncode(ixp) +
+                                      HttpUtility.UrlEncode(formToken) +
 bl.bdi(1585376872));
 
             httpWebRequest = (HttpWebRequest) WebRequest.Create(bl.bdi(1585369161));
@@ -85,11 +85,11 @@ bl.bdi(1585376872));
                     htmlDocument.LoadHtml(str1);
 
 
-                    // ixp is replaced only when the node exists. If it is absent, the old value
+                    // formToken is replaced only when the node exists. If it is absent, the old value
                     // carries over to the next step. If the node exists but lacks the attribute,
-                    // ixp becomes an empty string.
+                    // formToken becomes an empty string.
                     if (htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549)) != null)
-                        ixp = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549))
+                        formToken = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549))
                             .GetAttributeValue(bl.bdi(1585197483), string.Empty);
                     // Returns the raw body before any HtmlDecode, unlike the GET steps.
                     return str1;
@@ -98,7 +98,7 @@ bl.bdi(1585376872));
         }
 
         /// <summary>
-        /// This GET step loads the page that yields ixs, ixw and ixp. police9 and the return steps
+        /// This GET step loads the page that yields ixs, ixw and formToken. police9 and the return steps
         /// need all three, so this call must come first.
         /// </summary>
         public string police8()
@@ -142,9 +142,9 @@ bl.bdi(1585376872));
                     htmlDocument.LoadHtml(str2);
 
                     if (htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549)) != null)
-                        ixp = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549))
+                        formToken = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549))
                             .GetAttributeValue(bl.bdi(1585197483), string.Empty);
-                    // ixs and ixw follow the same rule as ixp. A missing node leaves the previous
+                    // ixs and ixw follow the same rule as formToken. A missing node leaves the previous
                     // value; a node without the attribute yields an empty string.
                     if (htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585377153)) != null)
                         ixs = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585377153))
@@ -161,7 +161,7 @@ bl.bdi(1585376872));
         }
 
         /// <summary>
-        /// This posts the four state fields in a fixed order: ixs, ixw, ixv, ixp. ixv is not set
+        /// This posts the four state fields in a fixed order: ixs, ixw, policeNo, formToken. policeNo is not set
         /// anywhere in these methods, so it must already hold a value from elsewhere before this
         /// runs.
         /// </summary>
@@ -178,9 +178,9 @@ bl.bdi(1585376872));
  bl.bdi(1585373315) +
                                       HttpUtility.UrlEncode(ixw) +
 bl.bdi(1585373258) +
-                                      HttpUtility.UrlEncode(ixv) +
+                                      HttpUtility.UrlEncode(policeNo) +
  bl.bdi(1585373195) +
-                                      HttpUtility.UrlEncode(ixp) +
+                                      HttpUtility.UrlEncode(formToken) +
 bl.bdi(1585365825));
 
             httpWebRequest = (HttpWebRequest) WebRequest.Create(bl.bdi(1585377250));
@@ -230,7 +230,7 @@ bl.bdi(1585365825));
                     htmlDocument = new HtmlDocument();
                     htmlDocument.LoadHtml(str1);
                     if (htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549)) != null)
-                        ixp = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549))
+                        formToken = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549))
                             .GetAttributeValue(bl.bdi(1585197483), string.Empty);
 
                     return str1;
@@ -239,8 +239,8 @@ bl.bdi(1585365825));
         }
 
         /// <summary>
-        /// police10 and police11 send the same prefix and ixp but different trailing pieces. Each
-        /// relies on the ixp refreshed by the step before it.
+        /// police10 and police11 send the same prefix and formToken but different trailing pieces. Each
+        /// relies on the formToken refreshed by the step before it.
         /// </summary>
         public string police10()
         {
@@ -249,7 +249,7 @@ bl.bdi(1585365825));
             var bytes =
                 Encoding.UTF8.GetBytes(
  bl.bdi(1585373583) +
-                                      HttpUtility.UrlEncode(ixp) +
+                                      HttpUtility.UrlEncode(formToken) +
 bl.bdi(1585373498));
 
             httpWebRequest = (HttpWebRequest) WebRequest.Create(bl.bdi(1585377250));
@@ -298,7 +298,7 @@ bl.bdi(1585373498));
                     htmlDocument = new HtmlDocument();
                     htmlDocument.LoadHtml(str1);
                     if (htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549)) != null)
-                        ixp = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549))
+                        formToken = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549))
                             .GetAttributeValue(bl.bdi(1585197483), string.Empty);
                     return str1;
                 }
@@ -306,7 +306,7 @@ bl.bdi(1585373498));
         }
 
         /// <summary>
-        /// This must run after police10, since it posts the ixp that police10's reply left behind.
+        /// This must run after police10, since it posts the formToken that police10's reply left behind.
         /// </summary>
         public string police11()
         {
@@ -315,7 +315,7 @@ bl.bdi(1585373498));
             var bytes =
                 Encoding.UTF8.GetBytes(
  bl.bdi(1585373583) +
-                                      HttpUtility.UrlEncode(ixp) +
+                                      HttpUtility.UrlEncode(formToken) +
 bl.bdi(1585373845));
 
             httpWebRequest = (HttpWebRequest) WebRequest.Create(bl.bdi(1585377250));
@@ -364,7 +364,7 @@ bl.bdi(1585373845));
                     htmlDocument = new HtmlDocument();
                     htmlDocument.LoadHtml(str1);
                     if (htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549)) != null)
-                        ixp = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549))
+                        formToken = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549))
                             .GetAttributeValue(bl.bdi(1585197483), string.Empty);
                     return str1;
                 }
@@ -372,7 +372,7 @@ bl.bdi(1585373845));
         }
 
         /// <summary>
-        /// This GET step loads the return page. It only refreshes ixp, ixx and ixy and always
+        /// This GET step loads the return page. It only refreshes formToken, tescilKod and tescilNo and always
         /// returns an empty string, so callers read those fields instead.
         /// </summary>
         public string police12()
@@ -424,15 +424,15 @@ bl.bdi(1585373845));
                     htmlDocument.LoadHtml(str2);
 
                     if (htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549)) != null)
-                        ixp = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549))
+                        formToken = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549))
                             .GetAttributeValue(bl.bdi(1585197483), string.Empty);
 
-                    // ixx and ixy keep their old values when their nodes are absent.
+                    // tescilKod and tescilNo keep their old values when their nodes are absent.
                     if (htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585374114)) != null)
-                        ixx = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585374114))
+                        tescilKod = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585374114))
                             .GetAttributeValue(bl.bdi(1585197483), string.Empty);
                     if (htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585374008)) != null)
-                        ixy = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585374008))
+                        tescilNo = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585374008))
                             .GetAttributeValue(bl.bdi(1585197483), string.Empty);
 
                     return string.Empty;
@@ -442,7 +442,7 @@ bl.bdi(1585373845));
 
         /// <summary>
         /// This posts the same body as police9, but to the return page with a matching Referer. It
-        /// must follow police12 so that ixp comes from that page.
+        /// must follow police12 so that formToken comes from that page.
         /// </summary>
         public string policeGeri()
         {
@@ -455,9 +455,9 @@ bl.bdi(1585373845));
  bl.bdi(1585373315) +
                                       HttpUtility.UrlEncode(ixw) +
 bl.bdi(1585373258) +
-                                      HttpUtility.UrlEncode(ixv) +
+                                      HttpUtility.UrlEncode(policeNo) +
  bl.bdi(1585373195) +
-                                      HttpUtility.UrlEncode(ixp) +
+                                      HttpUtility.UrlEncode(formToken) +
 bl.bdi(1585365825));
 
             httpWebRequest = (HttpWebRequest) WebRequest.Create(bl.bdi(1585373705));
@@ -509,7 +509,7 @@ bl.bdi(1585365825));
                     htmlDocument.LoadHtml(str1);
 
                     if (htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549)) != null)
-                        ixp = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549))
+                        formToken = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549))
                             .GetAttributeValue(bl.bdi(1585197483), string.Empty);
 
                     return str1;
@@ -519,7 +519,7 @@ bl.bdi(1585365825));
 
         /// <summary>
         /// This differs from policeGeri only in the first and last fixed pieces; the field order
-        /// ixs, ixw, ixv, ixp is the same. ixs and ixw are still the values from police8, since the
+        /// ixs, ixw, policeNo, formToken is the same. ixs and ixw are still the values from police8, since the
         /// return-page GET does not refresh them.
         /// </summary>
         public string policeGeri1()
@@ -533,9 +533,9 @@ bl.bdi(1585365825));
  bl.bdi(1585373315) +
                                       HttpUtility.UrlEncode(ixw) +
 bl.bdi(1585373258) +
-                                      HttpUtility.UrlEncode(ixv) +
+                                      HttpUtility.UrlEncode(policeNo) +
  bl.bdi(1585373195) +
-                                      HttpUtility.UrlEncode(ixp) +
+                                      HttpUtility.UrlEncode(formToken) +
 bl.bdi(1585374265));
 
             httpWebRequest = (HttpWebRequest) WebRequest.Create(bl.bdi(1585373705));
@@ -586,7 +586,7 @@ bl.bdi(1585374265));
                     htmlDocument = new HtmlDocument();
                     htmlDocument.LoadHtml(str1);
                     if (htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549)) != null)
-                        ixp = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549))
+                        formToken = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549))
                             .GetAttributeValue(bl.bdi(1585197483), string.Empty);
                     return str1;
                 }
@@ -595,7 +595,7 @@ bl.bdi(1585374265));
 
         /// <summary>
         /// This GET targets the issuance page but sends the return page as Referer. It only
-        /// refreshes ixp and always returns an empty string.
+        /// refreshes formToken and always returns an empty string.
         /// </summary>
         public string policeGeri2()
         {
@@ -640,7 +640,7 @@ bl.bdi(1585374265));
                     htmlDocument.LoadHtml(str2);
 
                     if (htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549)) != null)
-                        ixp = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549))
+                        formToken = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549))
                             .GetAttributeValue(bl.bdi(1585197483), string.Empty);
 
                     return string.Empty;
@@ -649,7 +649,7 @@ bl.bdi(1585374265));
         }
 
         /// <summary>
-        /// This repeats the police9 body against the issuance page, using the ixp from
+        /// This repeats the police9 body against the issuance page, using the formToken from
         /// policeGeri2's reply.
         /// </summary>
         public string policeGeri3()
@@ -663,9 +663,9 @@ bl.bdi(1585374265));
  bl.bdi(1585373315) +
                                       HttpUtility.UrlEncode(ixw) +
 bl.bdi(1585373258) +
-                                      HttpUtility.UrlEncode(ixv) +
+                                      HttpUtility.UrlEncode(policeNo) +
  bl.bdi(1585373195) +
-                                      HttpUtility.UrlEncode(ixp) +
+                                      HttpUtility.UrlEncode(formToken) +
 bl.bdi(1585365825));
 
             httpWebRequest = (HttpWebRequest) WebRequest.Create(bl.bdi(1585377250));
@@ -715,7 +715,7 @@ bl.bdi(1585365825));
                     htmlDocument.LoadHtml(str1);
 
                     if (htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549)) != null)
-                        ixp = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549))
+                        formToken = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549))
                             .GetAttributeValue(bl.bdi(1585197483), string.Empty);
 
                     return str1;
@@ -725,7 +725,7 @@ bl.bdi(1585365825));
 
         /// <summary>
         /// This uses the same body layout as policeGeri1, posted to the issuance page. It depends
-        /// on the ixp that policeGeri3 left.
+        /// on the formToken that policeGeri3 left.
         /// </summary>
         public string policeGeri4()
         {
@@ -738,9 +738,9 @@ bl.bdi(1585365825));
  bl.bdi(1585373315) +
                                       HttpUtility.UrlEncode(ixw) +
 bl.bdi(1585373258) +
-                                      HttpUtility.UrlEncode(ixv) +
+                                      HttpUtility.UrlEncode(policeNo) +
  bl.bdi(1585373195) +
-                                      HttpUtility.UrlEncode(ixp) +
+                                      HttpUtility.UrlEncode(formToken) +
 bl.bdi(1585374265));
 
             httpWebRequest = (HttpWebRequest) WebRequest.Create(bl.bdi(1585377250));
@@ -788,7 +788,7 @@ bl.bdi(1585374265));
                     htmlDocument = new HtmlDocument();
                     htmlDocument.LoadHtml(str1);
                     if (htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549)) != null)
-                        ixp = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549))
+                        formToken = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549))
                             .GetAttributeValue(bl.bdi(1585197483), string.Empty);
                     return str1;
                 }
@@ -797,7 +797,7 @@ bl.bdi(1585374265));
 
         /// <summary>
         /// This is the final GET of the return sequence, on the page police7 posts to. It refreshes
-        /// only ixp and always returns an empty string.
+        /// only formToken and always returns an empty string.
         /// </summary>
         public string policeGeri5()
         {
@@ -843,7 +843,7 @@ bl.bdi(1585374265));
                     htmlDocument.LoadHtml(str2);
 
                     if (htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549)) != null)
-                        ixp = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549))
+                        formToken = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549))
                             .GetAttributeValue(bl.bdi(1585197483), string.Empty);
 
                     return string.Empty;

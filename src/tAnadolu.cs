@@ -54,17 +54,17 @@ namespace TransferLibrary
             var headers = response.Headers;
             Stream streamResponse = response.GetResponseStream();
             
-            var contentGWT0 = new StreamReader(streamResponse).ReadToEnd();
+            var icerik = new StreamReader(streamResponse).ReadToEnd();
             response.Close();
 
             document = new HtmlDocument();
-            document.LoadHtml(contentGWT0);
+            document.LoadHtml(icerik);
 
-            var gvtNode = document.DocumentNode.SelectSingleNode(bl.bdi(1585266549));
+            var tokenNode = document.DocumentNode.SelectSingleNode(bl.bdi(1585266549));
 
-            if (gvtNode != null)
+            if (tokenNode != null)
             {
-                ixp = gvtNode.GetAttributeValue(bl.bdi(1585197483), string.Empty);
+                formToken = tokenNode.GetAttributeValue(bl.bdi(1585197483), string.Empty);
             }
 
             return url;
@@ -74,7 +74,7 @@ namespace TransferLibrary
         {
             log = bl.bdi(1585369322);
             HttpWebRequest httpWebRequest = null;
-            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(bl.bdi(1585369306) + HttpUtility.UrlEncode(ixp) + bl.bdi(1585369237));
+            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(bl.bdi(1585369306) + HttpUtility.UrlEncode(formToken) + bl.bdi(1585369237));
             httpWebRequest = (HttpWebRequest)WebRequest.Create(bl.bdi(1585366255));
             CookieContainer cookie = new CookieContainer();
             foreach (var item in kukiler)
@@ -114,7 +114,7 @@ namespace TransferLibrary
             var headers = response.Headers;
             Stream streamResponse = response.GetResponseStream();
             
-            var contentGWT0 = new StreamReader(streamResponse).ReadToEnd();
+            var icerik = new StreamReader(streamResponse).ReadToEnd();
             response.Close();
             
             return string.Empty;
@@ -129,7 +129,7 @@ namespace TransferLibrary
 
                 foreach (var police in policeler)
                 {
-                        ixv = police.PoliceNo;
+                        policeNo = police.PoliceNo;
                         police1();
                         police2();
                         police3();
@@ -151,10 +151,10 @@ namespace TransferLibrary
                             police10();
                             police11();
                             police12();
-                            if (ixy != string.Empty)
+                            if (tescilNo != string.Empty)
                             {
-                                police.tescilKod = ixx;
-                                police.tescilNo = ixy;
+                                police.tescilKod = tescilKod;
+                                police.tescilNo = tescilNo;
                             }
                             if (policeler.Count > 1)
                             {
@@ -206,7 +206,7 @@ namespace TransferLibrary
             httpWebRequest.Method = bl.bdi(1585267348);
 
             httpWebRequest.CookieContainer = cookie;
-            httpWebRequest.Referer = ixu;
+            httpWebRequest.Referer = sonAdres;
             httpWebRequest.Accept = bl.bdi(1585267934);
             httpWebRequest.UserAgent = bl.bdi(1585262750);
             httpWebRequest.Host = bl.bdi(1585366012);
@@ -217,17 +217,17 @@ namespace TransferLibrary
             Stream streamResponse = response.GetResponseStream();
             StreamReader streamRead = new StreamReader(streamResponse, System.Text.Encoding.GetEncoding(bl.bdi(1585267570)));
             
-            var contentGWT0 = HttpUtility.HtmlDecode(streamRead.ReadToEnd());
+            var icerik = HttpUtility.HtmlDecode(streamRead.ReadToEnd());
             response.Close();
 
             document = new HtmlDocument();
-            document.LoadHtml(contentGWT0);
+            document.LoadHtml(icerik);
 
-            var gvtNode = document.DocumentNode.SelectSingleNode(bl.bdi(1585266549));
+            var tokenNode = document.DocumentNode.SelectSingleNode(bl.bdi(1585266549));
 
-            if (gvtNode != null)
+            if (tokenNode != null)
             {
-                ixp = gvtNode.GetAttributeValue(bl.bdi(1585197483), string.Empty);
+                formToken = tokenNode.GetAttributeValue(bl.bdi(1585197483), string.Empty);
             }
 
             var acenteNode = document.DocumentNode.SelectSingleNode(bl.bdi(1585369565));
@@ -237,11 +237,11 @@ namespace TransferLibrary
                 acenteKodu = acenteNode.GetAttributeValue(bl.bdi(1585197483), string.Empty);
             }
 
-            var mvcToken = document.DocumentNode.SelectSingleNode(bl.bdi(1585369510));
+            var urunNode = document.DocumentNode.SelectSingleNode(bl.bdi(1585369510));
 
-            if (mvcToken != null)
+            if (urunNode != null)
             {
-                ixt = System.Web.HttpUtility.UrlEncode(Cevirici(mvcToken.GetAttributeValue(bl.bdi(1585197483), string.Empty)));
+                urunKodu = System.Web.HttpUtility.UrlEncode(Cevirici(urunNode.GetAttributeValue(bl.bdi(1585197483), string.Empty)));
             }
 
             return string.Empty;
@@ -251,7 +251,7 @@ namespace TransferLibrary
         {
             log = bl.bdi(1585369451);
             HttpWebRequest httpWebRequest = null;
-            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(bl.bdi(1585365932) + HttpUtility.UrlEncode(ixp) + bl.bdi(1585365825));
+            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(bl.bdi(1585365932) + HttpUtility.UrlEncode(formToken) + bl.bdi(1585365825));
             
             httpWebRequest = (HttpWebRequest)WebRequest.Create(bl.bdi(1585369161));
 
@@ -295,26 +295,26 @@ namespace TransferLibrary
             Stream streamResponse = response.GetResponseStream();
             StreamReader streamRead = new StreamReader(streamResponse);
             var uri = response.ResponseUri.ToString();
-            var contentGWT0 = streamRead.ReadToEnd();
+            var icerik = streamRead.ReadToEnd();
             response.Close();
 
             var document = new HtmlDocument();
-            document.LoadHtml(contentGWT0);
+            document.LoadHtml(icerik);
 
-            var gvtNode = document.DocumentNode.SelectSingleNode(bl.bdi(1585266549));
-            if (gvtNode != null)
+            var tokenNode = document.DocumentNode.SelectSingleNode(bl.bdi(1585266549));
+            if (tokenNode != null)
             {
-                ixp = gvtNode.GetAttributeValue(bl.bdi(1585197483), string.Empty);
+                formToken = tokenNode.GetAttributeValue(bl.bdi(1585197483), string.Empty);
             }
             
-            return contentGWT0;
+            return icerik;
         }
 
         public string police3()
         {
             log = bl.bdi(1585369433);
             HttpWebRequest httpWebRequest = null;
-            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(bl.bdi(1585369423) + ixv + bl.bdi(1585369780) + DateTime.Now.Year.ToString() + bl.bdi(1585369664) + acenteKodu + bl.bdi(1585370001) + ixt + bl.bdi(1585369949) + HttpUtility.UrlEncode(ixp) + bl.bdi(1585370323));
+            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(bl.bdi(1585369423) + policeNo + bl.bdi(1585369780) + DateTime.Now.Year.ToString() + bl.bdi(1585369664) + acenteKodu + bl.bdi(1585370001) + urunKodu + bl.bdi(1585369949) + HttpUtility.UrlEncode(formToken) + bl.bdi(1585370323));
             
             httpWebRequest = (HttpWebRequest)WebRequest.Create(bl.bdi(1585369161));
 
@@ -358,26 +358,26 @@ namespace TransferLibrary
             Stream streamResponse = response.GetResponseStream();
             StreamReader streamRead = new StreamReader(streamResponse);
             var uri = response.ResponseUri.ToString();
-            var contentGWT0 = streamRead.ReadToEnd();
+            var icerik = streamRead.ReadToEnd();
             response.Close();
 
             var document = new HtmlDocument();
-            document.LoadHtml(contentGWT0);
+            document.LoadHtml(icerik);
 
-            var gvtNode = document.DocumentNode.SelectSingleNode(bl.bdi(1585266549));
-            if (gvtNode != null)
+            var tokenNode = document.DocumentNode.SelectSingleNode(bl.bdi(1585266549));
+            if (tokenNode != null)
             {
-                ixp = gvtNode.GetAttributeValue(bl.bdi(1585197483), string.Empty);
+                formToken = tokenNode.GetAttributeValue(bl.bdi(1585197483), string.Empty);
             }
             
-            return contentGWT0;
+            return icerik;
         }
 
         public string police4()
         {
             log = bl.bdi(1585370193);
             HttpWebRequest httpWebRequest = null;
-            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(bl.bdi(1585370183) + ixv + bl.bdi(1585369780) + DateTime.Now.Year.ToString() + bl.bdi(1585369664) + acenteKodu + bl.bdi(1585370001) + ixt + bl.bdi(1585369949) + HttpUtility.UrlEncode(ixp) + bl.bdi(1585370530));
+            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(bl.bdi(1585370183) + policeNo + bl.bdi(1585369780) + DateTime.Now.Year.ToString() + bl.bdi(1585369664) + acenteKodu + bl.bdi(1585370001) + urunKodu + bl.bdi(1585369949) + HttpUtility.UrlEncode(formToken) + bl.bdi(1585370530));
 
             httpWebRequest = (HttpWebRequest)WebRequest.Create(bl.bdi(1585369161));
 
@@ -421,26 +421,26 @@ namespace TransferLibrary
             Stream streamResponse = response.GetResponseStream();
             StreamReader streamRead = new StreamReader(streamResponse);
             var uri = response.ResponseUri.ToString();
-            var contentGWT0 = streamRead.ReadToEnd();
+            var icerik = streamRead.ReadToEnd();
             response.Close();
 
             var document = new HtmlDocument();
-            document.LoadHtml(contentGWT0);
+            document.LoadHtml(icerik);
 
-            var gvtNode = document.DocumentNode.SelectSingleNode(bl.bdi(1585266549));
-            if (gvtNode != null)
+            var tokenNode = document.DocumentNode.SelectSingleNode(bl.bdi(1585266549));
+            if (tokenNode != null)
             {
-                ixp = gvtNode.GetAttributeValue(bl.bdi(1585197483), string.Empty);
+                formToken = tokenNode.GetAttributeValue(bl.bdi(1585197483), string.Empty);
             }
             
-            return contentGWT0;
+            return icerik;
         }
 
         public string police5()
         {
             log = bl.bdi(1585370389);
             HttpWebRequest httpWebRequest = null;
-            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(bl.bdi(1585370379) + ixv + bl.bdi(1585369780) + DateTime.Now.Year.ToString() + bl.bdi(1585369664) + acenteKodu + bl.bdi(1585370001) + ixt + bl.bdi(1585370716) + HttpUtility.UrlEncode(ixp) + bl.bdi(1585370984));
+            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(bl.bdi(1585370379) + policeNo + bl.bdi(1585369780) + DateTime.Now.Year.ToString() + bl.bdi(1585369664) + acenteKodu + bl.bdi(1585370001) + urunKodu + bl.bdi(1585370716) + HttpUtility.UrlEncode(formToken) + bl.bdi(1585370984));
 
             httpWebRequest = (HttpWebRequest)WebRequest.Create(bl.bdi(1585369161));
 
@@ -484,26 +484,26 @@ namespace TransferLibrary
             Stream streamResponse = response.GetResponseStream();
             StreamReader streamRead = new StreamReader(streamResponse);
             var uri = response.ResponseUri.ToString();
-            var contentGWT0 = streamRead.ReadToEnd();
+            var icerik = streamRead.ReadToEnd();
             response.Close();
 
             var document = new HtmlDocument();
-            document.LoadHtml(contentGWT0);
+            document.LoadHtml(icerik);
 
-            var gvtNode = document.DocumentNode.SelectSingleNode(bl.bdi(1585266549));
-            if (gvtNode != null)
+            var tokenNode = document.DocumentNode.SelectSingleNode(bl.bdi(1585266549));
+            if (tokenNode != null)
             {
-                ixp = gvtNode.GetAttributeValue(bl.bdi(1585197483), string.Empty);
+                formToken = tokenNode.GetAttributeValue(bl.bdi(1585197483), string.Empty);
             }
             
-            return contentGWT0;
+            return icerik;
         }
 
         public string police6()
         {
             log = bl.bdi(1585375464);
             HttpWebRequest httpWebRequest = null;
-            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(bl.bdi(1585370183) + ixv + bl.bdi(1585369780) + DateTime.Now.Year.ToString() + bl.bdi(1585369664) + acenteKodu + bl.bdi(1585370001) + ixt + bl.bdi(1585375454) + HttpUtility.UrlEncode(ixp) + bl.bdi(1585375711));
+            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(bl.bdi(1585370183) + policeNo + bl.bdi(1585369780) + DateTime.Now.Year.ToString() + bl.bdi(1585369664) + acenteKodu + bl.bdi(1585370001) + urunKodu + bl.bdi(1585375454) + HttpUtility.UrlEncode(formToken) + bl.bdi(1585375711));
 
             httpWebRequest = (HttpWebRequest)WebRequest.Create(bl.bdi(1585369161));
 
@@ -547,26 +547,26 @@ namespace TransferLibrary
             Stream streamResponse = response.GetResponseStream();
             StreamReader streamRead = new StreamReader(streamResponse);
             var uri = response.ResponseUri.ToString();
-            var contentGWT0 = streamRead.ReadToEnd();
+            var icerik = streamRead.ReadToEnd();
             response.Close();
 
             var document = new HtmlDocument();
-            document.LoadHtml(contentGWT0);
+            document.LoadHtml(icerik);
 
-            var gvtNode = document.DocumentNode.SelectSingleNode(bl.bdi(1585266549));
-            if (gvtNode != null)
+            var tokenNode = document.DocumentNode.SelectSingleNode(bl.bdi(1585266549));
+            if (tokenNode != null)
             {
-                ixp = gvtNode.GetAttributeValue(bl.bdi(1585197483), string.Empty);
+                formToken = tokenNode.GetAttributeValue(bl.bdi(1585197483), string.Empty);
             }
 
-            return contentGWT0;
+            return icerik;
         }
 
         public string policeYazdir()
         {
             log = bl.bdi(1585375464);
             HttpWebRequest httpWebRequest = null;
-            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(bl.bdi(1585370183) + ixv + bl.bdi(1585369780) + DateTime.Now.Year.ToString() + bl.bdi(1585369664) + acenteKodu + bl.bdi(1585370001) + ixt + bl.bdi(1585375574) + HttpUtility.UrlEncode(ixp) + bl.bdi(1585375830));
+            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(bl.bdi(1585370183) + policeNo + bl.bdi(1585369780) + DateTime.Now.Year.ToString() + bl.bdi(1585369664) + acenteKodu + bl.bdi(1585370001) + urunKodu + bl.bdi(1585375574) + HttpUtility.UrlEncode(formToken) + bl.bdi(1585375830));
 
             httpWebRequest = (HttpWebRequest)WebRequest.Create(bl.bdi(1585369161));
 
@@ -610,26 +610,26 @@ namespace TransferLibrary
             Stream streamResponse = response.GetResponseStream();
             StreamReader streamRead = new StreamReader(streamResponse);
             var uri = response.ResponseUri.ToString();
-            var contentGWT0 = streamRead.ReadToEnd();
+            var icerik = streamRead.ReadToEnd();
             response.Close();
 
             var document = new HtmlDocument();
-            document.LoadHtml(contentGWT0);
+            document.LoadHtml(icerik);
 
-            var gvtNode = document.DocumentNode.SelectSingleNode(bl.bdi(1585266549));
-            if (gvtNode != null)
+            var tokenNode = document.DocumentNode.SelectSingleNode(bl.bdi(1585266549));
+            if (tokenNode != null)
             {
-                ixp = gvtNode.GetAttributeValue(bl.bdi(1585197483), string.Empty);
+                formToken = tokenNode.GetAttributeValue(bl.bdi(1585197483), string.Empty);
             }
 
-            return contentGWT0;
+            return icerik;
         }
 
         public string policeYazdir1()
         {
             log = bl.bdi(1585376230);
             HttpWebRequest httpWebRequest = null;
-            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(bl.bdi(1585376212) + HttpUtility.UrlEncode(ixp) + bl.bdi(1585376017));
+            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(bl.bdi(1585376212) + HttpUtility.UrlEncode(formToken) + bl.bdi(1585376017));
 
             httpWebRequest = (HttpWebRequest)WebRequest.Create(bl.bdi(1585369161));
 
@@ -673,26 +673,26 @@ namespace TransferLibrary
             Stream streamResponse = response.GetResponseStream();
             StreamReader streamRead = new StreamReader(streamResponse);
             var uri = response.ResponseUri.ToString();
-            var contentGWT0 = streamRead.ReadToEnd();
+            var icerik = streamRead.ReadToEnd();
             response.Close();
 
             var document = new HtmlDocument();
-            document.LoadHtml(contentGWT0);
+            document.LoadHtml(icerik);
 
-            var gvtNode = document.DocumentNode.SelectSingleNode(bl.bdi(1585266549));
-            if (gvtNode != null)
+            var tokenNode = document.DocumentNode.SelectSingleNode(bl.bdi(1585266549));
+            if (tokenNode != null)
             {
-                ixp = gvtNode.GetAttributeValue(bl.bdi(1585197483), string.Empty);
+                formToken = tokenNode.GetAttributeValue(bl.bdi(1585197483), string.Empty);
             }
             
-            return contentGWT0;
+            return icerik;
         }
 
         public string policeYazdir2()
         {
             log = bl.bdi(1585376230);
             HttpWebRequest httpWebRequest = null;
-            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(bl.bdi(1585376378) + HttpUtility.UrlEncode(ixp) + bl.bdi(1585376671));
+            byte[] buffer = System.Text.Encoding.UTF8.GetBytes(bl.bdi(1585376378) + HttpUtility.UrlEncode(formToken) + bl.bdi(1585376671));
 
             httpWebRequest = (HttpWebRequest)WebRequest.Create(bl.bdi(1585369161));
 
@@ -736,23 +736,23 @@ namespace TransferLibrary
             Stream streamResponse = response.GetResponseStream();
             StreamReader streamRead = new StreamReader(streamResponse);
             var uri = response.ResponseUri.ToString();
-            var contentGWT0 = streamRead.ReadToEnd();
+            var icerik = streamRead.ReadToEnd();
             response.Close();
 
             var document = new HtmlDocument();
-            document.LoadHtml(contentGWT0);
+            document.LoadHtml(icerik);
 
-            var gvtNode = document.DocumentNode.SelectSingleNode(bl.bdi(1585266549));
-            if (gvtNode != null)
+            var tokenNode = document.DocumentNode.SelectSingleNode(bl.bdi(1585266549));
+            if (tokenNode != null)
             {
-                ixp = gvtNode.GetAttributeValue(bl.bdi(1585197483), string.Empty);
+                formToken = tokenNode.GetAttributeValue(bl.bdi(1585197483), string.Empty);
             }
             
-            var epolicyIndex = contentGWT0.IndexOf(bl.bdi(1585376550)) + 15;
-            var epolicyIndex2 = contentGWT0.IndexOf(bl.bdi(1585376524), epolicyIndex);
-            ixu = contentGWT0.Substring(epolicyIndex, epolicyIndex2 - epolicyIndex);
+            var epolicyIndex = icerik.IndexOf(bl.bdi(1585376550)) + 15;
+            var epolicyIndex2 = icerik.IndexOf(bl.bdi(1585376524), epolicyIndex);
+            sonAdres = icerik.Substring(epolicyIndex, epolicyIndex2 - epolicyIndex);
 
-            return contentGWT0;
+            return icerik;
         }
 
         public string policeYazdir3()
@@ -761,7 +761,7 @@ namespace TransferLibrary
             HttpWebRequest httpWebRequest = null;
             string tempFilePath, fileName;
             
-            var pdfUrl = ixu;
+            var pdfUrl = sonAdres;
             httpWebRequest = (HttpWebRequest)WebRequest.Create(pdfUrl);
             CookieContainer cookie = new CookieContainer();
             foreach (var item in kukiler)
@@ -813,7 +813,7 @@ namespace TransferLibrary
                 contentDispositionHeader = Path.GetFileName(contentDispositionHeader.Replace(bl.bdi(1585264526), string.Empty).Trim());
             }
 
-            tempFilePath = Path.ChangeExtension(Path.Combine(Path.GetTempPath() + ixv + bl.bdi(1585197085) + contentDispositionHeader), ".pdf");
+            tempFilePath = Path.ChangeExtension(Path.Combine(Path.GetTempPath() + policeNo + bl.bdi(1585197085) + contentDispositionHeader), ".pdf");
             Stream streamResponse = response.GetResponseStream();
             CopyStreamFile(streamResponse, tempFilePath);
             response.Close();

@@ -105,8 +105,8 @@ namespace TransferLibrary
         public bool TahsilatEsitle;
         public List<TahsilatHavuzuSurregate> tahsilat = new List<TahsilatHavuzuSurregate>();
         public List<PoliceSurrogate> havuz = new List<PoliceSurrogate>();
-        string acenteKodu, ixp, ixr, ixs, ixt, ixu, ixv, ixw;
-        string ixx = string.Empty, ixy = string.Empty;
+        string acenteKodu, formToken, ixr, ixs, urunKodu, sonAdres, policeNo, ixw;
+        string tescilKod = string.Empty, tescilNo = string.Empty;
 
         void acenteSecim1() { throw new NotSupportedException("acenteSecim1 bu kaynağın parçası değil."); }
         void policesorgu() { throw new NotSupportedException("policesorgu bu kaynağın parçası değil."); }
