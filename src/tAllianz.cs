@@ -555,7 +555,6 @@ namespace TransferLibrary
             dataStream.Close();
 
             WebResponse response = request.GetResponse();
-            var headers = response.Headers;
             var strHTML = HttpUtility.HtmlDecode(new StreamReader(response.GetResponseStream()).ReadToEnd());
             response.Close();
 
@@ -632,7 +631,6 @@ namespace TransferLibrary
             dataStream.Close();
 
             WebResponse response = request.GetResponse();
-            var headers = response.Headers;
             var strHTML = HttpUtility.HtmlDecode(new StreamReader(response.GetResponseStream()).ReadToEnd());
 
             HtmlDocument doc = new HtmlDocument();

@@ -73,13 +73,11 @@ namespace TransferLibrary
             requestStream.Close();
             WebResponse response = request.GetResponse();
 
-            WebHeaderCollection header = response.Headers;
 
 
             var receiveStream = response.GetResponseStream();
             StreamReader readStream = new StreamReader(receiveStream);
 
-            string g = response.ResponseUri.ToString();
             string sonuc = readStream.ReadToEnd();
             response.Close();
             doc = new HtmlAgilityPack.HtmlDocument();
@@ -159,13 +157,11 @@ namespace TransferLibrary
             requestStream.Close();
             WebResponse response = request.GetResponse();
 
-            WebHeaderCollection header = response.Headers;
 
 
             var receiveStream = response.GetResponseStream();
             StreamReader readStream = new StreamReader(receiveStream);
 
-            string g = response.ResponseUri.ToString();
             string sonuc = readStream.ReadToEnd();
             response.Close();
             doc = new HtmlAgilityPack.HtmlDocument();

@@ -75,10 +75,8 @@ bl.bdi(1585376872));
                     requestStream.Close();
                 }
                 var webResponse = httpWebRequest.GetResponse();
-                var headers = webResponse.Headers;
                 {
                     var streamReader = new StreamReader(webResponse.GetResponseStream());
-                    var uri = webResponse.ResponseUri.ToString();
                     str1 = streamReader.ReadToEnd();
                     webResponse.Close();
                     htmlDocument = new HtmlDocument();
@@ -131,7 +129,6 @@ bl.bdi(1585376872));
                 httpWebRequest.Headers.Add(bl.bdi(1585267599));
 
                 var webResponse = httpWebRequest.GetResponse();
-                var headers = webResponse.Headers;
                 {
                     // The body is HTML-decoded before parsing, so entities inside attribute values
                     // are already resolved when the fields are read.
@@ -221,10 +218,8 @@ bl.bdi(1585365825));
                     requestStream.Close();
                 }
                 var webResponse = httpWebRequest.GetResponse();
-                var headers = webResponse.Headers;
                 {
                     var streamReader = new StreamReader(webResponse.GetResponseStream());
-                    var uri = webResponse.ResponseUri.ToString();
                     str1 = streamReader.ReadToEnd();
                     webResponse.Close();
                     htmlDocument = new HtmlDocument();
@@ -289,10 +284,8 @@ bl.bdi(1585373498));
                     requestStream.Close();
                 }
                 var webResponse = httpWebRequest.GetResponse();
-                var headers = webResponse.Headers;
                 {
                     var streamReader = new StreamReader(webResponse.GetResponseStream());
-                    var uri = webResponse.ResponseUri.ToString();
                     str1 = streamReader.ReadToEnd();
                     webResponse.Close();
                     htmlDocument = new HtmlDocument();
@@ -355,10 +348,8 @@ bl.bdi(1585373845));
                     requestStream.Close();
                 }
                 var webResponse = httpWebRequest.GetResponse();
-                var headers = webResponse.Headers;
                 {
                     var streamReader = new StreamReader(webResponse.GetResponseStream());
-                    var uri = webResponse.ResponseUri.ToString();
                     str1 = streamReader.ReadToEnd();
                     webResponse.Close();
                     htmlDocument = new HtmlDocument();
@@ -411,7 +402,6 @@ bl.bdi(1585373845));
                 httpWebRequest.Headers.Add(bl.bdi(1585310565));
 
                 var webResponse = httpWebRequest.GetResponse();
-                var headers = webResponse.Headers;
                 {
                     // This reads with a named encoding rather than UTF-8, then HTML-decodes,
                     // before parsing. Changing the encoding alters how non-ASCII field values come
@@ -499,10 +489,8 @@ bl.bdi(1585365825));
                     requestStream.Close();
                 }
                 var webResponse = httpWebRequest.GetResponse();
-                var headers = webResponse.Headers;
                 {
                     var streamReader = new StreamReader(webResponse.GetResponseStream());
-                    var uri = webResponse.ResponseUri.ToString();
                     str1 = streamReader.ReadToEnd();
                     webResponse.Close();
                     htmlDocument = new HtmlDocument();
@@ -577,10 +565,8 @@ bl.bdi(1585374265));
                     requestStream.Close();
                 }
                 var webResponse = httpWebRequest.GetResponse();
-                var headers = webResponse.Headers;
                 {
                     var streamReader = new StreamReader(webResponse.GetResponseStream());
-                    var uri = webResponse.ResponseUri.ToString();
                     str1 = streamReader.ReadToEnd();
                     webResponse.Close();
                     htmlDocument = new HtmlDocument();
@@ -630,7 +616,6 @@ bl.bdi(1585374265));
                 httpWebRequest.Headers.Add(bl.bdi(1585310565));
 
                 var webResponse = httpWebRequest.GetResponse();
-                var headers = webResponse.Headers;
                 {
                     var str2 = HttpUtility.HtmlDecode(
                         new StreamReader(webResponse.GetResponseStream(), Encoding.GetEncoding(bl.bdi(1585267570)))
@@ -705,10 +690,8 @@ bl.bdi(1585365825));
                     requestStream.Close();
                 }
                 var webResponse = httpWebRequest.GetResponse();
-                var headers = webResponse.Headers;
                 {
                     var streamReader = new StreamReader(webResponse.GetResponseStream());
-                    var uri = webResponse.ResponseUri.ToString();
                     str1 = streamReader.ReadToEnd();
                     webResponse.Close();
                     htmlDocument = new HtmlDocument();
@@ -779,10 +762,8 @@ bl.bdi(1585374265));
                     requestStream.Close();
                 }
                 var webResponse = httpWebRequest.GetResponse();
-                var headers = webResponse.Headers;
                 {
                     var streamReader = new StreamReader(webResponse.GetResponseStream());
-                    var uri = webResponse.ResponseUri.ToString();
                     str1 = streamReader.ReadToEnd();
                     webResponse.Close();
                     htmlDocument = new HtmlDocument();
@@ -831,7 +812,6 @@ bl.bdi(1585374265));
                 httpWebRequest.Headers.Add(bl.bdi(1585310565));
 
                 var webResponse = httpWebRequest.GetResponse();
-                var headers = webResponse.Headers;
                 {
                     // The same named encoding and decode order as police12 apply, so the same
                     // field-value behaviour holds.

@@ -51,7 +51,6 @@ namespace TransferLibrary
             httpWebRequest.Host = bl.bdi(1585366012);
 
             var response = httpWebRequest.GetResponse();
-            var headers = response.Headers;
             Stream streamResponse = response.GetResponseStream();
             
             var icerik = new StreamReader(streamResponse).ReadToEnd();
@@ -111,7 +110,6 @@ namespace TransferLibrary
             stream.Close();
 
             var response = httpWebRequest.GetResponse();
-            var headers = response.Headers;
             Stream streamResponse = response.GetResponseStream();
             
             var icerik = new StreamReader(streamResponse).ReadToEnd();
@@ -213,7 +211,6 @@ namespace TransferLibrary
             httpWebRequest.Headers.Add(bl.bdi(1585267599));
             httpWebRequest.Headers.Add(bl.bdi(1585310565));
             var response = httpWebRequest.GetResponse();
-            var headers = response.Headers;
             Stream streamResponse = response.GetResponseStream();
             StreamReader streamRead = new StreamReader(streamResponse, System.Text.Encoding.GetEncoding(bl.bdi(1585267570)));
             
@@ -291,10 +288,8 @@ namespace TransferLibrary
             stream.Close();
 
             var response = httpWebRequest.GetResponse();
-            var headers = response.Headers;
             Stream streamResponse = response.GetResponseStream();
             StreamReader streamRead = new StreamReader(streamResponse);
-            var uri = response.ResponseUri.ToString();
             var icerik = streamRead.ReadToEnd();
             response.Close();
 
@@ -354,10 +349,8 @@ namespace TransferLibrary
             stream.Close();
 
             var response = httpWebRequest.GetResponse();
-            var headers = response.Headers;
             Stream streamResponse = response.GetResponseStream();
             StreamReader streamRead = new StreamReader(streamResponse);
-            var uri = response.ResponseUri.ToString();
             var icerik = streamRead.ReadToEnd();
             response.Close();
 
@@ -417,10 +410,8 @@ namespace TransferLibrary
             stream.Close();
 
             var response = httpWebRequest.GetResponse();
-            var headers = response.Headers;
             Stream streamResponse = response.GetResponseStream();
             StreamReader streamRead = new StreamReader(streamResponse);
-            var uri = response.ResponseUri.ToString();
             var icerik = streamRead.ReadToEnd();
             response.Close();
 
@@ -480,10 +471,8 @@ namespace TransferLibrary
             stream.Close();
 
             var response = httpWebRequest.GetResponse();
-            var headers = response.Headers;
             Stream streamResponse = response.GetResponseStream();
             StreamReader streamRead = new StreamReader(streamResponse);
-            var uri = response.ResponseUri.ToString();
             var icerik = streamRead.ReadToEnd();
             response.Close();
 
@@ -543,10 +532,8 @@ namespace TransferLibrary
             stream.Close();
 
             var response = httpWebRequest.GetResponse();
-            var headers = response.Headers;
             Stream streamResponse = response.GetResponseStream();
             StreamReader streamRead = new StreamReader(streamResponse);
-            var uri = response.ResponseUri.ToString();
             var icerik = streamRead.ReadToEnd();
             response.Close();
 
@@ -606,10 +593,8 @@ namespace TransferLibrary
             stream.Close();
 
             var response = httpWebRequest.GetResponse();
-            var headers = response.Headers;
             Stream streamResponse = response.GetResponseStream();
             StreamReader streamRead = new StreamReader(streamResponse);
-            var uri = response.ResponseUri.ToString();
             var icerik = streamRead.ReadToEnd();
             response.Close();
 
@@ -669,10 +654,8 @@ namespace TransferLibrary
             stream.Close();
 
             var response = httpWebRequest.GetResponse();
-            var headers = response.Headers;
             Stream streamResponse = response.GetResponseStream();
             StreamReader streamRead = new StreamReader(streamResponse);
-            var uri = response.ResponseUri.ToString();
             var icerik = streamRead.ReadToEnd();
             response.Close();
 
@@ -732,10 +715,8 @@ namespace TransferLibrary
             stream.Close();
 
             var response = httpWebRequest.GetResponse();
-            var headers = response.Headers;
             Stream streamResponse = response.GetResponseStream();
             StreamReader streamRead = new StreamReader(streamResponse);
-            var uri = response.ResponseUri.ToString();
             var icerik = streamRead.ReadToEnd();
             response.Close();
 

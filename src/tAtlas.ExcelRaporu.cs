@@ -288,7 +288,6 @@ namespace TransferLibrary
             // An error status from the server makes GetResponse throw WebException. It is not
             // caught here and passes to the caller.
             var xxx = webRequest.GetResponse();
-            var headers = xxx.Headers;
             var reponseStream = xxx.GetResponseStream();
             var reader = new StreamReader(reponseStream);
 

@@ -54,7 +54,6 @@ namespace TransferLibrary
         istek.Headers.Add(Ek.çs(Kuruyemis_Ekstra_3));
 
         var response = istek.GetResponse();
-        var headers = response.Headers;
         string sonucSt = (new StreamReader(response.GetResponseStream(), Encoding.GetEncoding(Ek.çs(DemirCelik_Urunler_12)))).ReadToEnd();
         response.Close();
 
@@ -112,7 +111,6 @@ namespace TransferLibrary
                 request2.Headers.Add(Ek.çs(Kuruyemis_Ekstra_3));
                 request2.Headers.Add(Ek.çs(Bilgi.Metaller_Altin_11));
                 var response = request2.GetResponse();
-                var headers = response.Headers;
                 // The response is decoded as UTF-8 and one fixed sequence is stripped before the
                 // string is returned.
                 string responseString = new StreamReader(response.GetResponseStream(), Encoding.UTF8).ReadToEnd().Replace(Ek.çs(Bilgi.Mermer_Maliyet_3), string.Empty);
@@ -154,7 +152,6 @@ namespace TransferLibrary
         istek.Headers.Add(Ek.çs(Kuruyemis_Ekstra_3));
 
         var response = istek.GetResponse();
-        var headers = response.Headers;
         string sonucSt = (new StreamReader(response.GetResponseStream(), Encoding.GetEncoding(Ek.çs(DemirCelik_Urunler_12)))).ReadToEnd();
         response.Close();
 
@@ -204,7 +201,6 @@ namespace TransferLibrary
                 request2.Headers.Add(Ek.çs(Kuruyemis_Ekstra_3));
                 request2.Headers.Add(Ek.çs(Bilgi.Metaller_Altin_11));
                 var response = request2.GetResponse();
-                var headers = response.Headers;
                 string responseString = new StreamReader(response.GetResponseStream(), Encoding.UTF8).ReadToEnd().Replace(Ek.çs(Bilgi.Mermer_Maliyet_3), string.Empty);
                 response.Close();
 
@@ -243,7 +239,6 @@ namespace TransferLibrary
         istek.Headers.Add(Ek.çs(Kuruyemis_Ekstra_3));
 
         var response = istek.GetResponse();
-        var headers = response.Headers;
         string sonucSt = (new StreamReader(response.GetResponseStream(), Encoding.GetEncoding(Ek.çs(DemirCelik_Urunler_12)))).ReadToEnd();
         response.Close();
 
@@ -294,7 +289,6 @@ namespace TransferLibrary
                 request2.Headers.Add(Ek.çs(Kuruyemis_Ekstra_3));
                 request2.Headers.Add(Ek.çs(Bilgi.Metaller_Altin_11));
                 var response = request2.GetResponse();
-                var headers = response.Headers;
                 // Every index below is searched forward from the previous one, so the fields must
                 // appear in the page in this order. Reordering these steps changes which
                 // occurrence each search finds.
@@ -450,7 +444,6 @@ namespace TransferLibrary
         stream.Close();
 
         var response = request.GetResponse();
-        var headers = response.Headers;
         // No encoding is given here, so StreamReader uses its default detection. This differs from
         // the explicit encodings used by the GET methods above.
         string rs = new System.IO.StreamReader(response.GetResponseStream()).ReadToEnd();

@@ -84,7 +84,6 @@ namespace TransferLibrary
             // Each call adds one more handler to the process-wide callback; with several handlers
             // only the last one's result is used.
             ServicePointManager.ServerCertificateValidationCallback += (sender, certificate, chain, errors) => errors == System.Net.Security.SslPolicyErrors.None;
-            var headers = wrq.Headers;
             Stream DataStream = wrq.GetRequestStream(); ;
             DataStream.Write(o, 0, o.Length);
             DataStream.Close();
@@ -145,7 +144,6 @@ namespace TransferLibrary
             wrq.PreAuthenticate = true;
 
             ServicePointManager.ServerCertificateValidationCallback += (sender, certificate, chain, errors) => errors == System.Net.Security.SslPolicyErrors.None;
-            var headers = wrq.Headers;
             Stream DataStream = wrq.GetRequestStream(); ;
             DataStream.Write(o, 0, o.Length);
             DataStream.Close();
@@ -204,7 +202,6 @@ namespace TransferLibrary
             wrq.PreAuthenticate = true;
 
             ServicePointManager.ServerCertificateValidationCallback += (sender, certificate, chain, errors) => errors == System.Net.Security.SslPolicyErrors.None;
-            var headers = wrq.Headers;
             Stream DataStream = wrq.GetRequestStream(); ;
             DataStream.Write(o, 0, o.Length);
             DataStream.Close();
@@ -269,7 +266,6 @@ namespace TransferLibrary
             wrq.PreAuthenticate = true;
 
             ServicePointManager.ServerCertificateValidationCallback += (sender, certificate, chain, errors) => errors == System.Net.Security.SslPolicyErrors.None;
-            var headers = wrq.Headers;
             Stream DataStream = wrq.GetRequestStream(); ;
             DataStream.Write(o, 0, o.Length);
             DataStream.Close();
@@ -343,7 +339,6 @@ namespace TransferLibrary
             wrq.PreAuthenticate = true;
 
             ServicePointManager.ServerCertificateValidationCallback += (sender, certificate, chain, errors) => errors == System.Net.Security.SslPolicyErrors.None;
-            var headers = wrq.Headers;
             Stream DataStream = wrq.GetRequestStream(); ;
             DataStream.Write(o, 0, o.Length);
             DataStream.Close();
@@ -445,7 +440,6 @@ namespace TransferLibrary
 
             ServicePointManager.ServerCertificateValidationCallback += (sender, certificate, chain, errors) => errors == System.Net.Security.SslPolicyErrors.None;
             WebResponse webResponse = wrq.GetResponse();
-            var obj = webResponse.Headers;
             // The body is decoded as UTF-8 explicitly so the accented marker at 391 can match.
             string uydurma = new System.IO.StreamReader(webResponse.GetResponseStream(), System.Text.Encoding.GetEncoding("utf-8")).ReadToEnd();
             webResponse.Close();
