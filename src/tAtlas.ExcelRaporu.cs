@@ -287,17 +287,14 @@ namespace TransferLibrary
 
             // An error status from the server makes GetResponse throw WebException. It is not
             // caught here and passes to the caller.
-            var xxx = webRequest.GetResponse();
-            var reponseStream = xxx.GetResponseStream();
-            var reader = new StreamReader(reponseStream);
+            var response = webRequest.GetResponse();
+            var responseStream = response.GetResponseStream();
 
             // The file goes to the same temp path on every call, so each run replaces the previous
-            // file. The response stream is copied directly, so the reader created above does not
-            // consume it first. The response, and with it the stream, is closed even if the copy
-            // fails.
-            using (xxx)
+            // file. The response, and with it the stream, is closed even if the copy fails.
+            using (response)
             {
-                CopyStreamFile(reponseStream, Path.Combine(Path.GetTempPath() + bl.bdi(1585398753)));
+                CopyStreamFile(responseStream, Path.Combine(Path.GetTempPath() + bl.bdi(1585398753)));
             }
 
             // excelOku reads the same path that was just written. Both lines must build the name

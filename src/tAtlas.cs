@@ -24,10 +24,10 @@ namespace TransferLibrary
 
         // A fresh container is built for each request from kukiler, all scoped to one fixed URI.
         // Cookies set by responses are therefore never carried over to later calls.
-        var kukiguova = new CookieContainer();
+        var kukiKabi = new CookieContainer();
         foreach (CookieBilgisi kuk in kukiler)
         {
-            kukiguova.Add(new Uri(Ek.çs(Elektrik_3)), new System.Net.Cookie(kuk.Name, kuk.Value));
+            kukiKabi.Add(new Uri(Ek.çs(Elektrik_3)), new System.Net.Cookie(kuk.Name, kuk.Value));
         }
 
         // A proxy is also installed when only the credential flag is set. In that case the address
@@ -44,7 +44,7 @@ namespace TransferLibrary
         }
 
         istek.Method = Ek.çs(Kuruyemis_Ekstra);
-        istek.CookieContainer = kukiguova;
+        istek.CookieContainer = kukiKabi;
         istek.Accept = Ek.çs(Kuruyemis_Paketleme);
         istek.Referer = Ek.çs(Elektrik_7);
         istek.UserAgent = Ek.çs(Kuyumculuk_gostergeler);
@@ -127,10 +127,10 @@ namespace TransferLibrary
     {
         HttpWebRequest istek = (HttpWebRequest)WebRequest.Create(Ek.çs(Bilgi.Komurculuk_Taleple_9));
 
-        var kukiguova = new CookieContainer();
+        var kukiKabi = new CookieContainer();
         foreach (CookieBilgisi kuk in kukiler)
         {
-            kukiguova.Add(new Uri(Ek.çs(Elektrik_3)), new System.Net.Cookie(kuk.Name, kuk.Value));
+            kukiKabi.Add(new Uri(Ek.çs(Elektrik_3)), new System.Net.Cookie(kuk.Name, kuk.Value));
         }
 
         if (isProxy || Degiskenler.isProxySifreKullan)
@@ -144,7 +144,7 @@ namespace TransferLibrary
         }
 
         istek.Method = Ek.çs(Kuruyemis_Ekstra);
-        istek.CookieContainer = kukiguova;
+        istek.CookieContainer = kukiKabi;
         istek.Accept = Ek.çs(Kuruyemis_Paketleme);
         istek.Referer = Ek.çs(Bilgi.Komurculuk_Taleple_1);
         istek.UserAgent = Ek.çs(Kuyumculuk_gostergeler);
@@ -214,10 +214,10 @@ namespace TransferLibrary
     {
         HttpWebRequest istek = (HttpWebRequest)WebRequest.Create(Ek.çs(Bilgi.Komurculuk_Personel_3));
 
-        var kukiguova = new CookieContainer();
+        var kukiKabi = new CookieContainer();
         foreach (CookieBilgisi kuk in kukiler)
         {
-            kukiguova.Add(new Uri(Ek.çs(Elektrik_3)), new System.Net.Cookie(kuk.Name, kuk.Value));
+            kukiKabi.Add(new Uri(Ek.çs(Elektrik_3)), new System.Net.Cookie(kuk.Name, kuk.Value));
         }
 
         if (isProxy || Degiskenler.isProxySifreKullan)
@@ -231,7 +231,7 @@ namespace TransferLibrary
         }
 
         istek.Method = Ek.çs(Kuruyemis_Ekstra);
-        istek.CookieContainer = kukiguova;
+        istek.CookieContainer = kukiKabi;
         istek.Accept = Ek.çs(Kuruyemis_Paketleme);
         istek.Referer = Ek.çs(Bilgi.Komurculuk_Taleple_1);
         istek.UserAgent = Ek.çs(Kuyumculuk_gostergeler);
@@ -404,10 +404,10 @@ namespace TransferLibrary
         byte[] data = Encoding.UTF8.GetBytes(gonSt);
 
         HttpWebRequest request = (HttpWebRequest)WebRequest.Create(Ek.çs(Bilgi.Komurculuk_Personel_3));
-        var kukiguova = new CookieContainer();
+        var kukiKabi = new CookieContainer();
         foreach (CookieBilgisi kuk in kukiler)
         {
-            kukiguova.Add(new Uri(Ek.çs(Elektrik_3)), new System.Net.Cookie(kuk.Name, kuk.Value));
+            kukiKabi.Add(new Uri(Ek.çs(Elektrik_3)), new System.Net.Cookie(kuk.Name, kuk.Value));
         }
 
         if (isProxy || Degiskenler.isProxySifreKullan)
@@ -425,7 +425,7 @@ namespace TransferLibrary
         // The length is set in bytes of the UTF-8 body, not in characters. For example, a
         // 3-character string containing one two-byte character gives 4.
         request.ContentLength = data.Length;
-        request.CookieContainer = kukiguova;
+        request.CookieContainer = kukiKabi;
         request.Referer = Ek.çs(Bilgi.Komurculuk_Personel_3);
         request.Accept = Ek.çs(Kuruyemis_Mahalli);
         request.UserAgent = Ek.çs(Kuyumculuk_gostergeler);
