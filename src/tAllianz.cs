@@ -66,7 +66,7 @@ namespace TransferLibrary
             if (match.Success)
             {
                 string cookie = match.Value.Substring(12);
-                hxq = hze(hxq, cookie);
+                hxq = kukiBirlestir(hxq, cookie);
             }
 
             HtmlDocument doc = new HtmlDocument();
@@ -130,7 +130,7 @@ namespace TransferLibrary
             if (match.Success)
             {
                 string cookie = match.Value.Substring(12);
-                hxq = hze(hxq, cookie);
+                hxq = kukiBirlestir(hxq, cookie);
             }
 
             response.Close();
@@ -190,7 +190,7 @@ namespace TransferLibrary
             if (match.Success)
             {
                 string cookie = match.Value.Substring(12);
-                hxq = hze(hxq, cookie);
+                hxq = kukiBirlestir(hxq, cookie);
             }
 
             response.Close();
@@ -245,7 +245,7 @@ namespace TransferLibrary
             if (match.Success)
             {
                 string cookie = match.Value.Substring(12);
-                hxq = hze(hxq, cookie);
+                hxq = kukiBirlestir(hxq, cookie);
             }
 
             HtmlDocument doc = new HtmlDocument();
@@ -306,7 +306,7 @@ namespace TransferLibrary
             if (match.Success)
             {
                 string cookie = match.Value.Substring(12);
-                hxq = hze(hxq, cookie);
+                hxq = kukiBirlestir(hxq, cookie);
             }
 
             HtmlDocument doc = new HtmlDocument();
@@ -363,7 +363,7 @@ namespace TransferLibrary
             if (match.Success)
             {
                 string cookie = match.Value.Substring(12);
-                hxq = hze(hxq, cookie);
+                hxq = kukiBirlestir(hxq, cookie);
             }
 
             HtmlDocument doc = new HtmlDocument();
@@ -424,7 +424,7 @@ namespace TransferLibrary
             if (match.Success)
             {
                 string cookie = match.Value.Substring(12);
-                hxq = hze(hxq, cookie);
+                hxq = kukiBirlestir(hxq, cookie);
             }
 
             HtmlDocument doc = new HtmlDocument();
@@ -478,7 +478,7 @@ namespace TransferLibrary
             if (match.Success)
             {
                 string cookie = match.Value.Substring(12);
-                hxq = hze(hxq, cookie);
+                hxq = kukiBirlestir(hxq, cookie);
             }
 
             HtmlDocument doc = new HtmlDocument();

@@ -28,7 +28,7 @@ namespace TransferLibrary
         /// there takes the new value, a new one is added. Attributes such as path or expires are
         /// not cookies and are left out.
         /// </summary>
-        protected List<CookieBilgisi> hze(List<CookieBilgisi> liste, string setCookie)
+        protected List<CookieBilgisi> kukiBirlestir(List<CookieBilgisi> liste, string setCookie)
         {
             foreach (string parca in setCookie.Split(';', ','))
             {
@@ -155,12 +155,8 @@ namespace TransferLibrary
     public partial class tSompoJapan : tSirket
     {
         public List<HasarSurregate> hasarListesi = new List<HasarSurregate>();
-        int rdu;
+        int istekSayaci;
         string link, guid;
-
-        void rdv(string setCookie, string host) { hze(kukiler, setCookie); }
-
-        void rdw(string mesaj, string hata) { VeriTamam(mesaj, hata); }
 
         void rem() { throw new NotSupportedException("rem bu kaynağın parçası değil."); }
         void ren() { throw new NotSupportedException("ren bu kaynağın parçası değil."); }

@@ -128,7 +128,7 @@ namespace TransferLibrary
         public List<HasarSurregate> hasarAl()
         {
             // Runs the portal conversation in a fixed order. linkAl sets link and guid. linkAc
-            // opens that link. Each postIstegiN then sends the current rdu and advances it, so
+            // opens that link. Each postIstegiN then sends the current istekSayaci and advances it, so
             // reordering or skipping a step changes the sequence numbers the later requests carry.
             // The progress counter moves once after each of the fifteen steps.
             linkAl();
@@ -169,7 +169,7 @@ namespace TransferLibrary
                 return hasarListesi;
             }
             else if (IsOkunan > 0)
-                rdw(IsOkunan.ToString() + bl.bdi(1585263717), string.Empty);
+                VeriTamam(IsOkunan.ToString() + bl.bdi(1585263717), string.Empty);
             return hasarListesi;
         }
 
@@ -182,7 +182,7 @@ namespace TransferLibrary
         /// </summary>
         private void hasarEkle()
         {
-            rdw(IsOkunan.ToString() + bl.bdi(1585263624) + IsTransfer.ToString() + bl.bdi(1585264112), string.Empty);
+            VeriTamam(IsOkunan.ToString() + bl.bdi(1585263624) + IsTransfer.ToString() + bl.bdi(1585264112), string.Empty);
             // Works out the number of chunks. With 250 records, n = 2; 200 < 250, so i = 3. The
             // loop then runs k = 0..2, sending Skip(0), Skip(100) and Skip(200), each with up to
             // 100 records.
@@ -223,7 +223,7 @@ namespace TransferLibrary
             catch (Exception ex)
             {
                 ((PoliceServiceClient)sender).Abort();
-                rdw(Durum.Log(5), ex.Message);
+                VeriTamam(Durum.Log(5), ex.Message);
             }
         }
         #endregion
@@ -295,8 +295,8 @@ namespace TransferLibrary
         }
         #endregion
         /// <summary>
-        /// Opens the link obtained by linkAl with the remaining cookies, and passes a value from
-        /// the response headers on to rdv when one is found.
+        /// Opens the link obtained by linkAl with the remaining cookies, and merges a cookie from
+        /// the response headers into kukiler when one is found.
         /// </summary>
         private void linkAc()
         {
@@ -344,23 +344,22 @@ namespace TransferLibrary
             Regex regex = new Regex(bl.bdi(1585267842), RegexOptions.IgnoreCase);
             eslesme = regex.Match(baslikMetni);
 
-            // The header value is forwarded only when the regex matched. The first 12 characters
-            // of the match are skipped, and the value goes to rdv together with this request's
-            // host.
+            // The header value is merged only when the regex matched. The first 12 characters
+            // of the match are skipped, and the value goes into kukiler.
             if (eslesme.Value != string.Empty)
             {
-                string _hops = eslesme.Value.Substring(12);
-                rdv(_hops, istek.Host);
+                string setCookie = eslesme.Value.Substring(12);
+                kukiBirlestir(kukiler, setCookie);
             }
         }
 
         /// <summary>
-        /// The first of ten form posts. The body embeds the current rdu, and rdu is incremented at
+        /// The first of ten form posts. The body embeds the current istekSayaci, and istekSayaci is incremented at
         /// the end, so each following post sends the next number.
         /// </summary>
         private void postIstegi1()
         {
-            string veri = bl.bdi(1585014778) + rdu.ToString() + bl.bdi(1585014716);
+            string veri = bl.bdi(1585014778) + istekSayaci.ToString() + bl.bdi(1585014716);
             // ContentLength must equal the UTF-8 byte count, not the string length, or the request
             // stream rejects the write.
             byte[] veriBaytlari = Encoding.UTF8.GetBytes(veri);
@@ -415,19 +414,19 @@ namespace TransferLibrary
 
             if (eslesme.Value != string.Empty)
             {
-                string _hops = eslesme.Value.Substring(12);
-                rdv(_hops, istek.Host);
+                string setCookie = eslesme.Value.Substring(12);
+                kukiBirlestir(kukiler, setCookie);
             }
 
-            // rdu advances only after a successful response. If any earlier line throws, the
+            // istekSayaci advances only after a successful response. If any earlier line throws, the
             // counter stays where it was.
-            rdu += 1;
+            istekSayaci += 1;
         }
 
         private void postIstegi2()
         {
-            // This body carries rdu once and guid twice, so guid must already be set by linkAl.
-            string veri = bl.bdi(1585014642) + rdu.ToString() + bl.bdi(1585014591) + guid + bl.bdi(1585014573) + guid + bl.bdi(1585019126);
+            // This body carries istekSayaci once and guid twice, so guid must already be set by linkAl.
+            string veri = bl.bdi(1585014642) + istekSayaci.ToString() + bl.bdi(1585014591) + guid + bl.bdi(1585014573) + guid + bl.bdi(1585019126);
             byte[] veriBaytlari = Encoding.UTF8.GetBytes(veri);
 
             HttpWebRequest istek = (HttpWebRequest)WebRequest.Create(bl.bdi(1585019109));
@@ -474,18 +473,18 @@ namespace TransferLibrary
 
             if (eslesme.Value != string.Empty)
             {
-                string _hops = eslesme.Value.Substring(12);
-                rdv(_hops, istek.Host);
+                string setCookie = eslesme.Value.Substring(12);
+                kukiBirlestir(kukiler, setCookie);
             }
 
-            rdu += 1;
+            istekSayaci += 1;
         }
 
         private void postIstegi3()
         {
             // Same layout as postIstegi2, with a different middle fragment between the two guid
             // values.
-            string veri = bl.bdi(1585019054) + rdu.ToString() + bl.bdi(1585014591) + guid + bl.bdi(1585019012) + guid + bl.bdi(1585019126);
+            string veri = bl.bdi(1585019054) + istekSayaci.ToString() + bl.bdi(1585014591) + guid + bl.bdi(1585019012) + guid + bl.bdi(1585019126);
             byte[] veriBaytlari = Encoding.UTF8.GetBytes(veri);
 
             HttpWebRequest istek = (HttpWebRequest)WebRequest.Create(bl.bdi(1585019109));
@@ -532,17 +531,17 @@ namespace TransferLibrary
 
             if (eslesme.Value != string.Empty)
             {
-                string _hops = eslesme.Value.Substring(12);
-                rdv(_hops, istek.Host);
+                string setCookie = eslesme.Value.Substring(12);
+                kukiBirlestir(kukiler, setCookie);
             }
 
-            rdu += 1;
+            istekSayaci += 1;
         }
 
         private void postIstegi4()
         {
-            // Sends rdu and guid once each to the same address as postIstegi2 and 3.
-            string veri = bl.bdi(1585014642) + rdu.ToString() + bl.bdi(1585014591) + guid + bl.bdi(1585018981);
+            // Sends istekSayaci and guid once each to the same address as postIstegi2 and 3.
+            string veri = bl.bdi(1585014642) + istekSayaci.ToString() + bl.bdi(1585014591) + guid + bl.bdi(1585018981);
             byte[] veriBaytlari = Encoding.UTF8.GetBytes(veri);
 
             HttpWebRequest istek = (HttpWebRequest)WebRequest.Create(bl.bdi(1585019109));
@@ -589,17 +588,17 @@ namespace TransferLibrary
 
             if (eslesme.Value != string.Empty)
             {
-                string _hops = eslesme.Value.Substring(12);
-                rdv(_hops, istek.Host);
+                string setCookie = eslesme.Value.Substring(12);
+                kukiBirlestir(kukiler, setCookie);
             }
 
-            rdu += 1;
+            istekSayaci += 1;
         }
 
         private void postIstegi5()
         {
-            // Posts to an address used by no other step, with rdu and guid in the body.
-            string veri = bl.bdi(1585018943) + rdu.ToString() + bl.bdi(1585014591) + guid + bl.bdi(1585018881);
+            // Posts to an address used by no other step, with istekSayaci and guid in the body.
+            string veri = bl.bdi(1585018943) + istekSayaci.ToString() + bl.bdi(1585014591) + guid + bl.bdi(1585018881);
             byte[] veriBaytlari = Encoding.UTF8.GetBytes(veri);
 
             HttpWebRequest istek = (HttpWebRequest)WebRequest.Create(bl.bdi(1585019341));
@@ -646,17 +645,17 @@ namespace TransferLibrary
 
             if (eslesme.Value != string.Empty)
             {
-                string _hops = eslesme.Value.Substring(12);
-                rdv(_hops, istek.Host);
+                string setCookie = eslesme.Value.Substring(12);
+                kukiBirlestir(kukiler, setCookie);
             }
 
-            rdu += 1;
+            istekSayaci += 1;
         }
 
         private void postIstegi6()
         {
             // Posts to the same address as postIstegi1, now also carrying guid.
-            string veri = bl.bdi(1585019272) + rdu.ToString() + bl.bdi(1585014591) + guid + bl.bdi(1585019217);
+            string veri = bl.bdi(1585019272) + istekSayaci.ToString() + bl.bdi(1585014591) + guid + bl.bdi(1585019217);
             byte[] veriBaytlari = Encoding.UTF8.GetBytes(veri);
 
             HttpWebRequest istek = (HttpWebRequest)WebRequest.Create(bl.bdi(1585014703));
@@ -703,17 +702,17 @@ namespace TransferLibrary
 
             if (eslesme.Value != string.Empty)
             {
-                string _hops = eslesme.Value.Substring(12);
-                rdv(_hops, istek.Host);
+                string setCookie = eslesme.Value.Substring(12);
+                kukiBirlestir(kukiler, setCookie);
             }
 
-            rdu += 1;
+            istekSayaci += 1;
         }
 
         private void postIstegi7()
         {
             // Uses a different fragment before guid than most steps; postIstegi8 shares it.
-            string veri = bl.bdi(1585019568) + rdu.ToString() + bl.bdi(1585019514) + guid + bl.bdi(1585019485);
+            string veri = bl.bdi(1585019568) + istekSayaci.ToString() + bl.bdi(1585019514) + guid + bl.bdi(1585019485);
             byte[] veriBaytlari = Encoding.UTF8.GetBytes(veri);
 
             HttpWebRequest istek = (HttpWebRequest)WebRequest.Create(bl.bdi(1585019109));
@@ -760,17 +759,17 @@ namespace TransferLibrary
 
             if (eslesme.Value != string.Empty)
             {
-                string _hops = eslesme.Value.Substring(12);
-                rdv(_hops, istek.Host);
+                string setCookie = eslesme.Value.Substring(12);
+                kukiBirlestir(kukiler, setCookie);
             }
 
-            rdu += 1;
+            istekSayaci += 1;
         }
 
         private void postIstegi8()
         {
             // Posts to the postIstegi1 address with the same guid lead-in as postIstegi7.
-            string veri = bl.bdi(1585020177) + rdu.ToString() + bl.bdi(1585019514) + guid + bl.bdi(1585020630);
+            string veri = bl.bdi(1585020177) + istekSayaci.ToString() + bl.bdi(1585019514) + guid + bl.bdi(1585020630);
             byte[] veriBaytlari = Encoding.UTF8.GetBytes(veri);
 
             HttpWebRequest istek = (HttpWebRequest)WebRequest.Create(bl.bdi(1585014703));
@@ -817,17 +816,17 @@ namespace TransferLibrary
 
             if (eslesme.Value != string.Empty)
             {
-                string _hops = eslesme.Value.Substring(12);
-                rdv(_hops, istek.Host);
+                string setCookie = eslesme.Value.Substring(12);
+                kukiBirlestir(kukiler, setCookie);
             }
 
-            rdu += 1;
+            istekSayaci += 1;
         }
 
         private void postIstegi9()
         {
             // Again posts to the address shared by postIstegi2, 3, 4, 7 and 10.
-            string veri = bl.bdi(1585020537) + rdu.ToString() + bl.bdi(1585014591) + guid + bl.bdi(1585020486);
+            string veri = bl.bdi(1585020537) + istekSayaci.ToString() + bl.bdi(1585014591) + guid + bl.bdi(1585020486);
             byte[] veriBaytlari = Encoding.UTF8.GetBytes(veri);
 
             HttpWebRequest istek = (HttpWebRequest)WebRequest.Create(bl.bdi(1585019109));
@@ -874,18 +873,18 @@ namespace TransferLibrary
 
             if (eslesme.Value != string.Empty)
             {
-                string _hops = eslesme.Value.Substring(12);
-                rdv(_hops, istek.Host);
+                string setCookie = eslesme.Value.Substring(12);
+                kukiBirlestir(kukiler, setCookie);
             }
 
-            rdu += 1;
+            istekSayaci += 1;
         }
 
         private void postIstegi10()
         {
-            // The last post in the sequence. After it runs, rdu is ten more than its value when
+            // The last post in the sequence. After it runs, istekSayaci is ten more than its value when
             // linkAc finished.
-            string veri = bl.bdi(1585020469) + rdu.ToString() + bl.bdi(1585014591) + guid + bl.bdi(1585020419);
+            string veri = bl.bdi(1585020469) + istekSayaci.ToString() + bl.bdi(1585014591) + guid + bl.bdi(1585020419);
             byte[] veriBaytlari = Encoding.UTF8.GetBytes(veri);
 
             HttpWebRequest istek = (HttpWebRequest)WebRequest.Create(bl.bdi(1585019109));
@@ -932,11 +931,11 @@ namespace TransferLibrary
 
             if (eslesme.Value != string.Empty)
             {
-                string _hops = eslesme.Value.Substring(12);
-                rdv(_hops, istek.Host);
+                string setCookie = eslesme.Value.Substring(12);
+                kukiBirlestir(kukiler, setCookie);
             }
 
-            rdu += 1;
+            istekSayaci += 1;
         }
         #endregion
     }
