@@ -35,7 +35,7 @@ namespace TransferLibrary
             }
 
             CookieContainer cc = new CookieContainer();
-            foreach (var cookie in hxq)
+            foreach (var cookie in basvuruKukileri)
             {
                 cc.Add(new Uri("https://basvuru.allianz.com.tr/"), new Cookie(cookie.Name, cookie.Value));
             }
@@ -66,7 +66,7 @@ namespace TransferLibrary
             if (match.Success)
             {
                 string cookie = match.Value.Substring(12);
-                hxq = kukiBirlestir(hxq, cookie);
+                basvuruKukileri = kukiBirlestir(basvuruKukileri, cookie);
             }
 
             HtmlDocument doc = new HtmlDocument();
@@ -97,7 +97,7 @@ namespace TransferLibrary
             }
 
             CookieContainer cc = new CookieContainer();
-            foreach (var cookie in hxq)
+            foreach (var cookie in basvuruKukileri)
             {
                 cc.Add(new Uri("https://basvuru.allianz.com.tr/"), new Cookie(cookie.Name, cookie.Value));
             }
@@ -130,7 +130,7 @@ namespace TransferLibrary
             if (match.Success)
             {
                 string cookie = match.Value.Substring(12);
-                hxq = kukiBirlestir(hxq, cookie);
+                basvuruKukileri = kukiBirlestir(basvuruKukileri, cookie);
             }
 
             response.Close();
@@ -157,7 +157,7 @@ namespace TransferLibrary
             }
 
             CookieContainer cc = new CookieContainer();
-            foreach (var cookie in hxq)
+            foreach (var cookie in basvuruKukileri)
             {
                 cc.Add(new Uri("https://basvuru.allianz.com.tr/"), new Cookie(cookie.Name, cookie.Value));
             }
@@ -190,7 +190,7 @@ namespace TransferLibrary
             if (match.Success)
             {
                 string cookie = match.Value.Substring(12);
-                hxq = kukiBirlestir(hxq, cookie);
+                basvuruKukileri = kukiBirlestir(basvuruKukileri, cookie);
             }
 
             response.Close();
@@ -214,7 +214,7 @@ namespace TransferLibrary
             }
 
             CookieContainer cc = new CookieContainer();
-            foreach (var cookie in hxq)
+            foreach (var cookie in basvuruKukileri)
             {
                 cc.Add(new Uri("https://basvuru.allianz.com.tr/"), new Cookie(cookie.Name, cookie.Value));
             }
@@ -245,7 +245,7 @@ namespace TransferLibrary
             if (match.Success)
             {
                 string cookie = match.Value.Substring(12);
-                hxq = kukiBirlestir(hxq, cookie);
+                basvuruKukileri = kukiBirlestir(basvuruKukileri, cookie);
             }
 
             HtmlDocument doc = new HtmlDocument();
@@ -273,7 +273,7 @@ namespace TransferLibrary
             }
 
             CookieContainer cc = new CookieContainer();
-            foreach (var cookie in hxq)
+            foreach (var cookie in basvuruKukileri)
             {
                 cc.Add(new Uri("https://basvuru.allianz.com.tr/"), new Cookie(cookie.Name, cookie.Value));
             }
@@ -306,7 +306,7 @@ namespace TransferLibrary
             if (match.Success)
             {
                 string cookie = match.Value.Substring(12);
-                hxq = kukiBirlestir(hxq, cookie);
+                basvuruKukileri = kukiBirlestir(basvuruKukileri, cookie);
             }
 
             HtmlDocument doc = new HtmlDocument();
@@ -314,7 +314,7 @@ namespace TransferLibrary
 
             int start = strHTML.IndexOf(bl.bdi(1585332679)) + 12;
             int end = strHTML.IndexOf(bl.bdi(1585332656), start);
-            hym = strHTML.Substring(start, end - start);
+            pdfSayfasi = strHTML.Substring(start, end - start);
 
             response.Close();
             return string.Empty;
@@ -322,7 +322,7 @@ namespace TransferLibrary
 
         private string pdfSayfaAc()
         {
-            string url = bl.bdi(1585332650) + hym;
+            string url = bl.bdi(1585332650) + pdfSayfasi;
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
 
             if (isProxy || Degiskenler.isProxySifreKullan)
@@ -334,7 +334,7 @@ namespace TransferLibrary
             }
 
             CookieContainer cc = new CookieContainer();
-            foreach (var cookie in hxq)
+            foreach (var cookie in basvuruKukileri)
             {
                 cc.Add(new Uri("https://basvuru.allianz.com.tr/"), new Cookie(cookie.Name, cookie.Value));
             }
@@ -363,7 +363,7 @@ namespace TransferLibrary
             if (match.Success)
             {
                 string cookie = match.Value.Substring(12);
-                hxq = kukiBirlestir(hxq, cookie);
+                basvuruKukileri = kukiBirlestir(basvuruKukileri, cookie);
             }
 
             HtmlDocument doc = new HtmlDocument();
@@ -395,7 +395,7 @@ namespace TransferLibrary
             }
 
             CookieContainer cc = new CookieContainer();
-            foreach (var cookie in hxq)
+            foreach (var cookie in basvuruKukileri)
             {
                 cc.Add(new Uri("https://basvuru.allianz.com.tr/"), new Cookie(cookie.Name, cookie.Value));
             }
@@ -403,7 +403,7 @@ namespace TransferLibrary
             request.CookieContainer = cc;
             request.AllowAutoRedirect = false;
             request.Method = "GET";
-            request.Referer = "https://basvuru.allianz.com.tr/" + hym;
+            request.Referer = "https://basvuru.allianz.com.tr/" + pdfSayfasi;
             request.Accept = "*/*";
             request.UserAgent = "Mozilla/5.0 (Windows NT 10.0; Win64; x64; rv:61.0) Gecko/20100101 Firefox/61.0";
             request.Host = "basvuru.allianz.com.tr";
@@ -424,13 +424,13 @@ namespace TransferLibrary
             if (match.Success)
             {
                 string cookie = match.Value.Substring(12);
-                hxq = kukiBirlestir(hxq, cookie);
+                basvuruKukileri = kukiBirlestir(basvuruKukileri, cookie);
             }
 
             HtmlDocument doc = new HtmlDocument();
             doc.LoadHtml(strHTML);
 
-            hym = url;
+            pdfSayfasi = url;
 
             response.Close();
             return string.Empty;
@@ -449,7 +449,7 @@ namespace TransferLibrary
             }
 
             CookieContainer cc = new CookieContainer();
-            foreach (var cookie in hxq)
+            foreach (var cookie in basvuruKukileri)
             {
                 cc.Add(new Uri("https://basvuru.allianz.com.tr/"), new Cookie(cookie.Name, cookie.Value));
             }
@@ -457,7 +457,7 @@ namespace TransferLibrary
             request.CookieContainer = cc;
             request.AllowAutoRedirect = false;
             request.Method = "GET";
-            request.Referer = hym;
+            request.Referer = pdfSayfasi;
             request.Accept = "*/*";
             request.UserAgent = "Mozilla/5.0 (Windows NT 10.0; Win64; x64; rv:61.0) Gecko/20100101 Firefox/61.0";
             request.Host = "basvuru.allianz.com.tr";
@@ -478,7 +478,7 @@ namespace TransferLibrary
             if (match.Success)
             {
                 string cookie = match.Value.Substring(12);
-                hxq = kukiBirlestir(hxq, cookie);
+                basvuruKukileri = kukiBirlestir(basvuruKukileri, cookie);
             }
 
             HtmlDocument doc = new HtmlDocument();
@@ -535,7 +535,7 @@ namespace TransferLibrary
             }
 
             CookieContainer cc = new CookieContainer();
-            foreach (var cookie in hxq)
+            foreach (var cookie in basvuruKukileri)
             {
                 cc.Add(new Uri("https://basvuru.allianz.com.tr/"), new Cookie(cookie.Name, cookie.Value));
             }
@@ -611,7 +611,7 @@ namespace TransferLibrary
             }
 
             CookieContainer cc = new CookieContainer();
-            foreach (var cookie in hxq)
+            foreach (var cookie in basvuruKukileri)
             {
                 cc.Add(new Uri("https://basvuru.allianz.com.tr/"), new Cookie(cookie.Name, cookie.Value));
             }
@@ -656,8 +656,8 @@ namespace TransferLibrary
 
             foreach (var item in policeler)
             {
-                hxj = item;
-                hxj.ZeyilNo = (int.Parse(hxj.ZeyilNo) + 1).ToString();
+                siradakiPolice = item;
+                siradakiPolice.ZeyilNo = (int.Parse(siradakiPolice.ZeyilNo) + 1).ToString();
                 tns();
                 toa();
                 tob();

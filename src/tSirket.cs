@@ -58,14 +58,14 @@ namespace TransferLibrary
     public partial class tAllianz : tSirket
     {
         public List<PoliceSurrogate> policeler = new List<PoliceSurrogate>();
-        PoliceSurrogate hxj;
-        List<CookieBilgisi> hxq = new List<CookieBilgisi>();
-        string hxu, hyc, hye, hyh, hyi, hyj, hyk, hyl, hym, hys;
+        PoliceSurrogate siradakiPolice;
+        List<CookieBilgisi> basvuruKukileri = new List<CookieBilgisi>();
+        string hxu, hyc, hye, hyh, hyi, hyj, hyk, hyl, pdfSayfasi, hys;
         string tescilKod, tescilNo, asbisNo;
 
-        // pdfAl puts each policy in hxj; the portal steps read its numbers under these names.
-        string PoliceNo { get { return hxj.PoliceNo; } }
-        string ZeyilNo { get { return hxj.ZeyilNo; } }
+        // pdfAl puts each policy in siradakiPolice; the portal steps read its numbers under these names.
+        string PoliceNo { get { return siradakiPolice.PoliceNo; } }
+        string ZeyilNo { get { return siradakiPolice.ZeyilNo; } }
 
         void digitalGiris() { throw new NotSupportedException("digitalGiris bu kaynağın parçası değil."); }
         void tlo() { throw new NotSupportedException("tlo bu kaynağın parçası değil."); }
