@@ -429,8 +429,7 @@ namespace TransferLibrary
         request.Referer = Ek.çs(Bilgi.Komurculuk_Personel_3);
         request.Accept = Ek.çs(Kuruyemis_Mahalli);
         request.UserAgent = Ek.çs(Kuyumculuk_gostergeler);
-        // The doubled semicolon is an empty statement and has no effect.
-        request.ContentType = Ek.çs(Komurculuk_Ekstra_5); ;
+        request.ContentType = Ek.çs(Komurculuk_Ekstra_5);
         request.Host = Ek.çs(Komurculuk_Hurda_2);
         request.Headers.Add(Ek.çs(Kuruyemis_Lezzetli_3));
         request.Headers.Add(Ek.çs(Kuyumculuk_Ekstra_13));

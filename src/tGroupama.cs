@@ -13,10 +13,10 @@ namespace TransferLibrary
     public partial class tGroupama
     {
         /// <summary>
-        /// Replays one viewer click and returns the raw reply body. lus, lut and luu differ only in
+        /// Replays one viewer click and returns the raw reply body. tikla1, tikla2 and tikla3 differ only in
         /// the click and size fields of the posted form.
         /// </summary>
-        private string lus()
+        private string tikla1()
         {
             HttpWebRequest wrq = null;
             string sayi = string.Empty;
@@ -30,7 +30,7 @@ namespace TransferLibrary
             {
                 // Every stored cookie is bound to the portal host, so the container sends them
                 // with the viewer request on the same host.
-                CookieJar.Add(new System.Uri("https://" + ltx + "/_AutovizITS/index.aspx"), new Cookie(C.Name, C.Value));
+                CookieJar.Add(new System.Uri("https://" + goruntuleyiciSunucusu + "/_AutovizITS/index.aspx"), new Cookie(C.Name, C.Value));
                 // Only the cookie named "__BV__" feeds sayi: its characters from index 4 up to the
                 // first "&" are kept. For a value "abcdXYZ&q" sayi becomes "XYZ". With no such
                 // cookie, or a value of four characters or fewer, sayi stays empty and __BVID is
@@ -51,9 +51,9 @@ namespace TransferLibrary
             ds = ds.Replace("Usertest11008401", sayi);
 
             // ContentLength must equal the byte count of the UTF-8 body, not the string length, or
-            // the write at 72 fails.
+            // the write below fails.
             byte[] o = System.Text.Encoding.UTF8.GetBytes(ds);
-            wrq = (HttpWebRequest)HttpWebRequest.Create("https://" + ltx + "/ReLIVE/BUSINESSV44/FR/Viewer/Viewer.aspx");
+            wrq = (HttpWebRequest)HttpWebRequest.Create("https://" + goruntuleyiciSunucusu + "/ReLIVE/BUSINESSV44/FR/Viewer/Viewer.aspx");
 
             if (isProxy || Degiskenler.isProxySifreKullan)
             {
@@ -69,11 +69,11 @@ namespace TransferLibrary
             wrq.Method = "POST";
             wrq.ContentLength = o.Length;
             wrq.CookieContainer = CookieJar;
-            wrq.Referer = "https://" + ltx + "/ReLIVE/BUSINESSV44/FR/Viewer/Viewer.aspx";
+            wrq.Referer = "https://" + goruntuleyiciSunucusu + "/ReLIVE/BUSINESSV44/FR/Viewer/Viewer.aspx";
             wrq.Accept = "*/*";
             wrq.UserAgent = "Mozilla/5.0 (Windows NT 10.0; WOW64; Trident/7.0; .NET4.0C; .NET4.0E; .NET CLR 2.0.50727; .NET CLR 3.0.30729; .NET CLR 3.5.30729; rv:11.0) like Gecko";
             wrq.ContentType = "application/x-www-form-urlencoded";
-            wrq.Host = ltx;
+            wrq.Host = goruntuleyiciSunucusu;
             // A gzip or deflate reply is decompressed as it is read, so the markers searched in the
             // body match.
             wrq.Headers.Add("Accept-Encoding: gzip, deflate");
@@ -84,14 +84,14 @@ namespace TransferLibrary
             // Each call adds one more handler to the process-wide callback; with several handlers
             // only the last one's result is used.
             ServicePointManager.ServerCertificateValidationCallback += (sender, certificate, chain, errors) => errors == System.Net.Security.SslPolicyErrors.None;
-            Stream DataStream = wrq.GetRequestStream(); ;
+            Stream DataStream = wrq.GetRequestStream();
             DataStream.Write(o, 0, o.Length);
             DataStream.Close();
 
             using (var yanit = wrq.GetResponse())
                 return new System.IO.StreamReader(yanit.GetResponseStream()).ReadToEnd();
         }
-        private string lut()
+        private string tikla2()
         {
             HttpWebRequest wrq = null;
             string sayi = string.Empty;
@@ -102,7 +102,7 @@ namespace TransferLibrary
             CookieContainer CookieJar = new CookieContainer();
             foreach (CookieBilgisi C in kukiler)
             {
-                CookieJar.Add(new System.Uri("https://" + ltx + "/_AutovizITS/index.aspx"), new Cookie(C.Name, C.Value));
+                CookieJar.Add(new System.Uri("https://" + goruntuleyiciSunucusu + "/_AutovizITS/index.aspx"), new Cookie(C.Name, C.Value));
                 if (C.Name == "__BV__")
                     for (int k = 4; k < C.Value.Length; k++)
                     {
@@ -113,12 +113,12 @@ namespace TransferLibrary
                     }
             }
             
-            // Unlike lus, the session name field here is posted as written, not replaced with
+            // Unlike tikla1, the session name field here is posted as written, not replaced with
             // sayi.
             string ds = "__BVID=" + sayi + "&__BV__=11008401&__BVPV=1&__BVSN=Usertest11008401&__BVV=11008401&__BVIDE=WebUI&__BV__$BVH_PopupFrame_Popup$BVFactoryElement$listener__CLICK=11912305:2:53393&__BV__$BVH_ResponseFrame$__BVPARAMS$size=W(1319)H(364)&__BV__$BVH_ResponseFrame$__BVPARAMS$colorBackground=7d8090&__BV__$BVH_ResponseFrame$__BVPARAMS$sizeInPopUp=W(1319)H(399.63333333333)";
 
             byte[] o = System.Text.Encoding.UTF8.GetBytes(ds);
-            wrq = (HttpWebRequest)HttpWebRequest.Create("https://" + ltx + "/ReLIVE/BUSINESSV44/FR/Viewer/Viewer.aspx");
+            wrq = (HttpWebRequest)HttpWebRequest.Create("https://" + goruntuleyiciSunucusu + "/ReLIVE/BUSINESSV44/FR/Viewer/Viewer.aspx");
 
             if (isProxy || Degiskenler.isProxySifreKullan)
             {
@@ -133,25 +133,25 @@ namespace TransferLibrary
             wrq.Method = "POST";
             wrq.ContentLength = o.Length;
             wrq.CookieContainer = CookieJar;
-            wrq.Referer = "https://" + ltx + "/ReLIVE/BUSINESSV44/FR/Viewer/Viewer.aspx";
+            wrq.Referer = "https://" + goruntuleyiciSunucusu + "/ReLIVE/BUSINESSV44/FR/Viewer/Viewer.aspx";
             wrq.Accept = "*/*";
             wrq.UserAgent = "Mozilla/5.0 (Windows NT 10.0; WOW64; Trident/7.0; .NET4.0C; .NET4.0E; .NET CLR 2.0.50727; .NET CLR 3.0.30729; .NET CLR 3.5.30729; rv:11.0) like Gecko";
             wrq.ContentType = "application/x-www-form-urlencoded";
-            wrq.Host = ltx;
+            wrq.Host = goruntuleyiciSunucusu;
             wrq.Headers.Add("Accept-Encoding: gzip, deflate");
             wrq.AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate;
             wrq.Headers.Add("Accept-Language: tr-TR,tr;q=0.9,en-US;q=0.8,en;q=0.7");
             wrq.PreAuthenticate = true;
 
             ServicePointManager.ServerCertificateValidationCallback += (sender, certificate, chain, errors) => errors == System.Net.Security.SslPolicyErrors.None;
-            Stream DataStream = wrq.GetRequestStream(); ;
+            Stream DataStream = wrq.GetRequestStream();
             DataStream.Write(o, 0, o.Length);
             DataStream.Close();
 
             using (var yanit = wrq.GetResponse())
                 return new System.IO.StreamReader(yanit.GetResponseStream()).ReadToEnd();
         }
-        private string luu()
+        private string tikla3()
         {
             HttpWebRequest wrq = null;
             string sayi = string.Empty;
@@ -162,7 +162,7 @@ namespace TransferLibrary
             CookieContainer CookieJar = new CookieContainer();
             foreach (CookieBilgisi C in kukiler)
             {
-                CookieJar.Add(new System.Uri("https://" + ltx + "/_AutovizITS/index.aspx"), new Cookie(C.Name, C.Value));
+                CookieJar.Add(new System.Uri("https://" + goruntuleyiciSunucusu + "/_AutovizITS/index.aspx"), new Cookie(C.Name, C.Value));
                 if (C.Name == "__BV__")
                     for (int k = 4; k < C.Value.Length; k++)
                     {
@@ -176,7 +176,7 @@ namespace TransferLibrary
             string ds = "__BVID=" + sayi + "&__BV__=11008401&__BVPV=1&__BVSN=Usertest11008401&__BVV=11008401&__BVIDE=WebUI&__BV__$BVH_PopupFrame_Popup$BVFactoryElement$listener__CLICK=11912305:3:53398&__BV__$BVH_ResponseFrame$__BVPARAMS$size=W(1319)H(94)&__BV__$BVH_ResponseFrame$__BVPARAMS$colorBackground=7f8090&__BV__$BVH_ResponseFrame$__BVPARAMS$sizeInPopUp=W(1319)H(129.63333333333)";
 
             byte[] o = System.Text.Encoding.UTF8.GetBytes(ds);
-            wrq = (HttpWebRequest)HttpWebRequest.Create("https://" + ltx + "/ReLIVE/BUSINESSV44/FR/Viewer/Viewer.aspx");
+            wrq = (HttpWebRequest)HttpWebRequest.Create("https://" + goruntuleyiciSunucusu + "/ReLIVE/BUSINESSV44/FR/Viewer/Viewer.aspx");
 
             if (isProxy || Degiskenler.isProxySifreKullan)
             {
@@ -191,18 +191,18 @@ namespace TransferLibrary
             wrq.Method = "POST";
             wrq.ContentLength = o.Length;
             wrq.CookieContainer = CookieJar;
-            wrq.Referer = "https://" + ltx + "/ReLIVE/BUSINESSV44/FR/Viewer/Viewer.aspx";
+            wrq.Referer = "https://" + goruntuleyiciSunucusu + "/ReLIVE/BUSINESSV44/FR/Viewer/Viewer.aspx";
             wrq.Accept = "*/*";
             wrq.UserAgent = "Mozilla/5.0 (Windows NT 10.0; WOW64; Trident/7.0; .NET4.0C; .NET4.0E; .NET CLR 2.0.50727; .NET CLR 3.0.30729; .NET CLR 3.5.30729; rv:11.0) like Gecko";
             wrq.ContentType = "application/x-www-form-urlencoded";
-            wrq.Host = ltx;
+            wrq.Host = goruntuleyiciSunucusu;
             wrq.Headers.Add("Accept-Encoding: gzip, deflate");
             wrq.AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate;
             wrq.Headers.Add("Accept-Language: tr-TR,tr;q=0.9,en-US;q=0.8,en;q=0.7");
             wrq.PreAuthenticate = true;
 
             ServicePointManager.ServerCertificateValidationCallback += (sender, certificate, chain, errors) => errors == System.Net.Security.SslPolicyErrors.None;
-            Stream DataStream = wrq.GetRequestStream(); ;
+            Stream DataStream = wrq.GetRequestStream();
             DataStream.Write(o, 0, o.Length);
             DataStream.Close();
 
@@ -213,7 +213,7 @@ namespace TransferLibrary
         /// Replays the fourth viewer click with the two detail selections t1 and t2, and sets devam
         /// as well as returning it.
         /// </summary>
-        private bool luv()
+        private bool tikla4()
         {
             HttpWebRequest wrq = null;
             string sayi = string.Empty;
@@ -224,7 +224,7 @@ namespace TransferLibrary
             CookieContainer CookieJar = new CookieContainer();
             foreach (CookieBilgisi C in kukiler)
             {
-                CookieJar.Add(new System.Uri("https://" + ltx + "/_AutovizITS/index.aspx"), new Cookie(C.Name, C.Value));
+                CookieJar.Add(new System.Uri("https://" + goruntuleyiciSunucusu + "/_AutovizITS/index.aspx"), new Cookie(C.Name, C.Value));
                 if (C.Name == "__BV__")
                     for (int k = 4; k < C.Value.Length; k++)
                     {
@@ -240,7 +240,7 @@ namespace TransferLibrary
             string ds = "__BVID=" + sayi + "&__BV__=11008401&__BVPV=1&__BVSN=Usertest11008401&__BVV=11008401&__BVIDE=WebUI&__BV__$BVH_PopupFrame_Popup$BVFactoryElement$listener__CLICK=11912306:4:53404&__BV__$BVH_ResponseFrame$ctl14$e__rpt1$ctl01$BVRegionID_B5E3D517_BVSection_Detail_1$listener__CLICK=" + t1 + "&__BV__$BVH_ResponseFrame$ctl14$e__rpt1$ctl01$BVRegionID_B5E3D517_BVSection_Detail_2$listener__CLICK=" + t2 + "&__BV__$BVH_ResponseFrame$__BVPARAMS$size=W(1319)H(79)&__BV__$BVH_ResponseFrame$__BVPARAMS$colorBackground=7f8090&__BV__$BVH_ResponseFrame$__BVPARAMS$sizeInPopUp=W(1319)H(88.03333333333334)";
 
             byte[] o = System.Text.Encoding.UTF8.GetBytes(ds);
-            wrq = (HttpWebRequest)HttpWebRequest.Create("https://" + ltx + "/ReLIVE/BUSINESSV44/FR/Viewer/Viewer.aspx");
+            wrq = (HttpWebRequest)HttpWebRequest.Create("https://" + goruntuleyiciSunucusu + "/ReLIVE/BUSINESSV44/FR/Viewer/Viewer.aspx");
 
             if (isProxy || Degiskenler.isProxySifreKullan)
             {
@@ -255,18 +255,18 @@ namespace TransferLibrary
             wrq.Method = "POST";
             wrq.ContentLength = o.Length;
             wrq.CookieContainer = CookieJar;
-            wrq.Referer = "https://" + ltx + "/ReLIVE/BUSINESSV44/FR/Viewer/Viewer.aspx";
+            wrq.Referer = "https://" + goruntuleyiciSunucusu + "/ReLIVE/BUSINESSV44/FR/Viewer/Viewer.aspx";
             wrq.Accept = "*/*";
             wrq.UserAgent = "Mozilla/5.0 (Windows NT 10.0; WOW64; Trident/7.0; .NET4.0C; .NET4.0E; .NET CLR 2.0.50727; .NET CLR 3.0.30729; .NET CLR 3.5.30729; rv:11.0) like Gecko";
             wrq.ContentType = "application/x-www-form-urlencoded";
-            wrq.Host = ltx;
+            wrq.Host = goruntuleyiciSunucusu;
             wrq.Headers.Add("Accept-Encoding: gzip, deflate");
             wrq.AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate;
             wrq.Headers.Add("Accept-Language: tr-TR,tr;q=0.9,en-US;q=0.8,en;q=0.7");
             wrq.PreAuthenticate = true;
 
             ServicePointManager.ServerCertificateValidationCallback += (sender, certificate, chain, errors) => errors == System.Net.Security.SslPolicyErrors.None;
-            Stream DataStream = wrq.GetRequestStream(); ;
+            Stream DataStream = wrq.GetRequestStream();
             DataStream.Write(o, 0, o.Length);
             DataStream.Close();
 
@@ -274,11 +274,11 @@ namespace TransferLibrary
             using (var yanit = wrq.GetResponse())
                 d2 = new System.IO.StreamReader(yanit.GetResponseStream()).ReadToEnd();
 
-            // The first phrase marks an intermediate page; only then is the extra click in luw
+            // The first phrase marks an intermediate page; only then is the extra click in tikla5
             // replayed, and its result decides devam. Otherwise success means the business
             // dialogue title appears in the reply.
             if (d2.IndexOf("Please use this procedure") > -1)
-                devam = luw();
+                devam = tikla5();
             else
                 devam = d2.IndexOf("Dialogues métier") > -1;
 
@@ -288,7 +288,7 @@ namespace TransferLibrary
         /// Replays a further viewer click and reports whether the business dialogue page is now
         /// shown; sets devam.
         /// </summary>
-        private bool luw()
+        private bool tikla5()
         {
             HttpWebRequest wrq = null;
             string sayi = string.Empty;
@@ -299,7 +299,7 @@ namespace TransferLibrary
             CookieContainer CookieJar = new CookieContainer();
             foreach (CookieBilgisi C in kukiler)
             {
-                CookieJar.Add(new System.Uri("https://" + ltx + "/_AutovizITS/index.aspx"), new Cookie(C.Name, C.Value));
+                CookieJar.Add(new System.Uri("https://" + goruntuleyiciSunucusu + "/_AutovizITS/index.aspx"), new Cookie(C.Name, C.Value));
                 if (C.Name == "__BV__")
                     for (int k = 4; k < C.Value.Length; k++)
                     {
@@ -313,7 +313,7 @@ namespace TransferLibrary
             string ds = "__BVID=" + sayi + "&__BV__=1&__BVPV=1&__BVSN=Usertest&__BV__$BVH_PopupFrame_Popup$BVFactoryElement$listener__CLICK=11912292:5:53446";
 
             byte[] o = System.Text.Encoding.UTF8.GetBytes(ds);
-            wrq = (HttpWebRequest)HttpWebRequest.Create("https://" + ltx + "/ReLIVE/BUSINESSV44/FR/Viewer/Viewer.aspx");
+            wrq = (HttpWebRequest)HttpWebRequest.Create("https://" + goruntuleyiciSunucusu + "/ReLIVE/BUSINESSV44/FR/Viewer/Viewer.aspx");
 
             if (isProxy || Degiskenler.isProxySifreKullan)
             {
@@ -328,18 +328,18 @@ namespace TransferLibrary
             wrq.Method = "POST";
             wrq.ContentLength = o.Length;
             wrq.CookieContainer = CookieJar;
-            wrq.Referer = "https://" + ltx + "/ReLIVE/BUSINESSV44/FR/Viewer/Viewer.aspx";
+            wrq.Referer = "https://" + goruntuleyiciSunucusu + "/ReLIVE/BUSINESSV44/FR/Viewer/Viewer.aspx";
             wrq.Accept = "*/*";
             wrq.UserAgent = "Mozilla/5.0 (Windows NT 10.0; WOW64; Trident/7.0; .NET4.0C; .NET4.0E; .NET CLR 2.0.50727; .NET CLR 3.0.30729; .NET CLR 3.5.30729; rv:11.0) like Gecko";
             wrq.ContentType = "application/x-www-form-urlencoded";
-            wrq.Host = ltx;
+            wrq.Host = goruntuleyiciSunucusu;
             wrq.Headers.Add("Accept-Encoding: gzip, deflate");
             wrq.AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate;
             wrq.Headers.Add("Accept-Language: tr-TR,tr;q=0.9,en-US;q=0.8,en;q=0.7");
             wrq.PreAuthenticate = true;
 
             ServicePointManager.ServerCertificateValidationCallback += (sender, certificate, chain, errors) => errors == System.Net.Security.SslPolicyErrors.None;
-            Stream DataStream = wrq.GetRequestStream(); ;
+            Stream DataStream = wrq.GetRequestStream();
             DataStream.Write(o, 0, o.Length);
             DataStream.Close();
 
@@ -354,7 +354,7 @@ namespace TransferLibrary
         /// Opens the new-folder action without following redirects and builds the next address from
         /// the script redirect in the page body.
         /// </summary>
-        private string lux()
+        private string yeniKlasorAdresiAl()
         {
             log = "Job Folder istegi baslatiiliyor";
             var wrq = (HttpWebRequest)HttpWebRequest.Create("https://" + service + "/_AutovizITS/index.aspx?srv=ITSFolderAction&options=NewFolder");
@@ -388,7 +388,7 @@ namespace TransferLibrary
             string DataStream;
             using (var yanit = wrq.GetResponse())
                 DataStream = new System.IO.StreamReader(yanit.GetResponseStream()).ReadToEnd();
-            // The address starts after the marker, its opening quote and "https://", which ltv
+            // The address starts after the marker, its opening quote and "https://", which yeniKlasorAdresi
             // puts back: 24 + 1 + 8 characters.
             int start = DataStream.IndexOf("window.location.replace(") + 33;
             // finish is -1 when the closing quote is not found after start, and Substring then
@@ -396,20 +396,20 @@ namespace TransferLibrary
             int finish = DataStream.IndexOf("\");", start);
             string loc = DataStream.Substring(start, finish - start);
 
-            // The result is also stored in ltv, so callers may read either the return value or the
+            // The result is also stored in yeniKlasorAdresi, so callers may read either the return value or the
             // field.
-            ltv = "https://" + loc + "&srv=ITSFolderAction&options=NewFolder";
+            yeniKlasorAdresi = "https://" + loc + "&srv=ITSFolderAction&options=NewFolder";
 
-            return ltv;
+            return yeniKlasorAdresi;
         }
         /// <summary>
-        /// Opens the new-folder page at pA. Returns false only when the reply holds the "Please use
+        /// Opens the new-folder page at klasorAdresi. Returns false only when the reply holds the "Please use
         /// this" notice; any other reply counts as success.
         /// </summary>
-        private bool luy(string pA)
+        private bool yeniKlasorAc(string klasorAdresi)
         {
             log = "Fill in New Folder istegi baslatiiliyor";
-            var wrq = (HttpWebRequest)HttpWebRequest.Create(pA);
+            var wrq = (HttpWebRequest)HttpWebRequest.Create(klasorAdresi);
 
             if (isProxy || Degiskenler.isProxySifreKullan)
             {
@@ -423,15 +423,15 @@ namespace TransferLibrary
             CookieContainer CookieJar = new CookieContainer();
             foreach (CookieBilgisi C in kukiler)
             {
-                // Cookies are bound to a different host than the one in pA, so they are sent only
-                // if pA points to a host that matches this binding.
+                // Cookies are bound to a different host than the one in klasorAdresi, so they are sent only
+                // if klasorAdresi points to a host that matches this binding.
                 CookieJar.Add(new System.Uri("https://files.portal.example"), new Cookie(C.Name, C.Value));
             }
             wrq.Method = "GET";
             wrq.CookieContainer = CookieJar;
             wrq.Accept = "application/json, text/javascript, */*; q=0.01";
             wrq.UserAgent = "Mozilla/5.0 (Windows NT 10.0; WOW64; Trident/7.0; .NET4.0C; .NET4.0E; .NET CLR 2.0.50727; .NET CLR 3.0.30729; .NET CLR 3.5.30729; rv:11.0) like Gecko";
-            // The Host header is fixed regardless of the host in pA.
+            // The Host header is fixed regardless of the host in klasorAdresi.
             wrq.Host = "app.portal.example";
             wrq.Referer = "https://" + service + "/_AutovizITS/index.aspx?srv=ITSFolderAction&options=NewFolder";
             wrq.Headers.Add("Accept-Encoding: gzip, deflate");
@@ -440,21 +440,21 @@ namespace TransferLibrary
 
             ServicePointManager.ServerCertificateValidationCallback += (sender, certificate, chain, errors) => errors == System.Net.Security.SslPolicyErrors.None;
             WebResponse webResponse = wrq.GetResponse();
-            // The body is decoded as UTF-8 explicitly so the accented marker at 391 can match.
-            string uydurma = new System.IO.StreamReader(webResponse.GetResponseStream(), System.Text.Encoding.GetEncoding("utf-8")).ReadToEnd();
+            // The body is decoded as UTF-8 explicitly so the accented marker below can match.
+            string cevap = new System.IO.StreamReader(webResponse.GetResponseStream(), System.Text.Encoding.GetEncoding("utf-8")).ReadToEnd();
             webResponse.Close();
 
 
 
             bool basarili = true;
-            if(uydurma.IndexOf("Please use this") > -1)
+            if(cevap.IndexOf("Please use this") > -1)
                 basarili = false;
 
             // The reply is passed on for parsing only when it carries the new-folder answer
             // marker; this does not change the returned value.
-            if (uydurma.IndexOf("Réponse:Nouveau") > -1)
+            if (cevap.IndexOf("Réponse:Nouveau") > -1)
             {
-                xmlOku(string.Empty, uydurma);
+                xmlOku(string.Empty, cevap);
             }
 
             return basarili;
