@@ -31,10 +31,10 @@ namespace TransferLibrary
             // The ReturnDate value is five comma-joined parts: dd-MM-yyyy, ddMMyyyy, two-digit
             // day, the long time string in the current culture, and the year. It is URL-encoded as
             // a single query value.
-            mdd = HttpUtility.UrlEncode(formatedDatePH + "," + formatedDate + "," + day + "," + time + "," + year);
+            donusTarihi = HttpUtility.UrlEncode(formatedDatePH + "," + formatedDate + "," + day + "," + time + "," + year);
 
 
-            string url = "https://book.flygulf.com/COMMERCIAL/GYA_V2/fr/Flights/Search?AgentLoginData=undefined&AvailableFightsJson=undefined&ConnectingFlightsValue=undefined&DepartureStationFieldValue=IST&DestinationStationFieldValue=" + mdg + "&DisplayCurrencyCode=undefined&Fares=%5Bundefined%5D&MarketCode=undefined&MaxPaxCount=undefined&PricingMarketsCarriers=%5Bundefined%5D&PromoCode=undefined&TripType=OneWay&UseBankCard=false&ReturnDate=" + mdd;
+            string url = "https://book.flygulf.com/COMMERCIAL/GYA_V2/fr/Flights/Search?AgentLoginData=undefined&AvailableFightsJson=undefined&ConnectingFlightsValue=undefined&DepartureStationFieldValue=IST&DestinationStationFieldValue=" + varisIstasyonu + "&DisplayCurrencyCode=undefined&Fares=%5Bundefined%5D&MarketCode=undefined&MaxPaxCount=undefined&PricingMarketsCarriers=%5Bundefined%5D&PromoCode=undefined&TripType=OneWay&UseBankCard=false&ReturnDate=" + donusTarihi;
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
 
 
@@ -66,7 +66,7 @@ namespace TransferLibrary
             request.UserAgent = "DDcrawler";
             request.Host = "book.flygulf.com";
             request.Headers.Add("x-csrf-token: fetch");
-            request.Referer = mde;
+            request.Referer = oncekiAdres;
             WebResponse response = request.GetResponse();
 
             string cevapm = new StreamReader(response.GetResponseStream(), Encoding.GetEncoding("utf-8")).ReadToEnd();
@@ -76,24 +76,24 @@ namespace TransferLibrary
             if (cevapm.IndexOf("book-status: IN_PROGRESS") > 0)
             {
                 int si, ss;
-                // The follow-up path saved in mdh is everything after the 16-character marker up
+                // The follow-up path saved in ssoHedefYolu is everything after the 16-character marker up
                 // to the next double quote. UcuslariCek appends it to the host.
                 si = cevapm.IndexOf(@"ssoTargetPage: """) + 16;
                 ss = cevapm.IndexOf(@"""", si);
-                mdh = cevapm.Substring(si, ss - si);
+                ssoHedefYolu = cevapm.Substring(si, ss - si);
             }
 
             response.Close();
             // The next call to this method sends this search URL as its Referer.
-            mde = url;
+            oncekiAdres = url;
             return sonuc;
         }
         
         private string UcuslariCek()
         {
             string tempFileName = string.Empty;
-            // mdh must already hold the path set by ucuslariKontrolEt.
-            HttpWebRequest request = (HttpWebRequest)WebRequest.Create("https://book.flygulf.com" + mdh);
+            // ssoHedefYolu must already hold the path set by ucuslariKontrolEt.
+            HttpWebRequest request = (HttpWebRequest)WebRequest.Create("https://book.flygulf.com" + ssoHedefYolu);
             if (isProxy || Degiskenler.isProxySifreKullan)
             {
                 WebProxy myproxy = new WebProxy(proxy, true);

@@ -14,10 +14,10 @@ namespace TransferLibrary
         /// Downloads the report with the saved session cookies and returns the temp file path, or
         /// an empty string if the request, response or file write throws.
         /// </summary>
-        string tza()
+        string raporIndir()
         {
             string result = string.Empty;
-            HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create("https://" + sfsYolu + osx);
+            HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create("https://" + sfsYolu + raporYolu);
             // A proxy is applied when either flag is set, so enabling proxy credentials alone
             // still routes through the proxy address.
             if (isProxy || Degiskenler.isProxySifreKullan)

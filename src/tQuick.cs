@@ -21,7 +21,7 @@ namespace TransferLibrary
         /// Returns true only when the token is non-null and the name resolves to a child token. A
         /// property holding JSON null still counts as present, because it yields a non-null JValue.
         /// </summary>
-        private Boolean prr(JToken token, string propertyName)
+        private Boolean alanVarMi(JToken token, string propertyName)
         {
 
             if (token != null)

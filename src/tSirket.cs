@@ -140,12 +140,12 @@ namespace TransferLibrary
 
     public partial class tGulf : tSirket
     {
-        string mdd, mde, mdg, mdh;
+        string donusTarihi, oncekiAdres, varisIstasyonu, ssoHedefYolu;
     }
 
     public partial class tNippon : tSirket
     {
-        string sfsYolu, osx;
+        string sfsYolu, raporYolu;
     }
 
     public partial class tOrient : tSirket { }
