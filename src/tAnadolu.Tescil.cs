@@ -30,7 +30,7 @@ bl.bdi(1585376872));
 
             HtmlDocument htmlDocument;
             var cookieContainer = new CookieContainer();
-            string str1;
+            string icerik;
             // Each call builds a fresh container from kukiler under one fixed Uri. Cookies set by
             // this reply stay in this container and are not written back to kukiler, so the next
             // step sends the stored cookies again.
@@ -77,10 +77,10 @@ bl.bdi(1585376872));
                 var webResponse = httpWebRequest.GetResponse();
                 {
                     var streamReader = new StreamReader(webResponse.GetResponseStream());
-                    str1 = streamReader.ReadToEnd();
+                    icerik = streamReader.ReadToEnd();
                     webResponse.Close();
                     htmlDocument = new HtmlDocument();
-                    htmlDocument.LoadHtml(str1);
+                    htmlDocument.LoadHtml(icerik);
 
 
                     // formToken is replaced only when the node exists. If it is absent, the old value
@@ -90,7 +90,7 @@ bl.bdi(1585376872));
                         formToken = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549))
                             .GetAttributeValue(bl.bdi(1585197483), string.Empty);
                     // Returns the raw body before any HtmlDecode, unlike the GET steps.
-                    return str1;
+                    return icerik;
                 }
             }
         }
@@ -132,11 +132,11 @@ bl.bdi(1585376872));
                 {
                     // The body is HTML-decoded before parsing, so entities inside attribute values
                     // are already resolved when the fields are read.
-                    var str2 = HttpUtility.HtmlDecode(new StreamReader(webResponse.GetResponseStream(), Encoding.UTF8)
+                    var icerik = HttpUtility.HtmlDecode(new StreamReader(webResponse.GetResponseStream(), Encoding.UTF8)
                         .ReadToEnd());
                     webResponse.Close();
                     htmlDocument = new HtmlDocument();
-                    htmlDocument.LoadHtml(str2);
+                    htmlDocument.LoadHtml(icerik);
 
                     if (htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549)) != null)
                         formToken = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549))
@@ -184,7 +184,7 @@ bl.bdi(1585365825));
 
             HtmlDocument htmlDocument;
             var cookieContainer = new CookieContainer();
-            string str1;
+            string icerik;
             foreach (var cookieBilgisi in kukiler)
                 cookieContainer.Add(new Uri(bl.bdi(1585365625)),
                     new Cookie(cookieBilgisi.Name, cookieBilgisi.Value));
@@ -220,15 +220,15 @@ bl.bdi(1585365825));
                 var webResponse = httpWebRequest.GetResponse();
                 {
                     var streamReader = new StreamReader(webResponse.GetResponseStream());
-                    str1 = streamReader.ReadToEnd();
+                    icerik = streamReader.ReadToEnd();
                     webResponse.Close();
                     htmlDocument = new HtmlDocument();
-                    htmlDocument.LoadHtml(str1);
+                    htmlDocument.LoadHtml(icerik);
                     if (htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549)) != null)
                         formToken = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549))
                             .GetAttributeValue(bl.bdi(1585197483), string.Empty);
 
-                    return str1;
+                    return icerik;
                 }
             }
         }
@@ -251,7 +251,7 @@ bl.bdi(1585373498));
 
             HtmlDocument htmlDocument;
             var cookieContainer = new CookieContainer();
-            string str1;
+            string icerik;
             foreach (var cookieBilgisi in kukiler)
                 cookieContainer.Add(new Uri(bl.bdi(1585365625)),
                     new Cookie(cookieBilgisi.Name, cookieBilgisi.Value));
@@ -286,14 +286,14 @@ bl.bdi(1585373498));
                 var webResponse = httpWebRequest.GetResponse();
                 {
                     var streamReader = new StreamReader(webResponse.GetResponseStream());
-                    str1 = streamReader.ReadToEnd();
+                    icerik = streamReader.ReadToEnd();
                     webResponse.Close();
                     htmlDocument = new HtmlDocument();
-                    htmlDocument.LoadHtml(str1);
+                    htmlDocument.LoadHtml(icerik);
                     if (htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549)) != null)
                         formToken = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549))
                             .GetAttributeValue(bl.bdi(1585197483), string.Empty);
-                    return str1;
+                    return icerik;
                 }
             }
         }
@@ -315,7 +315,7 @@ bl.bdi(1585373845));
 
             HtmlDocument htmlDocument;
             var cookieContainer = new CookieContainer();
-            string str1;
+            string icerik;
             foreach (var cookieBilgisi in kukiler)
                 cookieContainer.Add(new Uri(bl.bdi(1585365625)),
                     new Cookie(cookieBilgisi.Name, cookieBilgisi.Value));
@@ -350,14 +350,14 @@ bl.bdi(1585373845));
                 var webResponse = httpWebRequest.GetResponse();
                 {
                     var streamReader = new StreamReader(webResponse.GetResponseStream());
-                    str1 = streamReader.ReadToEnd();
+                    icerik = streamReader.ReadToEnd();
                     webResponse.Close();
                     htmlDocument = new HtmlDocument();
-                    htmlDocument.LoadHtml(str1);
+                    htmlDocument.LoadHtml(icerik);
                     if (htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549)) != null)
                         formToken = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549))
                             .GetAttributeValue(bl.bdi(1585197483), string.Empty);
-                    return str1;
+                    return icerik;
                 }
             }
         }
@@ -406,12 +406,12 @@ bl.bdi(1585373845));
                     // This reads with a named encoding rather than UTF-8, then HTML-decodes,
                     // before parsing. Changing the encoding alters how non-ASCII field values come
                     // out.
-                    var str2 = HttpUtility.HtmlDecode(
+                    var icerik = HttpUtility.HtmlDecode(
                         new StreamReader(webResponse.GetResponseStream(), Encoding.GetEncoding(bl.bdi(1585267570)))
                             .ReadToEnd());
                     webResponse.Close();
                     htmlDocument = new HtmlDocument();
-                    htmlDocument.LoadHtml(str2);
+                    htmlDocument.LoadHtml(icerik);
 
                     if (htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549)) != null)
                         formToken = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549))
@@ -455,7 +455,7 @@ bl.bdi(1585365825));
 
             HtmlDocument htmlDocument;
             var cookieContainer = new CookieContainer();
-            string str1;
+            string icerik;
             foreach (var cookieBilgisi in kukiler)
                 cookieContainer.Add(new Uri(bl.bdi(1585365625)),
                     new Cookie(cookieBilgisi.Name, cookieBilgisi.Value));
@@ -491,16 +491,16 @@ bl.bdi(1585365825));
                 var webResponse = httpWebRequest.GetResponse();
                 {
                     var streamReader = new StreamReader(webResponse.GetResponseStream());
-                    str1 = streamReader.ReadToEnd();
+                    icerik = streamReader.ReadToEnd();
                     webResponse.Close();
                     htmlDocument = new HtmlDocument();
-                    htmlDocument.LoadHtml(str1);
+                    htmlDocument.LoadHtml(icerik);
 
                     if (htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549)) != null)
                         formToken = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549))
                             .GetAttributeValue(bl.bdi(1585197483), string.Empty);
 
-                    return str1;
+                    return icerik;
                 }
             }
         }
@@ -531,7 +531,7 @@ bl.bdi(1585374265));
 
             HtmlDocument htmlDocument;
             var cookieContainer = new CookieContainer();
-            string str1;
+            string icerik;
             foreach (var cookieBilgisi in kukiler)
                 cookieContainer.Add(new Uri(bl.bdi(1585365625)),
                     new Cookie(cookieBilgisi.Name, cookieBilgisi.Value));
@@ -567,14 +567,14 @@ bl.bdi(1585374265));
                 var webResponse = httpWebRequest.GetResponse();
                 {
                     var streamReader = new StreamReader(webResponse.GetResponseStream());
-                    str1 = streamReader.ReadToEnd();
+                    icerik = streamReader.ReadToEnd();
                     webResponse.Close();
                     htmlDocument = new HtmlDocument();
-                    htmlDocument.LoadHtml(str1);
+                    htmlDocument.LoadHtml(icerik);
                     if (htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549)) != null)
                         formToken = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549))
                             .GetAttributeValue(bl.bdi(1585197483), string.Empty);
-                    return str1;
+                    return icerik;
                 }
             }
         }
@@ -617,12 +617,12 @@ bl.bdi(1585374265));
 
                 var webResponse = httpWebRequest.GetResponse();
                 {
-                    var str2 = HttpUtility.HtmlDecode(
+                    var icerik = HttpUtility.HtmlDecode(
                         new StreamReader(webResponse.GetResponseStream(), Encoding.GetEncoding(bl.bdi(1585267570)))
                             .ReadToEnd());
                     webResponse.Close();
                     htmlDocument = new HtmlDocument();
-                    htmlDocument.LoadHtml(str2);
+                    htmlDocument.LoadHtml(icerik);
 
                     if (htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549)) != null)
                         formToken = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549))
@@ -657,7 +657,7 @@ bl.bdi(1585365825));
 
             HtmlDocument htmlDocument;
             var cookieContainer = new CookieContainer();
-            string str1;
+            string icerik;
             foreach (var cookieBilgisi in kukiler)
                 cookieContainer.Add(new Uri(bl.bdi(1585365625)),
                     new Cookie(cookieBilgisi.Name, cookieBilgisi.Value));
@@ -692,16 +692,16 @@ bl.bdi(1585365825));
                 var webResponse = httpWebRequest.GetResponse();
                 {
                     var streamReader = new StreamReader(webResponse.GetResponseStream());
-                    str1 = streamReader.ReadToEnd();
+                    icerik = streamReader.ReadToEnd();
                     webResponse.Close();
                     htmlDocument = new HtmlDocument();
-                    htmlDocument.LoadHtml(str1);
+                    htmlDocument.LoadHtml(icerik);
 
                     if (htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549)) != null)
                         formToken = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549))
                             .GetAttributeValue(bl.bdi(1585197483), string.Empty);
 
-                    return str1;
+                    return icerik;
                 }
             }
         }
@@ -730,7 +730,7 @@ bl.bdi(1585374265));
 
             HtmlDocument htmlDocument;
             var cookieContainer = new CookieContainer();
-            string str1;
+            string icerik;
             foreach (var cookieBilgisi in kukiler)
                 cookieContainer.Add(new Uri(bl.bdi(1585365625)),
                     new Cookie(cookieBilgisi.Name, cookieBilgisi.Value));
@@ -764,14 +764,14 @@ bl.bdi(1585374265));
                 var webResponse = httpWebRequest.GetResponse();
                 {
                     var streamReader = new StreamReader(webResponse.GetResponseStream());
-                    str1 = streamReader.ReadToEnd();
+                    icerik = streamReader.ReadToEnd();
                     webResponse.Close();
                     htmlDocument = new HtmlDocument();
-                    htmlDocument.LoadHtml(str1);
+                    htmlDocument.LoadHtml(icerik);
                     if (htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549)) != null)
                         formToken = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549))
                             .GetAttributeValue(bl.bdi(1585197483), string.Empty);
-                    return str1;
+                    return icerik;
                 }
             }
         }
@@ -815,12 +815,12 @@ bl.bdi(1585374265));
                 {
                     // The same named encoding and decode order as police12 apply, so the same
                     // field-value behaviour holds.
-                    var str2 = HttpUtility.HtmlDecode(
+                    var icerik = HttpUtility.HtmlDecode(
                         new StreamReader(webResponse.GetResponseStream(), Encoding.GetEncoding(bl.bdi(1585267570)))
                             .ReadToEnd());
                     webResponse.Close();
                     htmlDocument = new HtmlDocument();
-                    htmlDocument.LoadHtml(str2);
+                    htmlDocument.LoadHtml(icerik);
 
                     if (htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549)) != null)
                         formToken = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549))

@@ -45,14 +45,14 @@ namespace TransferLibrary
                     }
             }
 
-            string ds = "__BVID=" + sayi + "&__BV__=11008401&__BVPV=1&__BVSN=Usertest11008401&__BVV=11008401&__BVIDE=WebUI&__BV__$BVH_PopupFrame_Popup$BVFactoryElement$listener__CLICK=11912304:1:53388&__BV__$BVH_ResponseFrame$__BVPARAMS$size=W(1319)H(172)&__BV__$BVH_ResponseFrame$__BVPARAMS$colorBackground=7e8090&__BV__$BVH_ResponseFrame$__BVPARAMS$sizeInPopUp=W(1319)H(57.6)";
+            string veri = "__BVID=" + sayi + "&__BV__=11008401&__BVPV=1&__BVSN=Usertest11008401&__BVV=11008401&__BVIDE=WebUI&__BV__$BVH_PopupFrame_Popup$BVFactoryElement$listener__CLICK=11912304:1:53388&__BV__$BVH_ResponseFrame$__BVPARAMS$size=W(1319)H(172)&__BV__$BVH_ResponseFrame$__BVPARAMS$colorBackground=7e8090&__BV__$BVH_ResponseFrame$__BVPARAMS$sizeInPopUp=W(1319)H(57.6)";
             // The session name field takes the same extracted value as __BVID; the fixed __BV__
             // and __BVV fields stay as written.
-            ds = ds.Replace("Usertest11008401", sayi);
+            veri = veri.Replace("Usertest11008401", sayi);
 
             // ContentLength must equal the byte count of the UTF-8 body, not the string length, or
             // the write below fails.
-            byte[] o = System.Text.Encoding.UTF8.GetBytes(ds);
+            byte[] veriBaytlari = System.Text.Encoding.UTF8.GetBytes(veri);
             wrq = (HttpWebRequest)HttpWebRequest.Create("https://" + goruntuleyiciSunucusu + "/ReLIVE/BUSINESSV44/FR/Viewer/Viewer.aspx");
 
             if (isProxy || Degiskenler.isProxySifreKullan)
@@ -67,7 +67,7 @@ namespace TransferLibrary
             // Timeout is in milliseconds, so this waits 100 seconds for the reply.
             wrq.Timeout = 100000;
             wrq.Method = "POST";
-            wrq.ContentLength = o.Length;
+            wrq.ContentLength = veriBaytlari.Length;
             wrq.CookieContainer = CookieJar;
             wrq.Referer = "https://" + goruntuleyiciSunucusu + "/ReLIVE/BUSINESSV44/FR/Viewer/Viewer.aspx";
             wrq.Accept = "*/*";
@@ -85,7 +85,7 @@ namespace TransferLibrary
             // only the last one's result is used.
             ServicePointManager.ServerCertificateValidationCallback += (sender, certificate, chain, errors) => errors == System.Net.Security.SslPolicyErrors.None;
             Stream DataStream = wrq.GetRequestStream();
-            DataStream.Write(o, 0, o.Length);
+            DataStream.Write(veriBaytlari, 0, veriBaytlari.Length);
             DataStream.Close();
 
             using (var yanit = wrq.GetResponse())
@@ -115,9 +115,9 @@ namespace TransferLibrary
             
             // Unlike tikla1, the session name field here is posted as written, not replaced with
             // sayi.
-            string ds = "__BVID=" + sayi + "&__BV__=11008401&__BVPV=1&__BVSN=Usertest11008401&__BVV=11008401&__BVIDE=WebUI&__BV__$BVH_PopupFrame_Popup$BVFactoryElement$listener__CLICK=11912305:2:53393&__BV__$BVH_ResponseFrame$__BVPARAMS$size=W(1319)H(364)&__BV__$BVH_ResponseFrame$__BVPARAMS$colorBackground=7d8090&__BV__$BVH_ResponseFrame$__BVPARAMS$sizeInPopUp=W(1319)H(399.63333333333)";
+            string veri = "__BVID=" + sayi + "&__BV__=11008401&__BVPV=1&__BVSN=Usertest11008401&__BVV=11008401&__BVIDE=WebUI&__BV__$BVH_PopupFrame_Popup$BVFactoryElement$listener__CLICK=11912305:2:53393&__BV__$BVH_ResponseFrame$__BVPARAMS$size=W(1319)H(364)&__BV__$BVH_ResponseFrame$__BVPARAMS$colorBackground=7d8090&__BV__$BVH_ResponseFrame$__BVPARAMS$sizeInPopUp=W(1319)H(399.63333333333)";
 
-            byte[] o = System.Text.Encoding.UTF8.GetBytes(ds);
+            byte[] veriBaytlari = System.Text.Encoding.UTF8.GetBytes(veri);
             wrq = (HttpWebRequest)HttpWebRequest.Create("https://" + goruntuleyiciSunucusu + "/ReLIVE/BUSINESSV44/FR/Viewer/Viewer.aspx");
 
             if (isProxy || Degiskenler.isProxySifreKullan)
@@ -131,7 +131,7 @@ namespace TransferLibrary
             }
             wrq.Timeout = 100000;
             wrq.Method = "POST";
-            wrq.ContentLength = o.Length;
+            wrq.ContentLength = veriBaytlari.Length;
             wrq.CookieContainer = CookieJar;
             wrq.Referer = "https://" + goruntuleyiciSunucusu + "/ReLIVE/BUSINESSV44/FR/Viewer/Viewer.aspx";
             wrq.Accept = "*/*";
@@ -145,7 +145,7 @@ namespace TransferLibrary
 
             ServicePointManager.ServerCertificateValidationCallback += (sender, certificate, chain, errors) => errors == System.Net.Security.SslPolicyErrors.None;
             Stream DataStream = wrq.GetRequestStream();
-            DataStream.Write(o, 0, o.Length);
+            DataStream.Write(veriBaytlari, 0, veriBaytlari.Length);
             DataStream.Close();
 
             using (var yanit = wrq.GetResponse())
@@ -173,9 +173,9 @@ namespace TransferLibrary
                     }
             }
 
-            string ds = "__BVID=" + sayi + "&__BV__=11008401&__BVPV=1&__BVSN=Usertest11008401&__BVV=11008401&__BVIDE=WebUI&__BV__$BVH_PopupFrame_Popup$BVFactoryElement$listener__CLICK=11912305:3:53398&__BV__$BVH_ResponseFrame$__BVPARAMS$size=W(1319)H(94)&__BV__$BVH_ResponseFrame$__BVPARAMS$colorBackground=7f8090&__BV__$BVH_ResponseFrame$__BVPARAMS$sizeInPopUp=W(1319)H(129.63333333333)";
+            string veri = "__BVID=" + sayi + "&__BV__=11008401&__BVPV=1&__BVSN=Usertest11008401&__BVV=11008401&__BVIDE=WebUI&__BV__$BVH_PopupFrame_Popup$BVFactoryElement$listener__CLICK=11912305:3:53398&__BV__$BVH_ResponseFrame$__BVPARAMS$size=W(1319)H(94)&__BV__$BVH_ResponseFrame$__BVPARAMS$colorBackground=7f8090&__BV__$BVH_ResponseFrame$__BVPARAMS$sizeInPopUp=W(1319)H(129.63333333333)";
 
-            byte[] o = System.Text.Encoding.UTF8.GetBytes(ds);
+            byte[] veriBaytlari = System.Text.Encoding.UTF8.GetBytes(veri);
             wrq = (HttpWebRequest)HttpWebRequest.Create("https://" + goruntuleyiciSunucusu + "/ReLIVE/BUSINESSV44/FR/Viewer/Viewer.aspx");
 
             if (isProxy || Degiskenler.isProxySifreKullan)
@@ -189,7 +189,7 @@ namespace TransferLibrary
             }
             wrq.Timeout = 100000;
             wrq.Method = "POST";
-            wrq.ContentLength = o.Length;
+            wrq.ContentLength = veriBaytlari.Length;
             wrq.CookieContainer = CookieJar;
             wrq.Referer = "https://" + goruntuleyiciSunucusu + "/ReLIVE/BUSINESSV44/FR/Viewer/Viewer.aspx";
             wrq.Accept = "*/*";
@@ -203,7 +203,7 @@ namespace TransferLibrary
 
             ServicePointManager.ServerCertificateValidationCallback += (sender, certificate, chain, errors) => errors == System.Net.Security.SslPolicyErrors.None;
             Stream DataStream = wrq.GetRequestStream();
-            DataStream.Write(o, 0, o.Length);
+            DataStream.Write(veriBaytlari, 0, veriBaytlari.Length);
             DataStream.Close();
 
             using (var yanit = wrq.GetResponse())
@@ -237,9 +237,9 @@ namespace TransferLibrary
 
             // t1 and t2 are inserted unencoded, so any "&" or "=" inside them would split the form
             // into extra fields.
-            string ds = "__BVID=" + sayi + "&__BV__=11008401&__BVPV=1&__BVSN=Usertest11008401&__BVV=11008401&__BVIDE=WebUI&__BV__$BVH_PopupFrame_Popup$BVFactoryElement$listener__CLICK=11912306:4:53404&__BV__$BVH_ResponseFrame$ctl14$e__rpt1$ctl01$BVRegionID_B5E3D517_BVSection_Detail_1$listener__CLICK=" + t1 + "&__BV__$BVH_ResponseFrame$ctl14$e__rpt1$ctl01$BVRegionID_B5E3D517_BVSection_Detail_2$listener__CLICK=" + t2 + "&__BV__$BVH_ResponseFrame$__BVPARAMS$size=W(1319)H(79)&__BV__$BVH_ResponseFrame$__BVPARAMS$colorBackground=7f8090&__BV__$BVH_ResponseFrame$__BVPARAMS$sizeInPopUp=W(1319)H(88.03333333333334)";
+            string veri = "__BVID=" + sayi + "&__BV__=11008401&__BVPV=1&__BVSN=Usertest11008401&__BVV=11008401&__BVIDE=WebUI&__BV__$BVH_PopupFrame_Popup$BVFactoryElement$listener__CLICK=11912306:4:53404&__BV__$BVH_ResponseFrame$ctl14$e__rpt1$ctl01$BVRegionID_B5E3D517_BVSection_Detail_1$listener__CLICK=" + t1 + "&__BV__$BVH_ResponseFrame$ctl14$e__rpt1$ctl01$BVRegionID_B5E3D517_BVSection_Detail_2$listener__CLICK=" + t2 + "&__BV__$BVH_ResponseFrame$__BVPARAMS$size=W(1319)H(79)&__BV__$BVH_ResponseFrame$__BVPARAMS$colorBackground=7f8090&__BV__$BVH_ResponseFrame$__BVPARAMS$sizeInPopUp=W(1319)H(88.03333333333334)";
 
-            byte[] o = System.Text.Encoding.UTF8.GetBytes(ds);
+            byte[] veriBaytlari = System.Text.Encoding.UTF8.GetBytes(veri);
             wrq = (HttpWebRequest)HttpWebRequest.Create("https://" + goruntuleyiciSunucusu + "/ReLIVE/BUSINESSV44/FR/Viewer/Viewer.aspx");
 
             if (isProxy || Degiskenler.isProxySifreKullan)
@@ -253,7 +253,7 @@ namespace TransferLibrary
             }
             wrq.Timeout = 100000;
             wrq.Method = "POST";
-            wrq.ContentLength = o.Length;
+            wrq.ContentLength = veriBaytlari.Length;
             wrq.CookieContainer = CookieJar;
             wrq.Referer = "https://" + goruntuleyiciSunucusu + "/ReLIVE/BUSINESSV44/FR/Viewer/Viewer.aspx";
             wrq.Accept = "*/*";
@@ -267,20 +267,20 @@ namespace TransferLibrary
 
             ServicePointManager.ServerCertificateValidationCallback += (sender, certificate, chain, errors) => errors == System.Net.Security.SslPolicyErrors.None;
             Stream DataStream = wrq.GetRequestStream();
-            DataStream.Write(o, 0, o.Length);
+            DataStream.Write(veriBaytlari, 0, veriBaytlari.Length);
             DataStream.Close();
 
-            string d2;
+            string cevap;
             using (var yanit = wrq.GetResponse())
-                d2 = new System.IO.StreamReader(yanit.GetResponseStream()).ReadToEnd();
+                cevap = new System.IO.StreamReader(yanit.GetResponseStream()).ReadToEnd();
 
             // The first phrase marks an intermediate page; only then is the extra click in tikla5
             // replayed, and its result decides devam. Otherwise success means the business
             // dialogue title appears in the reply.
-            if (d2.IndexOf("Please use this procedure") > -1)
+            if (cevap.IndexOf("Please use this procedure") > -1)
                 devam = tikla5();
             else
-                devam = d2.IndexOf("Dialogues métier") > -1;
+                devam = cevap.IndexOf("Dialogues métier") > -1;
 
             return devam;
         }
@@ -310,9 +310,9 @@ namespace TransferLibrary
                     }
             }
 
-            string ds = "__BVID=" + sayi + "&__BV__=1&__BVPV=1&__BVSN=Usertest&__BV__$BVH_PopupFrame_Popup$BVFactoryElement$listener__CLICK=11912292:5:53446";
+            string veri = "__BVID=" + sayi + "&__BV__=1&__BVPV=1&__BVSN=Usertest&__BV__$BVH_PopupFrame_Popup$BVFactoryElement$listener__CLICK=11912292:5:53446";
 
-            byte[] o = System.Text.Encoding.UTF8.GetBytes(ds);
+            byte[] veriBaytlari = System.Text.Encoding.UTF8.GetBytes(veri);
             wrq = (HttpWebRequest)HttpWebRequest.Create("https://" + goruntuleyiciSunucusu + "/ReLIVE/BUSINESSV44/FR/Viewer/Viewer.aspx");
 
             if (isProxy || Degiskenler.isProxySifreKullan)
@@ -326,7 +326,7 @@ namespace TransferLibrary
             }
             wrq.Timeout = 100000;
             wrq.Method = "POST";
-            wrq.ContentLength = o.Length;
+            wrq.ContentLength = veriBaytlari.Length;
             wrq.CookieContainer = CookieJar;
             wrq.Referer = "https://" + goruntuleyiciSunucusu + "/ReLIVE/BUSINESSV44/FR/Viewer/Viewer.aspx";
             wrq.Accept = "*/*";
@@ -340,13 +340,13 @@ namespace TransferLibrary
 
             ServicePointManager.ServerCertificateValidationCallback += (sender, certificate, chain, errors) => errors == System.Net.Security.SslPolicyErrors.None;
             Stream DataStream = wrq.GetRequestStream();
-            DataStream.Write(o, 0, o.Length);
+            DataStream.Write(veriBaytlari, 0, veriBaytlari.Length);
             DataStream.Close();
 
-            string d2;
+            string cevap;
             using (var yanit = wrq.GetResponse())
-                d2 = new System.IO.StreamReader(yanit.GetResponseStream()).ReadToEnd();
-            devam = d2.IndexOf("Dialogues métier") > -1;
+                cevap = new System.IO.StreamReader(yanit.GetResponseStream()).ReadToEnd();
+            devam = cevap.IndexOf("Dialogues métier") > -1;
 
             return devam;
         }
@@ -385,16 +385,16 @@ namespace TransferLibrary
             wrq.Headers.Add("Accept-Encoding: gzip, deflate");
             wrq.AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate;
 
-            string DataStream;
+            string sayfa;
             using (var yanit = wrq.GetResponse())
-                DataStream = new System.IO.StreamReader(yanit.GetResponseStream()).ReadToEnd();
+                sayfa = new System.IO.StreamReader(yanit.GetResponseStream()).ReadToEnd();
             // The address starts after the marker, its opening quote and "https://", which yeniKlasorAdresi
             // puts back: 24 + 1 + 8 characters.
-            int start = DataStream.IndexOf("window.location.replace(") + 33;
+            int start = sayfa.IndexOf("window.location.replace(") + 33;
             // finish is -1 when the closing quote is not found after start, and Substring then
             // throws ArgumentOutOfRangeException; the page must hold both markers.
-            int finish = DataStream.IndexOf("\");", start);
-            string loc = DataStream.Substring(start, finish - start);
+            int finish = sayfa.IndexOf("\");", start);
+            string loc = sayfa.Substring(start, finish - start);
 
             // The result is also stored in yeniKlasorAdresi, so callers may read either the return value or the
             // field.
