@@ -22,9 +22,9 @@ namespace TransferLibrary
             // this only after a step that has refreshed formToken, or a stale token is posted.
             var bytes =
                 Encoding.UTF8.GetBytes(
- bl.bdi(1585376518) +
+                                      bl.bdi(1585376518) +
                                       HttpUtility.UrlEncode(formToken) +
-bl.bdi(1585376872));
+                                      bl.bdi(1585376872));
 
             httpWebRequest = (HttpWebRequest) WebRequest.Create(bl.bdi(1585369161));
 
@@ -41,58 +41,54 @@ bl.bdi(1585376872));
             // scraped here. A 4xx or 5xx reply makes GetResponse throw a WebException, and nothing
             // in this method catches it.
             httpWebRequest.AllowAutoRedirect = false;
+            // A proxy is used if either flag is set. When only the password flag is on, the
+            // shared proxy address is still used, now with the stored credentials.
+            if (isProxy || Degiskenler.isProxySifreKullan)
             {
-                // A proxy is used if either flag is set. When only the password flag is on, the
-                // shared proxy address is still used, now with the stored credentials.
-                if (isProxy || Degiskenler.isProxySifreKullan)
-                {
-                    // The second argument makes local addresses bypass the proxy.
-                    var webProxy = new WebProxy(proxy, true);
-                    if (Degiskenler.isProxySifreKullan)
-                        webProxy.Credentials = new NetworkCredential(Degiskenler.proxyKullaniciAdi, Degiskenler.proxySifre);
+                // The second argument makes local addresses bypass the proxy.
+                var webProxy = new WebProxy(proxy, true);
+                if (Degiskenler.isProxySifreKullan)
+                    webProxy.Credentials = new NetworkCredential(Degiskenler.proxyKullaniciAdi, Degiskenler.proxySifre);
 
-                    httpWebRequest.Proxy = webProxy;
-                }
-
-                httpWebRequest.Method = bl.bdi(1585268121);
-
-                // ContentLength must be set before GetRequestStream and must equal the UTF-8 byte
-                // count, not the string length. For example, "ş" is one char but two bytes.
-                httpWebRequest.ContentLength = bytes.Length;
-                httpWebRequest.CookieContainer = cookieContainer;
-                httpWebRequest.Referer = bl.bdi(1585369161);
-                httpWebRequest.Accept = bl.bdi(1585255930);
-                httpWebRequest.UserAgent = bl.bdi(1585262750);
-                httpWebRequest.ContentType = bl.bdi(1585263108);
-                // Host is set explicitly, so it must stay consistent with the Uri passed to
-                // Create.
-                httpWebRequest.Host = bl.bdi(1585366012);
-                httpWebRequest.Headers.Add(bl.bdi(1585267599));
-
-                using (var requestStream = httpWebRequest.GetRequestStream())
-                {
-                    requestStream.Write(bytes, 0, bytes.Length);
-                    requestStream.Close();
-                }
-                var webResponse = httpWebRequest.GetResponse();
-                {
-                    var streamReader = new StreamReader(webResponse.GetResponseStream());
-                    icerik = streamReader.ReadToEnd();
-                    webResponse.Close();
-                    htmlDocument = new HtmlDocument();
-                    htmlDocument.LoadHtml(icerik);
-
-
-                    // formToken is replaced only when the node exists. If it is absent, the old value
-                    // carries over to the next step. If the node exists but lacks the attribute,
-                    // formToken becomes an empty string.
-                    if (htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549)) != null)
-                        formToken = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549))
-                            .GetAttributeValue(bl.bdi(1585197483), string.Empty);
-                    // Returns the raw body before any HtmlDecode, unlike the GET steps.
-                    return icerik;
-                }
+                httpWebRequest.Proxy = webProxy;
             }
+
+            httpWebRequest.Method = bl.bdi(1585268121);
+
+            // ContentLength must be set before GetRequestStream and must equal the UTF-8 byte
+            // count, not the string length. For example, "ş" is one char but two bytes.
+            httpWebRequest.ContentLength = bytes.Length;
+            httpWebRequest.CookieContainer = cookieContainer;
+            httpWebRequest.Referer = bl.bdi(1585369161);
+            httpWebRequest.Accept = bl.bdi(1585255930);
+            httpWebRequest.UserAgent = bl.bdi(1585262750);
+            httpWebRequest.ContentType = bl.bdi(1585263108);
+            // Host is set explicitly, so it must stay consistent with the Uri passed to
+            // Create.
+            httpWebRequest.Host = bl.bdi(1585366012);
+            httpWebRequest.Headers.Add(bl.bdi(1585267599));
+
+            using (var requestStream = httpWebRequest.GetRequestStream())
+            {
+                requestStream.Write(bytes, 0, bytes.Length);
+                requestStream.Close();
+            }
+            var webResponse = httpWebRequest.GetResponse();
+            var streamReader = new StreamReader(webResponse.GetResponseStream());
+            icerik = streamReader.ReadToEnd();
+            webResponse.Close();
+            htmlDocument = new HtmlDocument();
+            htmlDocument.LoadHtml(icerik);
+
+
+            // formToken is replaced only when the node exists. If it is absent, the old value
+            // carries over to the next step. If the node exists but lacks the attribute,
+            // formToken becomes an empty string.
+            if (htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549)) != null)
+                formToken = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549))
+                    .GetAttributeValue(bl.bdi(1585197483), string.Empty);
+            // Returns the raw body before any HtmlDecode, unlike the GET steps.
+            return icerik;
         }
 
         /// <summary>
@@ -109,52 +105,48 @@ bl.bdi(1585376872));
             foreach (var cookieBilgisi in kukiler)
                 cookieContainer.Add(new Uri(bl.bdi(1585365625)),
                     new Cookie(cookieBilgisi.Name, cookieBilgisi.Value));
+            if (isProxy || Degiskenler.isProxySifreKullan)
             {
-                if (isProxy || Degiskenler.isProxySifreKullan)
-                {
-                    var webProxy = new WebProxy(proxy, true);
-                    if (Degiskenler.isProxySifreKullan)
-                        webProxy.Credentials = new NetworkCredential(Degiskenler.proxyKullaniciAdi, Degiskenler.proxySifre);
+                var webProxy = new WebProxy(proxy, true);
+                if (Degiskenler.isProxySifreKullan)
+                    webProxy.Credentials = new NetworkCredential(Degiskenler.proxyKullaniciAdi, Degiskenler.proxySifre);
 
-                    httpWebRequest.Proxy = webProxy;
-                }
-
-                httpWebRequest.Method = bl.bdi(1585267348);
-
-                httpWebRequest.CookieContainer = cookieContainer;
-                httpWebRequest.Referer = bl.bdi(1585369161);
-                httpWebRequest.Accept = bl.bdi(1585267934);
-                httpWebRequest.UserAgent = bl.bdi(1585262750);
-                httpWebRequest.Host = bl.bdi(1585366012);
-                httpWebRequest.Headers.Add(bl.bdi(1585267599));
-
-                var webResponse = httpWebRequest.GetResponse();
-                {
-                    // The body is HTML-decoded before parsing, so entities inside attribute values
-                    // are already resolved when the fields are read.
-                    var icerik = HttpUtility.HtmlDecode(new StreamReader(webResponse.GetResponseStream(), Encoding.UTF8)
-                        .ReadToEnd());
-                    webResponse.Close();
-                    htmlDocument = new HtmlDocument();
-                    htmlDocument.LoadHtml(icerik);
-
-                    if (htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549)) != null)
-                        formToken = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549))
-                            .GetAttributeValue(bl.bdi(1585197483), string.Empty);
-                    // ixs and ixw follow the same rule as formToken. A missing node leaves the previous
-                    // value; a node without the attribute yields an empty string.
-                    if (htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585377153)) != null)
-                        ixs = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585377153))
-                            .GetAttributeValue(bl.bdi(1585197483), string.Empty);
-                    if (htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585377089)) != null)
-                        ixw = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585377089))
-                            .GetAttributeValue(bl.bdi(1585197483), string.Empty);
-                    // Returns the scraped ixs rather than the page, so an empty result means the
-                    // node had no such attribute. If the node was missing, the returned value is
-                    // the prior ixs.
-                    return ixs;
-                }
+                httpWebRequest.Proxy = webProxy;
             }
+
+            httpWebRequest.Method = bl.bdi(1585267348);
+
+            httpWebRequest.CookieContainer = cookieContainer;
+            httpWebRequest.Referer = bl.bdi(1585369161);
+            httpWebRequest.Accept = bl.bdi(1585267934);
+            httpWebRequest.UserAgent = bl.bdi(1585262750);
+            httpWebRequest.Host = bl.bdi(1585366012);
+            httpWebRequest.Headers.Add(bl.bdi(1585267599));
+
+            var webResponse = httpWebRequest.GetResponse();
+            // The body is HTML-decoded before parsing, so entities inside attribute values
+            // are already resolved when the fields are read.
+            var icerik = HttpUtility.HtmlDecode(new StreamReader(webResponse.GetResponseStream(), Encoding.UTF8)
+                .ReadToEnd());
+            webResponse.Close();
+            htmlDocument = new HtmlDocument();
+            htmlDocument.LoadHtml(icerik);
+
+            if (htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549)) != null)
+                formToken = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549))
+                    .GetAttributeValue(bl.bdi(1585197483), string.Empty);
+            // ixs and ixw follow the same rule as formToken. A missing node leaves the previous
+            // value; a node without the attribute yields an empty string.
+            if (htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585377153)) != null)
+                ixs = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585377153))
+                    .GetAttributeValue(bl.bdi(1585197483), string.Empty);
+            if (htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585377089)) != null)
+                ixw = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585377089))
+                    .GetAttributeValue(bl.bdi(1585197483), string.Empty);
+            // Returns the scraped ixs rather than the page, so an empty result means the
+            // node had no such attribute. If the node was missing, the returned value is
+            // the prior ixs.
+            return ixs;
         }
 
         /// <summary>
@@ -170,15 +162,15 @@ bl.bdi(1585376872));
             // state token, reach the server as they were scraped.
             var bytes =
                 Encoding.UTF8.GetBytes(
- bl.bdi(1585373431) +
+                                      bl.bdi(1585373431) +
                                       HttpUtility.UrlEncode(ixs) +
- bl.bdi(1585373315) +
+                                      bl.bdi(1585373315) +
                                       HttpUtility.UrlEncode(ixw) +
-bl.bdi(1585373258) +
+                                      bl.bdi(1585373258) +
                                       HttpUtility.UrlEncode(policeNo) +
- bl.bdi(1585373195) +
+                                      bl.bdi(1585373195) +
                                       HttpUtility.UrlEncode(formToken) +
-bl.bdi(1585365825));
+                                      bl.bdi(1585365825));
 
             httpWebRequest = (HttpWebRequest) WebRequest.Create(bl.bdi(1585377250));
 
@@ -189,48 +181,44 @@ bl.bdi(1585365825));
                 cookieContainer.Add(new Uri(bl.bdi(1585365625)),
                     new Cookie(cookieBilgisi.Name, cookieBilgisi.Value));
             httpWebRequest.AllowAutoRedirect = false;
+            if (isProxy || Degiskenler.isProxySifreKullan)
             {
-                if (isProxy || Degiskenler.isProxySifreKullan)
-                {
-                    var webProxy = new WebProxy(proxy, true);
-                    if (Degiskenler.isProxySifreKullan)
-                        webProxy.Credentials = new NetworkCredential(Degiskenler.proxyKullaniciAdi, Degiskenler.proxySifre);
+                var webProxy = new WebProxy(proxy, true);
+                if (Degiskenler.isProxySifreKullan)
+                    webProxy.Credentials = new NetworkCredential(Degiskenler.proxyKullaniciAdi, Degiskenler.proxySifre);
 
-                    httpWebRequest.Proxy = webProxy;
-                }
-
-                httpWebRequest.Method = bl.bdi(1585268121);
-
-                httpWebRequest.ContentLength = bytes.Length;
-                httpWebRequest.CookieContainer = cookieContainer;
-                // Referer is the page fetched by police8, matching the page this form belongs to.
-                httpWebRequest.Referer = bl.bdi(1585377250);
-                httpWebRequest.Accept = bl.bdi(1585255930);
-                httpWebRequest.UserAgent = bl.bdi(1585262750);
-                httpWebRequest.ContentType = bl.bdi(1585263108);
-                httpWebRequest.Host = bl.bdi(1585366012);
-
-                httpWebRequest.Headers.Add(bl.bdi(1585267599));
-
-                using (var requestStream = httpWebRequest.GetRequestStream())
-                {
-                    requestStream.Write(bytes, 0, bytes.Length);
-                    requestStream.Close();
-                }
-                var webResponse = httpWebRequest.GetResponse();
-                {
-                    var streamReader = new StreamReader(webResponse.GetResponseStream());
-                    icerik = streamReader.ReadToEnd();
-                    webResponse.Close();
-                    htmlDocument = new HtmlDocument();
-                    htmlDocument.LoadHtml(icerik);
-                    if (htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549)) != null)
-                        formToken = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549))
-                            .GetAttributeValue(bl.bdi(1585197483), string.Empty);
-
-                    return icerik;
-                }
+                httpWebRequest.Proxy = webProxy;
             }
+
+            httpWebRequest.Method = bl.bdi(1585268121);
+
+            httpWebRequest.ContentLength = bytes.Length;
+            httpWebRequest.CookieContainer = cookieContainer;
+            // Referer is the page fetched by police8, matching the page this form belongs to.
+            httpWebRequest.Referer = bl.bdi(1585377250);
+            httpWebRequest.Accept = bl.bdi(1585255930);
+            httpWebRequest.UserAgent = bl.bdi(1585262750);
+            httpWebRequest.ContentType = bl.bdi(1585263108);
+            httpWebRequest.Host = bl.bdi(1585366012);
+
+            httpWebRequest.Headers.Add(bl.bdi(1585267599));
+
+            using (var requestStream = httpWebRequest.GetRequestStream())
+            {
+                requestStream.Write(bytes, 0, bytes.Length);
+                requestStream.Close();
+            }
+            var webResponse = httpWebRequest.GetResponse();
+            var streamReader = new StreamReader(webResponse.GetResponseStream());
+            icerik = streamReader.ReadToEnd();
+            webResponse.Close();
+            htmlDocument = new HtmlDocument();
+            htmlDocument.LoadHtml(icerik);
+            if (htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549)) != null)
+                formToken = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549))
+                    .GetAttributeValue(bl.bdi(1585197483), string.Empty);
+
+            return icerik;
         }
 
         /// <summary>
@@ -243,9 +231,9 @@ bl.bdi(1585365825));
             HttpWebRequest httpWebRequest;
             var bytes =
                 Encoding.UTF8.GetBytes(
- bl.bdi(1585373583) +
+                                      bl.bdi(1585373583) +
                                       HttpUtility.UrlEncode(formToken) +
-bl.bdi(1585373498));
+                                      bl.bdi(1585373498));
 
             httpWebRequest = (HttpWebRequest) WebRequest.Create(bl.bdi(1585377250));
 
@@ -256,46 +244,42 @@ bl.bdi(1585373498));
                 cookieContainer.Add(new Uri(bl.bdi(1585365625)),
                     new Cookie(cookieBilgisi.Name, cookieBilgisi.Value));
             httpWebRequest.AllowAutoRedirect = false;
+            if (isProxy || Degiskenler.isProxySifreKullan)
             {
-                if (isProxy || Degiskenler.isProxySifreKullan)
-                {
-                    var webProxy = new WebProxy(proxy, true);
-                    if (Degiskenler.isProxySifreKullan)
-                        webProxy.Credentials = new NetworkCredential(Degiskenler.proxyKullaniciAdi, Degiskenler.proxySifre);
+                var webProxy = new WebProxy(proxy, true);
+                if (Degiskenler.isProxySifreKullan)
+                    webProxy.Credentials = new NetworkCredential(Degiskenler.proxyKullaniciAdi, Degiskenler.proxySifre);
 
-                    httpWebRequest.Proxy = webProxy;
-                }
-
-                httpWebRequest.Method = bl.bdi(1585268121);
-
-                httpWebRequest.ContentLength = bytes.Length;
-                httpWebRequest.CookieContainer = cookieContainer;
-                httpWebRequest.Referer = bl.bdi(1585377250);
-                httpWebRequest.Accept = bl.bdi(1585255930);
-                httpWebRequest.UserAgent = bl.bdi(1585262750);
-                httpWebRequest.ContentType = bl.bdi(1585263108);
-                httpWebRequest.Host = bl.bdi(1585366012);
-
-                httpWebRequest.Headers.Add(bl.bdi(1585267599));
-
-                using (var requestStream = httpWebRequest.GetRequestStream())
-                {
-                    requestStream.Write(bytes, 0, bytes.Length);
-                    requestStream.Close();
-                }
-                var webResponse = httpWebRequest.GetResponse();
-                {
-                    var streamReader = new StreamReader(webResponse.GetResponseStream());
-                    icerik = streamReader.ReadToEnd();
-                    webResponse.Close();
-                    htmlDocument = new HtmlDocument();
-                    htmlDocument.LoadHtml(icerik);
-                    if (htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549)) != null)
-                        formToken = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549))
-                            .GetAttributeValue(bl.bdi(1585197483), string.Empty);
-                    return icerik;
-                }
+                httpWebRequest.Proxy = webProxy;
             }
+
+            httpWebRequest.Method = bl.bdi(1585268121);
+
+            httpWebRequest.ContentLength = bytes.Length;
+            httpWebRequest.CookieContainer = cookieContainer;
+            httpWebRequest.Referer = bl.bdi(1585377250);
+            httpWebRequest.Accept = bl.bdi(1585255930);
+            httpWebRequest.UserAgent = bl.bdi(1585262750);
+            httpWebRequest.ContentType = bl.bdi(1585263108);
+            httpWebRequest.Host = bl.bdi(1585366012);
+
+            httpWebRequest.Headers.Add(bl.bdi(1585267599));
+
+            using (var requestStream = httpWebRequest.GetRequestStream())
+            {
+                requestStream.Write(bytes, 0, bytes.Length);
+                requestStream.Close();
+            }
+            var webResponse = httpWebRequest.GetResponse();
+            var streamReader = new StreamReader(webResponse.GetResponseStream());
+            icerik = streamReader.ReadToEnd();
+            webResponse.Close();
+            htmlDocument = new HtmlDocument();
+            htmlDocument.LoadHtml(icerik);
+            if (htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549)) != null)
+                formToken = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549))
+                    .GetAttributeValue(bl.bdi(1585197483), string.Empty);
+            return icerik;
         }
 
         /// <summary>
@@ -307,9 +291,9 @@ bl.bdi(1585373498));
             HttpWebRequest httpWebRequest;
             var bytes =
                 Encoding.UTF8.GetBytes(
- bl.bdi(1585373583) +
+                                      bl.bdi(1585373583) +
                                       HttpUtility.UrlEncode(formToken) +
-bl.bdi(1585373845));
+                                      bl.bdi(1585373845));
 
             httpWebRequest = (HttpWebRequest) WebRequest.Create(bl.bdi(1585377250));
 
@@ -320,46 +304,42 @@ bl.bdi(1585373845));
                 cookieContainer.Add(new Uri(bl.bdi(1585365625)),
                     new Cookie(cookieBilgisi.Name, cookieBilgisi.Value));
             httpWebRequest.AllowAutoRedirect = false;
+            if (isProxy || Degiskenler.isProxySifreKullan)
             {
-                if (isProxy || Degiskenler.isProxySifreKullan)
-                {
-                    var webProxy = new WebProxy(proxy, true);
-                    if (Degiskenler.isProxySifreKullan)
-                        webProxy.Credentials = new NetworkCredential(Degiskenler.proxyKullaniciAdi, Degiskenler.proxySifre);
+                var webProxy = new WebProxy(proxy, true);
+                if (Degiskenler.isProxySifreKullan)
+                    webProxy.Credentials = new NetworkCredential(Degiskenler.proxyKullaniciAdi, Degiskenler.proxySifre);
 
-                    httpWebRequest.Proxy = webProxy;
-                }
-
-                httpWebRequest.Method = bl.bdi(1585268121);
-
-                httpWebRequest.ContentLength = bytes.Length;
-                httpWebRequest.CookieContainer = cookieContainer;
-                httpWebRequest.Referer = bl.bdi(1585377250);
-                httpWebRequest.Accept = bl.bdi(1585255930);
-                httpWebRequest.UserAgent = bl.bdi(1585262750);
-                httpWebRequest.ContentType = bl.bdi(1585263108);
-                httpWebRequest.Host = bl.bdi(1585366012);
-
-                httpWebRequest.Headers.Add(bl.bdi(1585267599));
-
-                using (var requestStream = httpWebRequest.GetRequestStream())
-                {
-                    requestStream.Write(bytes, 0, bytes.Length);
-                    requestStream.Close();
-                }
-                var webResponse = httpWebRequest.GetResponse();
-                {
-                    var streamReader = new StreamReader(webResponse.GetResponseStream());
-                    icerik = streamReader.ReadToEnd();
-                    webResponse.Close();
-                    htmlDocument = new HtmlDocument();
-                    htmlDocument.LoadHtml(icerik);
-                    if (htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549)) != null)
-                        formToken = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549))
-                            .GetAttributeValue(bl.bdi(1585197483), string.Empty);
-                    return icerik;
-                }
+                httpWebRequest.Proxy = webProxy;
             }
+
+            httpWebRequest.Method = bl.bdi(1585268121);
+
+            httpWebRequest.ContentLength = bytes.Length;
+            httpWebRequest.CookieContainer = cookieContainer;
+            httpWebRequest.Referer = bl.bdi(1585377250);
+            httpWebRequest.Accept = bl.bdi(1585255930);
+            httpWebRequest.UserAgent = bl.bdi(1585262750);
+            httpWebRequest.ContentType = bl.bdi(1585263108);
+            httpWebRequest.Host = bl.bdi(1585366012);
+
+            httpWebRequest.Headers.Add(bl.bdi(1585267599));
+
+            using (var requestStream = httpWebRequest.GetRequestStream())
+            {
+                requestStream.Write(bytes, 0, bytes.Length);
+                requestStream.Close();
+            }
+            var webResponse = httpWebRequest.GetResponse();
+            var streamReader = new StreamReader(webResponse.GetResponseStream());
+            icerik = streamReader.ReadToEnd();
+            webResponse.Close();
+            htmlDocument = new HtmlDocument();
+            htmlDocument.LoadHtml(icerik);
+            if (htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549)) != null)
+                formToken = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549))
+                    .GetAttributeValue(bl.bdi(1585197483), string.Empty);
+            return icerik;
         }
 
         /// <summary>
@@ -376,58 +356,54 @@ bl.bdi(1585373845));
             foreach (var cookieBilgisi in kukiler)
                 cookieContainer.Add(new Uri(bl.bdi(1585365625)),
                     new Cookie(cookieBilgisi.Name, cookieBilgisi.Value));
+            if (isProxy || Degiskenler.isProxySifreKullan)
             {
-                if (isProxy || Degiskenler.isProxySifreKullan)
-                {
-                    var webProxy = new WebProxy(proxy, true);
-                    if (Degiskenler.isProxySifreKullan)
-                        webProxy.Credentials = new NetworkCredential(Degiskenler.proxyKullaniciAdi, Degiskenler.proxySifre);
+                var webProxy = new WebProxy(proxy, true);
+                if (Degiskenler.isProxySifreKullan)
+                    webProxy.Credentials = new NetworkCredential(Degiskenler.proxyKullaniciAdi, Degiskenler.proxySifre);
 
-                    httpWebRequest.Proxy = webProxy;
-                }
-
-                // Compressed replies are inflated here. The other GET step, police8, does not
-                // request this.
-                httpWebRequest.AutomaticDecompression = DecompressionMethods.Deflate | DecompressionMethods.GZip;
-                httpWebRequest.Method = bl.bdi(1585267348);
-
-                httpWebRequest.CookieContainer = cookieContainer;
-                httpWebRequest.Referer = bl.bdi(1585377250);
-                httpWebRequest.Accept = bl.bdi(1585267934);
-                httpWebRequest.UserAgent = bl.bdi(1585262750);
-                httpWebRequest.Host = bl.bdi(1585366012);
-                httpWebRequest.Headers.Add(bl.bdi(1585267599));
-                // A second fixed header is added only on this page's GET and the other return-page
-                // GETs.
-                httpWebRequest.Headers.Add(bl.bdi(1585310565));
-
-                var webResponse = httpWebRequest.GetResponse();
-                {
-                    // This reads with a named encoding rather than UTF-8, then HTML-decodes,
-                    // before parsing. Changing the encoding alters how non-ASCII field values come
-                    // out.
-                    var icerik = HttpUtility.HtmlDecode(
-                        new StreamReader(webResponse.GetResponseStream(), Encoding.GetEncoding(bl.bdi(1585267570)))
-                            .ReadToEnd());
-                    webResponse.Close();
-                    htmlDocument = new HtmlDocument();
-                    htmlDocument.LoadHtml(icerik);
-
-                    if (htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549)) != null)
-                        formToken = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549))
-                            .GetAttributeValue(bl.bdi(1585197483), string.Empty);
-
-                    // tescilKod and tescilNo keep their old values when their nodes are absent.
-                    if (htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585374114)) != null)
-                        tescilKod = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585374114))
-                            .GetAttributeValue(bl.bdi(1585197483), string.Empty);
-                    if (htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585374008)) != null)
-                        tescilNo = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585374008))
-                            .GetAttributeValue(bl.bdi(1585197483), string.Empty);
-
-                    return string.Empty;
-                }
+                httpWebRequest.Proxy = webProxy;
             }
+
+            // Compressed replies are inflated here. The other GET step, police8, does not
+            // request this.
+            httpWebRequest.AutomaticDecompression = DecompressionMethods.Deflate | DecompressionMethods.GZip;
+            httpWebRequest.Method = bl.bdi(1585267348);
+
+            httpWebRequest.CookieContainer = cookieContainer;
+            httpWebRequest.Referer = bl.bdi(1585377250);
+            httpWebRequest.Accept = bl.bdi(1585267934);
+            httpWebRequest.UserAgent = bl.bdi(1585262750);
+            httpWebRequest.Host = bl.bdi(1585366012);
+            httpWebRequest.Headers.Add(bl.bdi(1585267599));
+            // A second fixed header is added only on this page's GET and the other return-page
+            // GETs.
+            httpWebRequest.Headers.Add(bl.bdi(1585310565));
+
+            var webResponse = httpWebRequest.GetResponse();
+            // This reads with a named encoding rather than UTF-8, then HTML-decodes,
+            // before parsing. Changing the encoding alters how non-ASCII field values come
+            // out.
+            var icerik = HttpUtility.HtmlDecode(
+                new StreamReader(webResponse.GetResponseStream(), Encoding.GetEncoding(bl.bdi(1585267570)))
+                    .ReadToEnd());
+            webResponse.Close();
+            htmlDocument = new HtmlDocument();
+            htmlDocument.LoadHtml(icerik);
+
+            if (htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549)) != null)
+                formToken = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549))
+                    .GetAttributeValue(bl.bdi(1585197483), string.Empty);
+
+            // tescilKod and tescilNo keep their old values when their nodes are absent.
+            if (htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585374114)) != null)
+                tescilKod = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585374114))
+                    .GetAttributeValue(bl.bdi(1585197483), string.Empty);
+            if (htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585374008)) != null)
+                tescilNo = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585374008))
+                    .GetAttributeValue(bl.bdi(1585197483), string.Empty);
+
+            return string.Empty;
         }
 
         /// <summary>
@@ -440,15 +416,15 @@ bl.bdi(1585373845));
             HttpWebRequest httpWebRequest;
             var bytes =
                 Encoding.UTF8.GetBytes(
- bl.bdi(1585373431) +
+                                      bl.bdi(1585373431) +
                                       HttpUtility.UrlEncode(ixs) +
- bl.bdi(1585373315) +
+                                      bl.bdi(1585373315) +
                                       HttpUtility.UrlEncode(ixw) +
-bl.bdi(1585373258) +
+                                      bl.bdi(1585373258) +
                                       HttpUtility.UrlEncode(policeNo) +
- bl.bdi(1585373195) +
+                                      bl.bdi(1585373195) +
                                       HttpUtility.UrlEncode(formToken) +
-bl.bdi(1585365825));
+                                      bl.bdi(1585365825));
 
             httpWebRequest = (HttpWebRequest) WebRequest.Create(bl.bdi(1585373705));
 
@@ -460,49 +436,45 @@ bl.bdi(1585365825));
                 cookieContainer.Add(new Uri(bl.bdi(1585365625)),
                     new Cookie(cookieBilgisi.Name, cookieBilgisi.Value));
             httpWebRequest.AllowAutoRedirect = false;
+            if (isProxy || Degiskenler.isProxySifreKullan)
             {
-                if (isProxy || Degiskenler.isProxySifreKullan)
-                {
-                    var webProxy = new WebProxy(proxy, true);
-                    if (Degiskenler.isProxySifreKullan)
-                        webProxy.Credentials = new NetworkCredential(Degiskenler.proxyKullaniciAdi, Degiskenler.proxySifre);
+                var webProxy = new WebProxy(proxy, true);
+                if (Degiskenler.isProxySifreKullan)
+                    webProxy.Credentials = new NetworkCredential(Degiskenler.proxyKullaniciAdi, Degiskenler.proxySifre);
 
-                    httpWebRequest.Proxy = webProxy;
-                }
-
-                httpWebRequest.Method = bl.bdi(1585268121);
-
-                httpWebRequest.ContentLength = bytes.Length;
-                httpWebRequest.CookieContainer = cookieContainer;
-                httpWebRequest.Referer = bl.bdi(1585373705);
-                httpWebRequest.Accept = bl.bdi(1585255930);
-                httpWebRequest.UserAgent = bl.bdi(1585262750);
-                httpWebRequest.ContentType = bl.bdi(1585263108);
-
-                httpWebRequest.Host = bl.bdi(1585366012);
-
-                httpWebRequest.Headers.Add(bl.bdi(1585267599));
-
-                using (var requestStream = httpWebRequest.GetRequestStream())
-                {
-                    requestStream.Write(bytes, 0, bytes.Length);
-                    requestStream.Close();
-                }
-                var webResponse = httpWebRequest.GetResponse();
-                {
-                    var streamReader = new StreamReader(webResponse.GetResponseStream());
-                    icerik = streamReader.ReadToEnd();
-                    webResponse.Close();
-                    htmlDocument = new HtmlDocument();
-                    htmlDocument.LoadHtml(icerik);
-
-                    if (htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549)) != null)
-                        formToken = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549))
-                            .GetAttributeValue(bl.bdi(1585197483), string.Empty);
-
-                    return icerik;
-                }
+                httpWebRequest.Proxy = webProxy;
             }
+
+            httpWebRequest.Method = bl.bdi(1585268121);
+
+            httpWebRequest.ContentLength = bytes.Length;
+            httpWebRequest.CookieContainer = cookieContainer;
+            httpWebRequest.Referer = bl.bdi(1585373705);
+            httpWebRequest.Accept = bl.bdi(1585255930);
+            httpWebRequest.UserAgent = bl.bdi(1585262750);
+            httpWebRequest.ContentType = bl.bdi(1585263108);
+
+            httpWebRequest.Host = bl.bdi(1585366012);
+
+            httpWebRequest.Headers.Add(bl.bdi(1585267599));
+
+            using (var requestStream = httpWebRequest.GetRequestStream())
+            {
+                requestStream.Write(bytes, 0, bytes.Length);
+                requestStream.Close();
+            }
+            var webResponse = httpWebRequest.GetResponse();
+            var streamReader = new StreamReader(webResponse.GetResponseStream());
+            icerik = streamReader.ReadToEnd();
+            webResponse.Close();
+            htmlDocument = new HtmlDocument();
+            htmlDocument.LoadHtml(icerik);
+
+            if (htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549)) != null)
+                formToken = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549))
+                    .GetAttributeValue(bl.bdi(1585197483), string.Empty);
+
+            return icerik;
         }
 
         /// <summary>
@@ -516,15 +488,15 @@ bl.bdi(1585365825));
             HttpWebRequest httpWebRequest;
             var bytes =
                 Encoding.UTF8.GetBytes(
- bl.bdi(1585374381) +
+                                      bl.bdi(1585374381) +
                                       HttpUtility.UrlEncode(ixs) +
- bl.bdi(1585373315) +
+                                      bl.bdi(1585373315) +
                                       HttpUtility.UrlEncode(ixw) +
-bl.bdi(1585373258) +
+                                      bl.bdi(1585373258) +
                                       HttpUtility.UrlEncode(policeNo) +
- bl.bdi(1585373195) +
+                                      bl.bdi(1585373195) +
                                       HttpUtility.UrlEncode(formToken) +
-bl.bdi(1585374265));
+                                      bl.bdi(1585374265));
 
             httpWebRequest = (HttpWebRequest) WebRequest.Create(bl.bdi(1585373705));
 
@@ -536,47 +508,43 @@ bl.bdi(1585374265));
                 cookieContainer.Add(new Uri(bl.bdi(1585365625)),
                     new Cookie(cookieBilgisi.Name, cookieBilgisi.Value));
             httpWebRequest.AllowAutoRedirect = false;
+            if (isProxy || Degiskenler.isProxySifreKullan)
             {
-                if (isProxy || Degiskenler.isProxySifreKullan)
-                {
-                    var webProxy = new WebProxy(proxy, true);
-                    if (Degiskenler.isProxySifreKullan)
-                        webProxy.Credentials = new NetworkCredential(Degiskenler.proxyKullaniciAdi, Degiskenler.proxySifre);
+                var webProxy = new WebProxy(proxy, true);
+                if (Degiskenler.isProxySifreKullan)
+                    webProxy.Credentials = new NetworkCredential(Degiskenler.proxyKullaniciAdi, Degiskenler.proxySifre);
 
-                    httpWebRequest.Proxy = webProxy;
-                }
-
-                httpWebRequest.Method = bl.bdi(1585268121);
-
-                httpWebRequest.ContentLength = bytes.Length;
-                httpWebRequest.CookieContainer = cookieContainer;
-                httpWebRequest.Referer = bl.bdi(1585373705);
-                httpWebRequest.Accept = bl.bdi(1585255930);
-                httpWebRequest.UserAgent = bl.bdi(1585262750);
-                httpWebRequest.ContentType = bl.bdi(1585263108);
-
-                httpWebRequest.Host = bl.bdi(1585366012);
-
-                httpWebRequest.Headers.Add(bl.bdi(1585267599));
-
-                using (var requestStream = httpWebRequest.GetRequestStream())
-                {
-                    requestStream.Write(bytes, 0, bytes.Length);
-                    requestStream.Close();
-                }
-                var webResponse = httpWebRequest.GetResponse();
-                {
-                    var streamReader = new StreamReader(webResponse.GetResponseStream());
-                    icerik = streamReader.ReadToEnd();
-                    webResponse.Close();
-                    htmlDocument = new HtmlDocument();
-                    htmlDocument.LoadHtml(icerik);
-                    if (htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549)) != null)
-                        formToken = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549))
-                            .GetAttributeValue(bl.bdi(1585197483), string.Empty);
-                    return icerik;
-                }
+                httpWebRequest.Proxy = webProxy;
             }
+
+            httpWebRequest.Method = bl.bdi(1585268121);
+
+            httpWebRequest.ContentLength = bytes.Length;
+            httpWebRequest.CookieContainer = cookieContainer;
+            httpWebRequest.Referer = bl.bdi(1585373705);
+            httpWebRequest.Accept = bl.bdi(1585255930);
+            httpWebRequest.UserAgent = bl.bdi(1585262750);
+            httpWebRequest.ContentType = bl.bdi(1585263108);
+
+            httpWebRequest.Host = bl.bdi(1585366012);
+
+            httpWebRequest.Headers.Add(bl.bdi(1585267599));
+
+            using (var requestStream = httpWebRequest.GetRequestStream())
+            {
+                requestStream.Write(bytes, 0, bytes.Length);
+                requestStream.Close();
+            }
+            var webResponse = httpWebRequest.GetResponse();
+            var streamReader = new StreamReader(webResponse.GetResponseStream());
+            icerik = streamReader.ReadToEnd();
+            webResponse.Close();
+            htmlDocument = new HtmlDocument();
+            htmlDocument.LoadHtml(icerik);
+            if (htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549)) != null)
+                formToken = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549))
+                    .GetAttributeValue(bl.bdi(1585197483), string.Empty);
+            return icerik;
         }
 
         /// <summary>
@@ -593,44 +561,40 @@ bl.bdi(1585374265));
             foreach (var cookieBilgisi in kukiler)
                 cookieContainer.Add(new Uri(bl.bdi(1585365625)),
                     new Cookie(cookieBilgisi.Name, cookieBilgisi.Value));
+            if (isProxy || Degiskenler.isProxySifreKullan)
             {
-                if (isProxy || Degiskenler.isProxySifreKullan)
-                {
-                    var webProxy = new WebProxy(proxy, true);
-                    if (Degiskenler.isProxySifreKullan)
-                        webProxy.Credentials = new NetworkCredential(Degiskenler.proxyKullaniciAdi, Degiskenler.proxySifre);
+                var webProxy = new WebProxy(proxy, true);
+                if (Degiskenler.isProxySifreKullan)
+                    webProxy.Credentials = new NetworkCredential(Degiskenler.proxyKullaniciAdi, Degiskenler.proxySifre);
 
-                    httpWebRequest.Proxy = webProxy;
-                }
-
-                httpWebRequest.AutomaticDecompression = DecompressionMethods.Deflate | DecompressionMethods.GZip;
-                httpWebRequest.Method = bl.bdi(1585267348);
-
-                httpWebRequest.CookieContainer = cookieContainer;
-                httpWebRequest.Referer = bl.bdi(1585373705);
-                httpWebRequest.Accept = bl.bdi(1585267934);
-                httpWebRequest.UserAgent = bl.bdi(1585262750);
-                httpWebRequest.Host = bl.bdi(1585366012);
-
-                httpWebRequest.Headers.Add(bl.bdi(1585267599));
-                httpWebRequest.Headers.Add(bl.bdi(1585310565));
-
-                var webResponse = httpWebRequest.GetResponse();
-                {
-                    var icerik = HttpUtility.HtmlDecode(
-                        new StreamReader(webResponse.GetResponseStream(), Encoding.GetEncoding(bl.bdi(1585267570)))
-                            .ReadToEnd());
-                    webResponse.Close();
-                    htmlDocument = new HtmlDocument();
-                    htmlDocument.LoadHtml(icerik);
-
-                    if (htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549)) != null)
-                        formToken = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549))
-                            .GetAttributeValue(bl.bdi(1585197483), string.Empty);
-
-                    return string.Empty;
-                }
+                httpWebRequest.Proxy = webProxy;
             }
+
+            httpWebRequest.AutomaticDecompression = DecompressionMethods.Deflate | DecompressionMethods.GZip;
+            httpWebRequest.Method = bl.bdi(1585267348);
+
+            httpWebRequest.CookieContainer = cookieContainer;
+            httpWebRequest.Referer = bl.bdi(1585373705);
+            httpWebRequest.Accept = bl.bdi(1585267934);
+            httpWebRequest.UserAgent = bl.bdi(1585262750);
+            httpWebRequest.Host = bl.bdi(1585366012);
+
+            httpWebRequest.Headers.Add(bl.bdi(1585267599));
+            httpWebRequest.Headers.Add(bl.bdi(1585310565));
+
+            var webResponse = httpWebRequest.GetResponse();
+            var icerik = HttpUtility.HtmlDecode(
+                new StreamReader(webResponse.GetResponseStream(), Encoding.GetEncoding(bl.bdi(1585267570)))
+                    .ReadToEnd());
+            webResponse.Close();
+            htmlDocument = new HtmlDocument();
+            htmlDocument.LoadHtml(icerik);
+
+            if (htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549)) != null)
+                formToken = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549))
+                    .GetAttributeValue(bl.bdi(1585197483), string.Empty);
+
+            return string.Empty;
         }
 
         /// <summary>
@@ -643,15 +607,15 @@ bl.bdi(1585374265));
             HttpWebRequest httpWebRequest;
             var bytes =
                 Encoding.UTF8.GetBytes(
- bl.bdi(1585373431) +
+                                      bl.bdi(1585373431) +
                                       HttpUtility.UrlEncode(ixs) +
- bl.bdi(1585373315) +
+                                      bl.bdi(1585373315) +
                                       HttpUtility.UrlEncode(ixw) +
-bl.bdi(1585373258) +
+                                      bl.bdi(1585373258) +
                                       HttpUtility.UrlEncode(policeNo) +
- bl.bdi(1585373195) +
+                                      bl.bdi(1585373195) +
                                       HttpUtility.UrlEncode(formToken) +
-bl.bdi(1585365825));
+                                      bl.bdi(1585365825));
 
             httpWebRequest = (HttpWebRequest) WebRequest.Create(bl.bdi(1585377250));
 
@@ -662,48 +626,44 @@ bl.bdi(1585365825));
                 cookieContainer.Add(new Uri(bl.bdi(1585365625)),
                     new Cookie(cookieBilgisi.Name, cookieBilgisi.Value));
             httpWebRequest.AllowAutoRedirect = false;
+            if (isProxy || Degiskenler.isProxySifreKullan)
             {
-                if (isProxy || Degiskenler.isProxySifreKullan)
-                {
-                    var webProxy = new WebProxy(proxy, true);
-                    if (Degiskenler.isProxySifreKullan)
-                        webProxy.Credentials = new NetworkCredential(Degiskenler.proxyKullaniciAdi, Degiskenler.proxySifre);
+                var webProxy = new WebProxy(proxy, true);
+                if (Degiskenler.isProxySifreKullan)
+                    webProxy.Credentials = new NetworkCredential(Degiskenler.proxyKullaniciAdi, Degiskenler.proxySifre);
 
-                    httpWebRequest.Proxy = webProxy;
-                }
-
-                httpWebRequest.Method = bl.bdi(1585268121);
-
-                httpWebRequest.ContentLength = bytes.Length;
-                httpWebRequest.CookieContainer = cookieContainer;
-                httpWebRequest.Referer = bl.bdi(1585377250);
-                httpWebRequest.Accept = bl.bdi(1585255930);
-                httpWebRequest.UserAgent = bl.bdi(1585262750);
-                httpWebRequest.ContentType = bl.bdi(1585263108);
-                httpWebRequest.Host = bl.bdi(1585366012);
-
-                httpWebRequest.Headers.Add(bl.bdi(1585267599));
-
-                using (var requestStream = httpWebRequest.GetRequestStream())
-                {
-                    requestStream.Write(bytes, 0, bytes.Length);
-                    requestStream.Close();
-                }
-                var webResponse = httpWebRequest.GetResponse();
-                {
-                    var streamReader = new StreamReader(webResponse.GetResponseStream());
-                    icerik = streamReader.ReadToEnd();
-                    webResponse.Close();
-                    htmlDocument = new HtmlDocument();
-                    htmlDocument.LoadHtml(icerik);
-
-                    if (htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549)) != null)
-                        formToken = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549))
-                            .GetAttributeValue(bl.bdi(1585197483), string.Empty);
-
-                    return icerik;
-                }
+                httpWebRequest.Proxy = webProxy;
             }
+
+            httpWebRequest.Method = bl.bdi(1585268121);
+
+            httpWebRequest.ContentLength = bytes.Length;
+            httpWebRequest.CookieContainer = cookieContainer;
+            httpWebRequest.Referer = bl.bdi(1585377250);
+            httpWebRequest.Accept = bl.bdi(1585255930);
+            httpWebRequest.UserAgent = bl.bdi(1585262750);
+            httpWebRequest.ContentType = bl.bdi(1585263108);
+            httpWebRequest.Host = bl.bdi(1585366012);
+
+            httpWebRequest.Headers.Add(bl.bdi(1585267599));
+
+            using (var requestStream = httpWebRequest.GetRequestStream())
+            {
+                requestStream.Write(bytes, 0, bytes.Length);
+                requestStream.Close();
+            }
+            var webResponse = httpWebRequest.GetResponse();
+            var streamReader = new StreamReader(webResponse.GetResponseStream());
+            icerik = streamReader.ReadToEnd();
+            webResponse.Close();
+            htmlDocument = new HtmlDocument();
+            htmlDocument.LoadHtml(icerik);
+
+            if (htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549)) != null)
+                formToken = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549))
+                    .GetAttributeValue(bl.bdi(1585197483), string.Empty);
+
+            return icerik;
         }
 
         /// <summary>
@@ -716,15 +676,15 @@ bl.bdi(1585365825));
             HttpWebRequest httpWebRequest;
             var bytes =
                 Encoding.UTF8.GetBytes(
- bl.bdi(1585374381) +
+                                      bl.bdi(1585374381) +
                                       HttpUtility.UrlEncode(ixs) +
- bl.bdi(1585373315) +
+                                      bl.bdi(1585373315) +
                                       HttpUtility.UrlEncode(ixw) +
-bl.bdi(1585373258) +
+                                      bl.bdi(1585373258) +
                                       HttpUtility.UrlEncode(policeNo) +
- bl.bdi(1585373195) +
+                                      bl.bdi(1585373195) +
                                       HttpUtility.UrlEncode(formToken) +
-bl.bdi(1585374265));
+                                      bl.bdi(1585374265));
 
             httpWebRequest = (HttpWebRequest) WebRequest.Create(bl.bdi(1585377250));
 
@@ -735,45 +695,41 @@ bl.bdi(1585374265));
                 cookieContainer.Add(new Uri(bl.bdi(1585365625)),
                     new Cookie(cookieBilgisi.Name, cookieBilgisi.Value));
             httpWebRequest.AllowAutoRedirect = false;
+            if (isProxy || Degiskenler.isProxySifreKullan)
             {
-                if (isProxy || Degiskenler.isProxySifreKullan)
-                {
-                    var webProxy = new WebProxy(proxy, true);
-                    if (Degiskenler.isProxySifreKullan)
-                        webProxy.Credentials = new NetworkCredential(Degiskenler.proxyKullaniciAdi, Degiskenler.proxySifre);
+                var webProxy = new WebProxy(proxy, true);
+                if (Degiskenler.isProxySifreKullan)
+                    webProxy.Credentials = new NetworkCredential(Degiskenler.proxyKullaniciAdi, Degiskenler.proxySifre);
 
-                    httpWebRequest.Proxy = webProxy;
-                }
-
-                httpWebRequest.Method = bl.bdi(1585268121);
-
-                httpWebRequest.ContentLength = bytes.Length;
-                httpWebRequest.CookieContainer = cookieContainer;
-                httpWebRequest.Referer = bl.bdi(1585377250);
-                httpWebRequest.Accept = bl.bdi(1585255930);
-                httpWebRequest.UserAgent = bl.bdi(1585262750);
-                httpWebRequest.ContentType = bl.bdi(1585263108);
-                httpWebRequest.Host = bl.bdi(1585366012);
-                httpWebRequest.Headers.Add(bl.bdi(1585267599));
-
-                using (var requestStream = httpWebRequest.GetRequestStream())
-                {
-                    requestStream.Write(bytes, 0, bytes.Length);
-                    requestStream.Close();
-                }
-                var webResponse = httpWebRequest.GetResponse();
-                {
-                    var streamReader = new StreamReader(webResponse.GetResponseStream());
-                    icerik = streamReader.ReadToEnd();
-                    webResponse.Close();
-                    htmlDocument = new HtmlDocument();
-                    htmlDocument.LoadHtml(icerik);
-                    if (htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549)) != null)
-                        formToken = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549))
-                            .GetAttributeValue(bl.bdi(1585197483), string.Empty);
-                    return icerik;
-                }
+                httpWebRequest.Proxy = webProxy;
             }
+
+            httpWebRequest.Method = bl.bdi(1585268121);
+
+            httpWebRequest.ContentLength = bytes.Length;
+            httpWebRequest.CookieContainer = cookieContainer;
+            httpWebRequest.Referer = bl.bdi(1585377250);
+            httpWebRequest.Accept = bl.bdi(1585255930);
+            httpWebRequest.UserAgent = bl.bdi(1585262750);
+            httpWebRequest.ContentType = bl.bdi(1585263108);
+            httpWebRequest.Host = bl.bdi(1585366012);
+            httpWebRequest.Headers.Add(bl.bdi(1585267599));
+
+            using (var requestStream = httpWebRequest.GetRequestStream())
+            {
+                requestStream.Write(bytes, 0, bytes.Length);
+                requestStream.Close();
+            }
+            var webResponse = httpWebRequest.GetResponse();
+            var streamReader = new StreamReader(webResponse.GetResponseStream());
+            icerik = streamReader.ReadToEnd();
+            webResponse.Close();
+            htmlDocument = new HtmlDocument();
+            htmlDocument.LoadHtml(icerik);
+            if (htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549)) != null)
+                formToken = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549))
+                    .GetAttributeValue(bl.bdi(1585197483), string.Empty);
+            return icerik;
         }
 
         /// <summary>
@@ -790,45 +746,41 @@ bl.bdi(1585374265));
             foreach (var cookieBilgisi in kukiler)
                 cookieContainer.Add(new Uri(bl.bdi(1585365625)),
                     new Cookie(cookieBilgisi.Name, cookieBilgisi.Value));
+            if (isProxy || Degiskenler.isProxySifreKullan)
             {
-                if (isProxy || Degiskenler.isProxySifreKullan)
-                {
-                    var webProxy = new WebProxy(proxy, true);
-                    if (Degiskenler.isProxySifreKullan)
-                        webProxy.Credentials = new NetworkCredential(Degiskenler.proxyKullaniciAdi, Degiskenler.proxySifre);
+                var webProxy = new WebProxy(proxy, true);
+                if (Degiskenler.isProxySifreKullan)
+                    webProxy.Credentials = new NetworkCredential(Degiskenler.proxyKullaniciAdi, Degiskenler.proxySifre);
 
-                    httpWebRequest.Proxy = webProxy;
-                }
-
-                httpWebRequest.AutomaticDecompression = DecompressionMethods.Deflate | DecompressionMethods.GZip;
-                httpWebRequest.Method = bl.bdi(1585267348);
-
-                httpWebRequest.CookieContainer = cookieContainer;
-                httpWebRequest.Referer = bl.bdi(1585377250);
-                httpWebRequest.Accept = bl.bdi(1585267934);
-                httpWebRequest.UserAgent = bl.bdi(1585262750);
-                httpWebRequest.Host = bl.bdi(1585366012);
-                httpWebRequest.Headers.Add(bl.bdi(1585267599));
-                httpWebRequest.Headers.Add(bl.bdi(1585310565));
-
-                var webResponse = httpWebRequest.GetResponse();
-                {
-                    // The same named encoding and decode order as police12 apply, so the same
-                    // field-value behaviour holds.
-                    var icerik = HttpUtility.HtmlDecode(
-                        new StreamReader(webResponse.GetResponseStream(), Encoding.GetEncoding(bl.bdi(1585267570)))
-                            .ReadToEnd());
-                    webResponse.Close();
-                    htmlDocument = new HtmlDocument();
-                    htmlDocument.LoadHtml(icerik);
-
-                    if (htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549)) != null)
-                        formToken = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549))
-                            .GetAttributeValue(bl.bdi(1585197483), string.Empty);
-
-                    return string.Empty;
-                }
+                httpWebRequest.Proxy = webProxy;
             }
+
+            httpWebRequest.AutomaticDecompression = DecompressionMethods.Deflate | DecompressionMethods.GZip;
+            httpWebRequest.Method = bl.bdi(1585267348);
+
+            httpWebRequest.CookieContainer = cookieContainer;
+            httpWebRequest.Referer = bl.bdi(1585377250);
+            httpWebRequest.Accept = bl.bdi(1585267934);
+            httpWebRequest.UserAgent = bl.bdi(1585262750);
+            httpWebRequest.Host = bl.bdi(1585366012);
+            httpWebRequest.Headers.Add(bl.bdi(1585267599));
+            httpWebRequest.Headers.Add(bl.bdi(1585310565));
+
+            var webResponse = httpWebRequest.GetResponse();
+            // The same named encoding and decode order as police12 apply, so the same
+            // field-value behaviour holds.
+            var icerik = HttpUtility.HtmlDecode(
+                new StreamReader(webResponse.GetResponseStream(), Encoding.GetEncoding(bl.bdi(1585267570)))
+                    .ReadToEnd());
+            webResponse.Close();
+            htmlDocument = new HtmlDocument();
+            htmlDocument.LoadHtml(icerik);
+
+            if (htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549)) != null)
+                formToken = htmlDocument.DocumentNode.SelectSingleNode(bl.bdi(1585266549))
+                    .GetAttributeValue(bl.bdi(1585197483), string.Empty);
+
+            return string.Empty;
         }
     }
 }
