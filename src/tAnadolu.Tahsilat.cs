@@ -214,8 +214,7 @@ namespace TransferLibrary
                                 string[] pss = text.Substring(42, 15).Trim().Split(' ');
                                 pols.PoliceNo = pss[0];
                                 pols.ZeyilNo = pss[1];
-                                int longer = (text.Length - 80);
-                                string tutar = (text.Substring(80, longer)).Trim();
+                                string tutar = text.Substring(80).Trim();
                                 // Convert.ToDecimal uses the current culture, so decimal
                                 // separators in the file must match it.
                                 pols.Tutar = System.Convert.ToDecimal(tutar);
@@ -253,8 +252,7 @@ namespace TransferLibrary
                                 {
                                     pols.KartNo = text.Substring(20, 20).Trim();
                                 }
-                                int longer = (text.Length - 60);
-                                string[] unvan = (text.Substring(60, longer)).Trim().Split(' ');
+                                string[] unvan = text.Substring(60).Trim().Split(' ');
                                 foreach (string s in unvan)
                                 {
                                     if (s != string.Empty)
