@@ -173,7 +173,6 @@ namespace TransferLibrary
             return hasarListesi;
         }
 
-        #region Tamamlandi
         #region hasarEkle
 
         /// <summary>
@@ -937,7 +936,6 @@ namespace TransferLibrary
 
             istekSayaci += 1;
         }
-        #endregion
     }
     #endregion
 }
