@@ -210,7 +210,7 @@ namespace TransferLibrary
                 return new System.IO.StreamReader(yanit.GetResponseStream()).ReadToEnd();
         }
         /// <summary>
-        /// Replays the fourth viewer click with the two detail selections t1 and t2, and sets devam
+        /// Replays the fourth viewer click with the two detail selections detay1 and detay2, and sets devam
         /// as well as returning it.
         /// </summary>
         private bool tikla4()
@@ -235,9 +235,9 @@ namespace TransferLibrary
                     }
             }
 
-            // t1 and t2 are inserted unencoded, so any "&" or "=" inside them would split the form
+            // detay1 and detay2 are inserted unencoded, so any "&" or "=" inside them would split the form
             // into extra fields.
-            string veri = "__BVID=" + sayi + "&__BV__=11008401&__BVPV=1&__BVSN=Usertest11008401&__BVV=11008401&__BVIDE=WebUI&__BV__$BVH_PopupFrame_Popup$BVFactoryElement$listener__CLICK=11912306:4:53404&__BV__$BVH_ResponseFrame$ctl14$e__rpt1$ctl01$BVRegionID_B5E3D517_BVSection_Detail_1$listener__CLICK=" + t1 + "&__BV__$BVH_ResponseFrame$ctl14$e__rpt1$ctl01$BVRegionID_B5E3D517_BVSection_Detail_2$listener__CLICK=" + t2 + "&__BV__$BVH_ResponseFrame$__BVPARAMS$size=W(1319)H(79)&__BV__$BVH_ResponseFrame$__BVPARAMS$colorBackground=7f8090&__BV__$BVH_ResponseFrame$__BVPARAMS$sizeInPopUp=W(1319)H(88.03333333333334)";
+            string veri = "__BVID=" + sayi + "&__BV__=11008401&__BVPV=1&__BVSN=Usertest11008401&__BVV=11008401&__BVIDE=WebUI&__BV__$BVH_PopupFrame_Popup$BVFactoryElement$listener__CLICK=11912306:4:53404&__BV__$BVH_ResponseFrame$ctl14$e__rpt1$ctl01$BVRegionID_B5E3D517_BVSection_Detail_1$listener__CLICK=" + detay1 + "&__BV__$BVH_ResponseFrame$ctl14$e__rpt1$ctl01$BVRegionID_B5E3D517_BVSection_Detail_2$listener__CLICK=" + detay2 + "&__BV__$BVH_ResponseFrame$__BVPARAMS$size=W(1319)H(79)&__BV__$BVH_ResponseFrame$__BVPARAMS$colorBackground=7f8090&__BV__$BVH_ResponseFrame$__BVPARAMS$sizeInPopUp=W(1319)H(88.03333333333334)";
 
             byte[] veriBaytlari = System.Text.Encoding.UTF8.GetBytes(veri);
             wrq = (HttpWebRequest)HttpWebRequest.Create("https://" + goruntuleyiciSunucusu + "/ReLIVE/BUSINESSV44/FR/Viewer/Viewer.aspx");

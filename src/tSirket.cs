@@ -132,7 +132,7 @@ namespace TransferLibrary
 
     public partial class tGroupama : tSirket
     {
-        string goruntuleyiciSunucusu, yeniKlasorAdresi, service, t1, t2;
+        string goruntuleyiciSunucusu, yeniKlasorAdresi, service, detay1, detay2;
         bool devam;
 
         void xmlOku(string dosya, string xml) { throw new NotSupportedException("xmlOku bu kaynağın parçası değil."); }

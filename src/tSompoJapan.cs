@@ -124,7 +124,6 @@ namespace TransferLibrary
 
         #endregion
 
-        //Update control with progress delegate
         public List<HasarSurregate> hasarAl()
         {
             // Runs the portal conversation in a fixed order. linkAl sets link and guid. linkAc
