@@ -73,8 +73,6 @@ namespace TransferLibrary
             requestStream.Close();
             WebResponse response = request.GetResponse();
 
-
-
             var receiveStream = response.GetResponseStream();
             StreamReader readStream = new StreamReader(receiveStream);
 
@@ -156,8 +154,6 @@ namespace TransferLibrary
 
             requestStream.Close();
             WebResponse response = request.GetResponse();
-
-
 
             var receiveStream = response.GetResponseStream();
             StreamReader readStream = new StreamReader(receiveStream);
